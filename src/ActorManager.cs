@@ -1,0 +1,76 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class ActorManager : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static ActorManager single;
+	public string[] npcNames;
+	public List<ActorController> actorsSpawns;
+	public List<string> actorsInstances;
+	public GameObject[] actorsPrefabs;
+	
+	public ActorManager() : base()
+	{
+		actorsSpawns = new List<ActorController>();
+		actorsInstances = new List<string>();
+	}
+
+	public virtual void Awake()
+	{
+		// The first instance keeps the static reference; later ones leave it unchanged.
+		if ((UnityEngine.Object) single == (UnityEngine.Object) (null))
+		{
+			single = this;
+		}
+	}
+
+	public virtual IEnumerator Start()
+	{
+		// Waits one frame so other Awake/Start calls, including EnvironmentController.single, run
+		// before spawning.
+		yield return null;
+		SpawnActors();
+	}
+
+	public virtual IEnumerator OnLevelWasLoaded()
+	{
+		yield return null;
+		SpawnActors();
+	}
+
+	public virtual void SpawnActors()
+	{
+		GameObject prefab;
+		int i = 0;
+		GameObject[] objArray = actorsPrefabs;
+		for(int length = (( System.Array ) ( objArray )).Length;i < length; i++)
+		{
+			prefab = objArray[i];
+			// Spawns only prefabs whose ActorController allows it in the current
+			// EnvironmentController and whose npcName is absent from actorsInstances, so a loaded
+			// level never gets a duplicate.
+			if (prefab.GetComponent<ActorController>().CanBeSpawned(EnvironmentController.single) && CheckIfExists(prefab.GetComponent<ActorController>().npcName))
+			{
+				UnityEngine.Object.Instantiate(prefab);
+			}
+		}
+	}
+
+	public virtual bool CheckIfExists(string actorName)
+	{
+		// True when the name is not listed, despite the method name; callers rely on that
+		// inversion.
+		return !actorsInstances.Contains(actorName);
+	}
+	
+	public virtual void PassDay()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Clock script.
+/// </summary>
+[System.Serializable]
+public class ClockScript : MonoBehaviour
+{
+    public Transform hourHand;
+    public Transform minuteHand;
+
+    private int totalMinutes;
+
+    public virtual void LateUpdate()
+    {
+        totalMinutes = (int)EnvironmentController.TimePassed();
+
+        //Rotate clock hour hand
+        var a = totalMinutes % 720 / 2;
+        // 720 minutes make a full turn, at 0.5° per minute with integer division: 150 minutes
+        // gives 75°.
+        var _top = hourHand.eulerAngles;
+        var t = _top; t.z = a; hourHand.eulerAngles = t;
+
+        //Rotate clock minute hand
+        a = totalMinutes % 60 * 6;
+        // 6° per minute: 45 minutes gives 270°.
+        _top = minuteHand.eulerAngles; t = _top; t.z = a; minuteHand.eulerAngles = t;
+    }
+}
