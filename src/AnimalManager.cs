@@ -190,13 +190,13 @@ public class AnimalManager : MonoBehaviour {
 	public void EnumerateAnimals(){
 		animals.Clear();
 		foreach (Animal chicken in chickens) {
-			animals.Add(new BuyableAnimal(AnimalType.CHICKEN , chickens.IndexOf(chicken), chicken.animalName));
+			animals.Add(new BuyableAnimal((int)AnimalType.CHICKEN , chickens.IndexOf(chicken), chicken.animalName));
 		}
 		foreach (Animal cow in cows) {
-			animals.Add(new BuyableAnimal(AnimalType.COW , cows.IndexOf(cow), cow.animalName));
+			animals.Add(new BuyableAnimal((int)AnimalType.COW , cows.IndexOf(cow), cow.animalName));
 		}
 		foreach (Animal sheep in sheeps) {
-			animals.Add(new BuyableAnimal(AnimalType.SHEEP , sheeps.IndexOf(sheep), sheep.animalName));
+			animals.Add(new BuyableAnimal((int)AnimalType.SHEEP , sheeps.IndexOf(sheep), sheep.animalName));
 		}
 	}
 
@@ -397,8 +397,6 @@ public class AnimalManager : MonoBehaviour {
 	public void RemoveAnimal(BuyableAnimal animal){
 		switch (animal.animalType){
 		case AnimalType.CHICKEN:
-			// indexOnInventory goes stale after a removal, since animals is not re-enumerated
-			// here.
 			chickens.RemoveAt(animal.indexOnInventory);
 			break;
 		case AnimalType.COW:
@@ -409,7 +407,7 @@ public class AnimalManager : MonoBehaviour {
 			break;
 		}
 
-		animals.Remove (animal);
+		EnumerateAnimals ();
 	}
 
 	//Métodos para poner o quitar comida/forraje

@@ -48,7 +48,7 @@ public class CharacterCustomization : MonoBehaviour
 
         // UI setup only applies in the customization scene. Only category 2 needs its item list
         // built at start.
-        if(Application.loadedLevelName != "CharacterCustomization")
+        if(Application.loadedLevelName != "02_CharacterCustomization")
             return;
         switch(customizationController.currentCategory)
         {

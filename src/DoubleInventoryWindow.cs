@@ -632,7 +632,7 @@ public class DoubleInventoryWindow : MonoBehaviour
 		if (data.count == 0)
 		{
 			selectedItem = null;
-			bagItemsToSpawn.Remove(data);
+			storageItemsToSpawn.Remove(data);
 		}
 	}
 

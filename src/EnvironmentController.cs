@@ -400,6 +400,7 @@ public class EnvironmentController : MonoBehaviour {
 
 		// Pass day to animals
 		AnimalManager.PassDay();
+		GameData.SaveGame(); // The day's end is the checkpoint that Continue loads.
 
 
 		if (WeatherController.single)

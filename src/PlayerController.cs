@@ -53,7 +53,7 @@ public class PlayerController : MonoBehaviour
 
         // In the customization scene only the CharacterCustomization component runs, so locomotion
         // stays off.
-        if (Application.loadedLevelName == "CharacterCustomization")
+        if (Application.loadedLevelName == "02_CharacterCustomization")
         {
             GetComponent<CharacterCustomization>().enabled = true;
             enabled = false;

@@ -125,7 +125,7 @@ public class PlayerInventory : MonoBehaviour
 
     }
 
-    void NewSeasonFinance(SeasonFinance seasonFinance)
+    public void NewSeasonFinance(SeasonFinance seasonFinance)
     {
         // The newest season always sits at index 0, and AddIncome and AddOutcome write into that
         // entry. When a new season is inserted, index 1 holds the season that just closed, so its

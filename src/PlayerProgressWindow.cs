@@ -37,8 +37,8 @@ public class PlayerProgressWindow : MonoBehaviour
         money.text = PlayerInventory.single.money.ToString();
         // farmProgress is read as a fraction, so 0.25 shows as "25%".
         farm.text = (BuildingManager.single.farmProgress * 100) + "%";
-        // totalGameTime is read in seconds: 5400 gives 1.5 hours, shown as "02" by the 00 format,
-        // and 90 minutes mod 60 gives "30".
-        gameTime.text = string.Format("{0:00}hs{1:00}mins", GameController.single.totalGameTime / 3600f, (GameController.single.totalGameTime / 60) % 60);
+        // totalGameTime is read in seconds, cut to whole hours and minutes: 5400 gives 1 hour,
+        // shown as "01" by the 00 format, and 90 minutes mod 60 gives "30".
+        gameTime.text = string.Format("{0:00}hs{1:00}mins", (int)(GameController.single.totalGameTime / 3600), (int)(GameController.single.totalGameTime / 60) % 60);
     }
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using InControl;
 using UnityEngine.Audio;
-using UnityEngine.SceneManagement;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 

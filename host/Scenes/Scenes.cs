@@ -1,0 +1,17 @@
+// The host's scenes, registered in build order under the names that the game loads and compares.
+using UnityEngine;
+
+public static class Scenes
+{
+    static bool registered;
+
+    public static void Register()
+    {
+        if (registered) return;
+        registered = true;
+        EngineLoop.RegisterScene("Splash", StartScenes.Splash);
+        EngineLoop.RegisterScene("Disclaimer", StartScenes.Disclaimer);
+        EngineLoop.RegisterScene("MainMenu", StartScenes.MainMenu);
+        EngineLoop.RegisterScene("02_CharacterCustomization", () => { });
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Playing or furnishing the room.
+/// </summary>
+public enum GameMode
+{
+	PLAY,
+	FURNISH
+}

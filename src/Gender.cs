@@ -1,0 +1,9 @@
+/// <summary>
+/// Gender of a character or of the characters a piece fits.
+/// </summary>
+public enum Gender
+{
+	FEMALE,
+	MALE,
+	UNISEX
+}

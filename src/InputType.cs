@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of virtual input control.
+/// </summary>
+public enum InputType
+{
+	AnalogStick,
+	DigitalStick,
+	Button
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Kind of thing the player owns that an ActivationCriteria counts.
+/// </summary>
+public enum PlayerBelongings
+{
+	ITEM,
+	ANIMAL,
+	BUILDING,
+	FURNITURE,
+	CLOTHING,
+	MONEY
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the actor of an event take does.
+/// </summary>
+public enum TakeAction
+{
+	Move
+}

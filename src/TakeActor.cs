@@ -1,0 +1,11 @@
+/// <summary>
+/// Who acts in an event take.
+/// </summary>
+public enum TakeActor
+{
+	None,
+	Player,
+	NPC,
+	Camera,
+	OtherObject
+}

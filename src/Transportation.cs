@@ -1,0 +1,66 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Sits on a vehicle (the scooter, named "... (transportation)") so that riding it into a touch
+/// portal takes the rider through, as walking in does for the player.
+/// </summary>
+[System.Serializable]
+public class Transportation : MonoBehaviour
+{
+	/// <summary>
+	/// Seconds the locked message stays on screen.
+	/// </summary>
+	private float lockedMessageTime = 2f;
+
+	/// <summary>
+	/// Seconds between opening the door and loading the level, so the door can be seen opening.
+	/// </summary>
+	private float enterDelay = 0.5f;
+
+	private bool busy;
+
+	/// <summary>
+	/// A closed portal shows its locked message. An open one opens its door and loads its level;
+	/// the player is placed at the portal's drop point once the level is in.
+	/// </summary>
+	public virtual IEnumerator TryToEnterPortal(Portal portal)
+	{
+		// The trigger can fire again while this runs; only the first call acts.
+		if (busy)
+		{
+			yield break;
+		}
+		busy = true;
+
+		if (!portal.CheckIfIsOpen())
+		{
+			if ((bool)UIController.single)
+			{
+				UIController.single.ShowMessage(portal.lockedMessage);
+				yield return new WaitForSeconds(lockedMessageTime);
+				UIController.single.HideMessage();
+			}
+			busy = false;
+			yield break;
+		}
+
+		portal.OpenDoor();
+		if ((bool)portal.portalEnterSound && (bool)PlaySound.audioSource)
+		{
+			PlaySound.audioSource.PlayOneShot(portal.portalEnterSound);
+		}
+		yield return new WaitForSeconds(enterDelay);
+
+		// PlayerController moves the player to the drop point after the level has loaded.
+		PlayerController.single.dropPointName = portal.dropPointName;
+		PlayerController.single.moveToDropPoint = true;
+		Application.LoadLevel(portal.levelName);
+
+		// The vehicle may travel along with the player; it can use portals again once the new
+		// level is running.
+		yield return null;
+		yield return null;
+		busy = false;
+	}
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine: audio mixers keep their exposed parameter values (nothing is mixed).
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        Dictionary<string, float> values = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            values[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return values.TryGetValue(name, out value);
+        }
+
+        public bool ClearFloat(string name)
+        {
+            return values.Remove(name);
+        }
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer;
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for the Unity engine's UI: GUIElement and GUITexture, the legacy screen-space image (colour, texture and inset kept, nothing drawn).
+namespace UnityEngine
+{
+    public class GUIElement : Behaviour
+    {
+    }
+
+    public sealed class GUITexture : GUIElement
+    {
+        Color m_Color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        Texture m_Texture;
+        Rect m_PixelInset;
+
+        public Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+
+        public Rect pixelInset
+        {
+            get { return m_PixelInset; }
+            set { m_PixelInset = value; }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for the engine's Android bridge (AndroidJavaClass / AndroidJavaObject): calls are accepted and do nothing.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+        }
+
+        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            return Nothing<ReturnType>(methodName);
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+        }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+        {
+            return Nothing<ReturnType>(methodName);
+        }
+
+        public FieldType Get<FieldType>(string fieldName)
+        {
+            return Nothing<FieldType>(fieldName);
+        }
+
+        public void Set<FieldType>(string fieldName, FieldType val)
+        {
+        }
+
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            return Nothing<FieldType>(fieldName);
+        }
+
+        public void SetStatic<FieldType>(string fieldName, FieldType val)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+
+        // A Java object result is a new, equally inert object; anything else is the type's default.
+        T Nothing<T>(string member)
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member);
+            return default(T);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+    }
+}

@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine's UI: Image (sprite, fill and type kept, nothing drawn).
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        public enum Type
+        {
+            Simple,
+            Sliced,
+            Tiled,
+            Filled
+        }
+
+        public enum FillMethod
+        {
+            Horizontal,
+            Vertical,
+            Radial90,
+            Radial180,
+            Radial360
+        }
+
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] Type m_Type = Type.Simple;
+        [SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
+        [SerializeField] float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public Type type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public FillMethod fillMethod
+        {
+            get { return m_FillMethod; }
+            set { m_FillMethod = value; }
+        }
+
+        /// <summary>Clamped to 0..1.</summary>
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+    }
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Unity engine's UI: Slider (value clamped to its range; onValueChanged when it changes).
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        [SerializeField] float m_MinValue;
+        [SerializeField] float m_MaxValue = 1f;
+        [SerializeField] bool m_WholeNumbers;
+        [SerializeField] protected float m_Value;
+        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set
+            {
+                if (m_MinValue == value) return;
+                m_MinValue = value;
+                Set(m_Value);
+            }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set
+            {
+                if (m_MaxValue == value) return;
+                m_MaxValue = value;
+                Set(m_Value);
+            }
+        }
+
+        public bool wholeNumbers
+        {
+            get { return m_WholeNumbers; }
+            set
+            {
+                if (m_WholeNumbers == value) return;
+                m_WholeNumbers = value;
+                Set(m_Value);
+            }
+        }
+
+        public virtual float value
+        {
+            get { return wholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            set { Set(value); }
+        }
+
+        public SliderEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        float ClampValue(float input)
+        {
+            float newValue = Mathf.Clamp(input, minValue, maxValue);
+            if (wholeNumbers) newValue = Mathf.Round(newValue);
+            return newValue;
+        }
+
+        protected virtual void Set(float input, bool sendCallback = true)
+        {
+            float newValue = ClampValue(input);
+            if (m_Value == newValue) return;
+            m_Value = newValue;
+            if (sendCallback && m_OnValueChanged != null) m_OnValueChanged.Invoke(newValue);
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Set(m_Value, false);
+        }
+
+        internal override void OnCopiedFrom(Component original, Func<object, object> remap)
+        {
+            if (m_OnValueChanged != null) m_OnValueChanged.RemapListeners(remap);
+        }
+    }
+}
