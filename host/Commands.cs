@@ -1,8 +1,12 @@
 // The host's input: one command a line, as DESIGN.md and the README list them.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -26,8 +30,27 @@ public class Commands
     {
         Scenes.Register();
         EngineLoop.Reset();
+        ResetGameStatics();
         if (firstScene == null) EngineLoop.Start(); else EngineLoop.Start(firstScene);
         EngineLoop.Frame();
+    }
+
+    static Dictionary<FieldInfo, object> initialStatics;
+
+    /// <summary>A new run of the program: the game's static fields go back to the values they had at the first start.</summary>
+    static void ResetGameStatics()
+    {
+        var fields = typeof(GameData).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly);
+        if (initialStatics == null) initialStatics = fields.ToDictionary(f => f, f => Copy(f.GetValue(null)));
+        foreach (var pair in initialStatics) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        return value is IList list && value.GetType().IsGenericType ? Activator.CreateInstance(value.GetType(), list) : value;
     }
 
     public void Stop()
@@ -77,11 +100,14 @@ public class Commands
                     EngineLoop.Frame();
                     break;
                 case "axis":
-                    Input.SetAxis(words[1], Number(words[2]));
-                    EngineLoop.Run(words.Length > 3 ? Number(words[3]) : Time.FrameLength);
-                    Input.SetAxis(words[1], 0);
-                    EngineLoop.Frame();
-                    break;
+                    {
+                        string axis = Rest(words, 1, 2);
+                        Input.SetAxis(axis, Number(words[words.Length - 2]));
+                        EngineLoop.Run(Number(words[words.Length - 1]));
+                        Input.SetAxis(axis, 0);
+                        EngineLoop.Frame();
+                        break;
+                    }
                 case "gui":
                     GUI.pressedLabel = Rest(words, 1);
                     EngineLoop.Frame();
@@ -110,10 +136,11 @@ public class Commands
         return string.Join(" ", words.Skip(from).Take(words.Length - from - dropAtEnd));
     }
 
-    /// <summary>The active object of that name, preferring one the user can act on.</summary>
+    /// <summary>The active object of that name (else the active text that shows it), preferring one the user can act on.</summary>
     static GameObject Find(string name)
     {
         var named = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
+        if (named.Count == 0) named = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text == name).Select(t => t.gameObject).ToList();
         return named.FirstOrDefault(g => g.GetComponent<Selectable>() != null || g.GetComponent<IEventSystemHandler>() != null) ?? named.FirstOrDefault();
     }
 
@@ -125,10 +152,20 @@ public class Commands
         {
             if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("text " + text.name + ": " + text.text);
         }
+        foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+        {
+            if (!image.enabled) continue;
+            if (image.type == Image.Type.Filled) output.WriteLine("bar " + image.name + ": " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+            else if (image.sprite != null) output.WriteLine("image " + image.name + ": " + image.sprite.name);
+        }
         foreach (string shown in GUI.shownTexts) output.WriteLine("gui: " + shown);
-        var buttons = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => s.enabled && s.interactable).Select(s => s.name).Distinct();
+        var buttons = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => s.enabled && s.interactable).Select(s => s.name)
+            .Concat(UnityEngine.Object.FindObjectsOfType<EventTrigger>().Where(t => t.enabled).Select(t => t.name)).Distinct();
         output.WriteLine("buttons: " + string.Join(", ", buttons));
         GameObject player = GameObject.FindWithTag("Player");
         if (player) output.WriteLine("player: " + player.transform.position);
+        var playing = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name);
+        if (playing.Any()) output.WriteLine("particles: " + string.Join(", ", playing));
+        if (Camera.main) output.WriteLine("camera: " + Camera.main.transform.position);
     }
 }

@@ -36,7 +36,7 @@ public class GameEvent
 		if(allCriteriasMustMatch)
 			return (matches == criterias);
 		else
-			return (matches > 0 || true);
+			return (matches > 0);
 	}
 
 	public virtual void ResetGameEvent ()

@@ -93,9 +93,9 @@ public class GameEventTrigger : MonoBehaviour
 
    public GameObject GetActorGameObject(GameEventTake take)
    {
-       GameObject actorObj = null;
+       GameObject actorObj = take.actorGameObject;
 
-       // Only Player and Camera resolve to an object; other choices return null.
+       // Player and Camera are found by their controllers; other choices use take.actorGameObject.
        switch (take.actor)
        {
            case TakeActor.None:

@@ -86,13 +86,308 @@ public class PlayerAction : MonoBehaviour
     {
 	}
 
+    /// <summary>
+    /// While the player is free: finds the action for the item in hand and what is in front
+    /// (AimForward) or below (AimSoil), highlights the tile it works on, shows it on the action
+    /// button and starts it when the action button is pressed.
+    /// </summary>
     void Update () 
     {
+        if (isBusy || usingAction || PlayerInventory.single.waitItemChange || GameController.gamePaused
+            || GameController.single.gameMode != GameMode.PLAY)
+        {
+            return;
+        }
+        frontTarget = AimForward ();
+        soilTarget = AimSoil ();
+        Action action = CurrentAction ();
+
+        if (action != null && action.onSoilOnly)
+        {
+            soilSquareHighlight.Show (soilTarget.position);
+        }
+        else
+        {
+            soilSquareHighlight.Hide ();
+        }
+
+        // The button shows the item in hand, with the action's sprite over it.
+        PlayerInventory.single.SetButtonPrimaryImageForCurrentTool ();
+        if (action != null && action.sprite)
+        {
+            UIController.single.SetButtonActionItemSecondaryImage (0, action.sprite, Color.white);
+        }
+
+        if (InputManager.single.GetButtonDown ("Fire1"))
+        {
+            StartCoroutine (StartAction (action));
+        }
 	}
 
     void LateUpdate ()
     {
 
+    }
+
+    /// <summary>
+    /// The first entry of playerActions whose tool is the item in hand (NONE: the empty hand) and
+    /// whose target is there: an object tagged frontObjectTag in front (needsFrontObject), a soil
+    /// tile below (onSoilOnly). Null when none fits.
+    /// </summary>
+    Action CurrentAction ()
+    {
+        foreach (Action action in playerActions)
+        {
+            if (action.tool == PlayerInventory.single.ActiveItemIndex
+                && (!action.needsFrontObject || (frontTarget && frontTarget.tag == action.frontObjectTag))
+                && (!action.onSoilOnly || (soilTarget && soilTarget.tag == Tags.soil)))
+            {
+                return action;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Runs the action on its target; the player stands still until it ends. Without a target, an
+    /// item carried in hand is given to a villager in front, eaten or tossed.
+    /// </summary>
+    IEnumerator StartAction (Action action)
+    {
+        usingAction = true;
+        PlayerController.single.TogglePlayerLocomotion (false);
+        PlayerInventory inventory = PlayerInventory.single;
+        Transform target = null;
+        if (action != null)
+        {
+            target = action.needsFrontObject ? frontTarget : (action.onSoilOnly ? soilTarget : null);
+        }
+
+        if (!target)
+        {
+            Item item = inventory.ActiveItem;
+            if (item.CarryItem () && frontTarget && frontTarget.tag == Tags.npc)
+            {
+                yield return StartCoroutine (Talk (frontTarget.GetComponent<ActorController> (), true));
+            }
+            else if (item.IsEatable)
+            {
+                anim.SetTrigger (item.Data.drinkAnimation ? "Drink" : "Eat");
+                yield return StartCoroutine (inventory.EatItem ());
+            }
+            else if (item.CarryItem () && item.IsTossable ())
+            {
+                // The item in hand drops at the Toss Item Trans as a pickup in the world.
+                inventory.itemInHand.transform.position = tossItemTransform.position;
+                inventory.itemInHand.GetComponent<PickupItem> ().ActivatePickableBehaviour ();
+                yield return StartCoroutine (inventory.TossItem (false));
+            }
+        }
+        else if (target.tag == Tags.npc)
+        {
+            yield return StartCoroutine (Talk (target.GetComponent<ActorController> (), false));
+        }
+        else if (target.tag == Tags.animal)
+        {
+            // The animal ends the action when it is done (FinishInteraction).
+            StartCoroutine (target.GetComponent<AnimalController> ().Interact (transform, this));
+            yield break;
+        }
+        else if (target.tag == Tags.portal)
+        {
+            yield return StartCoroutine (TryToEnterPortal (target.GetComponent<Portal> ()));
+        }
+        else if (target.tag == Tags.store)
+        {
+            // The window's Close ends the action (EndShopping).
+            inventory.StartShopping (target.GetComponent<Store> ());
+            yield break;
+        }
+        else if (target.tag == Tags.storage)
+        {
+            Storage storage = target.GetComponent<Storage> ();
+            if (storage.openSound)
+            {
+                audioSource.PlayOneShot (storage.openSound);
+            }
+            // The window's Close ends the action (EndTransfer).
+            inventory.StartTransfer (storage);
+            yield break;
+        }
+        else if (target.tag == Tags.pickup)
+        {
+            PickupItem pickup = target.GetComponent<PickupItem> ();
+            pickup.GrabThis ();
+            yield return StartCoroutine (inventory.GrabItem (pickup));
+        }
+        else if (target.tag == Tags.crop)
+        {
+            // A ripe plant stands on its soil tile, which holds the crop.
+            Soil soil = target.GetComponentInParent<Soil> ();
+            ItemIndex crop = soil.crop;
+            soil.HarvestThis ();
+            yield return StartCoroutine (inventory.GrabItem (crop));
+        }
+        else if (target.tag == Tags.deco && inventory.ActiveItem.CarryItem ())
+        {
+            // Feed carried to a feed slot goes into it and leaves the hand as a tossed item does.
+            Decoration slot = target.GetComponent<Decoration> ();
+            if (!slot.full)
+            {
+                Destroy (inventory.itemInHand);
+                slot.FillFeed ();
+                yield return StartCoroutine (inventory.TossItem (false));
+            }
+        }
+        else
+        {
+            yield return StartCoroutine (UseTool (action, target));
+        }
+        EndAction ();
+    }
+
+    /// <summary>
+    /// Swings the tool in hand (the animator trigger named as the action) at a soil tile, a
+    /// decoration or water. At the hit (CharacterMesh.ToolImpact) the item is used: its charge or
+    /// count and its stamina go, and the target takes the tool. A watering can at water is filled
+    /// instead; seeds are spent only where they can be sown. The swing ends back in locomotion.
+    /// </summary>
+    IEnumerator UseTool (Action action, Transform target)
+    {
+        PlayerInventory inventory = PlayerInventory.single;
+        Item item = inventory.ActiveItem;
+        Soil soil = target.GetComponent<Soil> ();
+        Decoration decoration = target.GetComponent<Decoration> ();
+        Water water = target.GetComponent<Water> ();
+        holdingTool = true;
+
+        // The tool picks the effect for this target before the use changes the item.
+        if (ToolsController.instance.currentTool)
+        {
+            ToolsController.instance.currentTool.PlayToolFX (target, item);
+        }
+        finishUseFeedback = false;
+        anim.SetTrigger (action.name);
+        while (!finishUseFeedback)
+        {
+            yield return null;
+        }
+
+        if (water && item.index == ItemIndex.WATERING_CAN)
+        {
+            inventory.FillUpWaterCan (inventory.activeItem);
+        }
+        else if ((item.Type () != ItemType.SEED || (soil.isPlowed && soil.seedPlantedHere == SeedType.NONE))
+            && inventory.TryToUseItem (action.onSoilOnly))
+        {
+            SetStamina (stamina - item.Stamina ());
+            if (water)
+            {
+                yield return StartCoroutine (Fish (water));
+            }
+            else if (decoration && item.index == ItemIndex.PICKAXE)
+            {
+                decoration.UsePickaxeHere ();
+            }
+            else if (decoration)
+            {
+                decoration.UseHammerHere ();
+            }
+            else if (item.index == ItemIndex.HOE)
+            {
+                soil.UseHoeHere ();
+            }
+            else if (item.index == ItemIndex.WATERING_CAN)
+            {
+                soil.UseWateringCanHere ();
+            }
+            else if (item.index == ItemIndex.SICKLE)
+            {
+                soil.UseSickleHere ();
+            }
+            else if (item.index == ItemIndex.HAMMER)
+            {
+                soil.UseHammerHere ();
+            }
+            else
+            {
+                soil.ThrowSeedHere (item.Data.SeedType);
+            }
+        }
+
+        while (!inventory.IsAnimReadyToSwitch ())
+        {
+            yield return null;
+        }
+        // An emptied seed bag leaves the hand.
+        yield return StartCoroutine (inventory.CheckForEmptyTossableTool ());
+    }
+
+    /// <summary>
+    /// The water gives a catch by its weights; it shows at the Fish Spawn Point with the Fish Alert
+    /// for a second, then goes into the bag.
+    /// </summary>
+    IEnumerator Fish (Water water)
+    {
+        ItemIndex thing = water.GetRandomThing ();
+        fishAlert.SetActive (true);
+        GameObject caught = (GameObject)Instantiate (Database.db.items[(int)thing].PrefabObject, fishSpawnPoint.position, fishSpawnPoint.rotation);
+        yield return new WaitForSeconds (1);
+        Destroy (caught);
+        fishAlert.SetActive (false);
+        yield return StartCoroutine (PlayerInventory.single.GrabItem (thing));
+    }
+
+    /// <summary>
+    /// A talk with a villager, or the gift of the item carried in hand: the villager takes it and
+    /// answers with its gift speech, then goes back to the speech it had. The speech shows line by
+    /// line; a new press of the action button goes on, a line with choices waits for one and goes
+    /// on with its answer, a line that leads to another speech goes on there.
+    /// </summary>
+    IEnumerator Talk (ActorController actor, bool giving)
+    {
+        if (giving)
+        {
+            yield return StartCoroutine (actor.ReceiveItem (true, PlayerInventory.single.itemInHand));
+            // The item has left the hand, as a tossed one does.
+            yield return StartCoroutine (PlayerInventory.single.TossItem (true));
+        }
+        else
+        {
+            yield return StartCoroutine (actor.Talking (true));
+        }
+        do
+        {
+            string text = actor.GetNextTextOnCurrentSpeech ();
+            if (actor.NextTextOnCurrentSpeechHasChoices)
+            {
+                string[] choices = actor.GetChoicesOnCurrentSpeech ();
+                StartCoroutine (UIController.single.SetDialogBoxActive (true, text, choices));
+                yield return StartCoroutine (WaitPlayerChoice (choices.Length));
+                actor.SetNextTextFromChoiceOnCurrentSpeech (UIController.single.choice);
+            }
+            else
+            {
+                yield return StartCoroutine (UIController.single.SetDialogBoxActive (true, text));
+                waitPlayerTalkFeedback = true;
+                yield return StartCoroutine (WaitPlayerInputFeedback ());
+                if (actor.CurrentSpeech ().CurrentSpeech ().doesItTriggerNextSpeech)
+                {
+                    actor.SetNextSpeech ();
+                }
+                else
+                {
+                    actor.SetNextTextOnCurrentSpeech ();
+                }
+            }
+        }
+        while (actor.HasTextsLeft ());
+        UIController.single.SetDialogBoxActive (false);
+        if (giving)
+        {
+            actor.SetCurrentToLastSpeech ();
+        }
+        yield return StartCoroutine (actor.Talking (false));
     }
 
     /// <summary>
@@ -179,6 +474,34 @@ public class PlayerAction : MonoBehaviour
                 waitPlayerTalkFeedback = false;
             }
             yield return null;
+        }
+    }
+
+    /// <summary>
+    /// Once the line is typed (UIController.waitChoice), the scroll wheel moves UIController.choice
+    /// through the choices and a new press of the action button takes it.
+    /// </summary>
+    IEnumerator WaitPlayerChoice (int choices)
+    {
+        float lastScroll = 0;
+        UIController.single.choice = 0;
+        while (!UIController.single.waitChoice)
+        {
+            yield return null;
+        }
+        while (UIController.single.waitChoice)
+        {
+            yield return null;
+            float scroll = InputManager.single.GetAxis ("Mouse ScrollWheel");
+            if (scroll != 0 && lastScroll == 0)
+            {
+                UIController.single.choice = (UIController.single.choice + (scroll > 0 ? 1 : choices - 1)) % choices;
+            }
+            lastScroll = scroll;
+            if (InputManager.single.GetButtonDown ("Fire1"))
+            {
+                UIController.single.waitChoice = false;
+            }
         }
     }
 

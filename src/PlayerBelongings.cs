@@ -6,7 +6,5 @@ public enum PlayerBelongings
 	ITEM,
 	ANIMAL,
 	BUILDING,
-	FURNITURE,
-	CLOTHING,
 	MONEY
 }

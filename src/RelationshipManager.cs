@@ -71,14 +71,13 @@ public class RelationshipManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// SearchFriend returns null for an NPC never added, so both fetches need the relationship to
-	/// exist.
+	/// SearchFriend returns null for an NPC never added; both fetches count such a friend as 0.
 	/// </summary>
 	public virtual float FetchLoveness(int npcId){
-		return SearchFriend(npcId).loveness;
+		return SearchFriend(npcId)?.loveness ?? 0;
 	}
 
 	public virtual float FetchLikeness(int npcId){
-		return SearchFriend(npcId).likeness;
+		return SearchFriend(npcId)?.likeness ?? 0;
 	}
 }

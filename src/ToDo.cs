@@ -3,5 +3,6 @@
 /// </summary>
 public enum ToDo
 {
+	NONE,
 	ADD_ITEM_ON_STORAGE
 }

@@ -45,6 +45,16 @@ public class Transportation : MonoBehaviour
 			yield break;
 		}
 
+		// Run on this object: the portal that started this coroutine goes with its scene.
+		yield return StartCoroutine(EnterPortal(portal));
+	}
+
+	/// <summary>
+	/// Opens the door and loads the portal's level; PlayerController places the player on the
+	/// portal's drop point there.
+	/// </summary>
+	IEnumerator EnterPortal(Portal portal)
+	{
 		portal.OpenDoor();
 		if ((bool)portal.portalEnterSound && (bool)PlaySound.audioSource)
 		{
@@ -57,10 +67,12 @@ public class Transportation : MonoBehaviour
 		PlayerController.single.moveToDropPoint = true;
 		Application.LoadLevel(portal.levelName);
 
-		// The vehicle may travel along with the player; it can use portals again once the new
-		// level is running.
-		yield return null;
-		yield return null;
+		// If the vehicle travels along with the player, it can use portals again once the player
+		// stands on the drop point.
+		while (PlayerController.single.moveToDropPoint)
+		{
+			yield return null;
+		}
 		busy = false;
 	}
 }

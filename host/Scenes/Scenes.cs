@@ -12,6 +12,8 @@ public static class Scenes
         EngineLoop.RegisterScene("Splash", StartScenes.Splash);
         EngineLoop.RegisterScene("Disclaimer", StartScenes.Disclaimer);
         EngineLoop.RegisterScene("MainMenu", StartScenes.MainMenu);
-        EngineLoop.RegisterScene("02_CharacterCustomization", () => { });
+        EngineLoop.RegisterScene("02_CharacterCustomization", Customization.Scene);
+        EngineLoop.RegisterScene("01_PlayerHouse", HouseAndFarm.House);
+        EngineLoop.RegisterScene("01_PlayerFarm", HouseAndFarm.Farm);
     }
 }

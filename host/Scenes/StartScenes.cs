@@ -28,6 +28,7 @@ public static class StartScenes
 
     public static void MainMenu()
     {
+        Build.Add<GameData>("Game Data");
         GameObject canvas = Build.Obj("Main Menu Canvas");
         canvas.AddComponent<AudioSource>();
         MainMenu menu = canvas.AddComponent<MainMenu>();

@@ -16,6 +16,13 @@ namespace UnityEngine
         NotEqual = 7
     }
 
+    public enum AnimatorUpdateMode
+    {
+        Normal = 0,
+        AnimatePhysics = 1,
+        UnscaledTime = 2
+    }
+
     public struct AnimatorStateInfo
     {
         internal string stateName;
@@ -77,6 +84,8 @@ namespace UnityEngine
             public string next;
             public string tag;
             public float speed = 1f;
+            /// <summary>A float parameter that multiplies the state's speed (the engine's speed multiplier parameter).</summary>
+            public string speedParameter;
             public readonly List<AnimationEvent> events = new List<AnimationEvent>();
         }
 
@@ -109,6 +118,8 @@ namespace UnityEngine
 
         public float speed = 1f;
         public bool applyRootMotion;
+        /// <summary>UnscaledTime: the states run on while timeScale is 0 (menus shown over a paused game).</summary>
+        public AnimatorUpdateMode updateMode;
 
         /// <summary>Host-facing: adds a state; the first one added is the default (entry) state.</summary>
         public State AddState(string name, float length, params AnimationEvent[] events)
@@ -279,7 +290,7 @@ namespace UnityEngine
             if (current == null) return;
             State state = current;
             float from = stateTime;
-            float to = from + Time.deltaTime * speed * state.speed;
+            float to = from + (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed * state.speed * (state.speedParameter != null ? GetFloat(state.speedParameter) : 1f);
             stateTime = to;
             bool includeStart = justEntered;
             justEntered = false;

@@ -192,6 +192,7 @@ namespace UnityEngine
             {
                 if (go) go.Deliver("OnLevelWasLoaded", index);
             }
+            DestroyDue(); // copies that destroy themselves in Awake go before their Start, as in the engine
         }
 
         /// <summary>Awake and OnEnable for the active behaviours of an object and its children, as they become active.</summary>

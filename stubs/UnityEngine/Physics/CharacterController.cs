@@ -3,7 +3,8 @@ namespace UnityEngine
 {
     public class CharacterController : Collider
     {
-        private bool grounded;
+        // Starts on the ground, where the scenes place characters (nothing here would stop a first fall).
+        private bool grounded = true;
         private Vector3 lastVelocity = Vector3.zero;
 
         public float height { get; set; } = 2f;
