@@ -19,6 +19,8 @@ public static class HouseAndFarm
         clock.minuteHand = Build.Obj("Minute Hand", clock.transform).transform;
         ObjectControllerByTime sunbeam = ByTime(Model("Window Sunbeam", new Vector3(-3, 1, 5)), 360, 1080);
         sunbeam.rendererToControl.sharedMaterial.SetColor("_Color", new Color(1, 1, 0.8f, 0.6f));
+        Shops.House();
+        Buildings.House();
     }
 
     public static void Farm()
@@ -66,6 +68,12 @@ public static class HouseAndFarm
         ZoomView zoom = Trigger("Porch Zoom", new Vector3(-6, 0, -3), new Vector3(3, 3, 3)).AddComponent<ZoomView>();
         zoom.newCameraOffset = new Vector3(0, 4, -5);
         Trigger("Beach Sand", new Vector3(10, 0, -10), new Vector3(6, 3, 6)).AddComponent<StepTypeSwitcher>().targetStepType = StepType.SAND;
+        Door("Town Gate", new Vector3(0, 0, -20), "03_Town", "From Farm");
+        DropPoint("From Town", new Vector3(0, 0, -18), 0);
+        Farming.Farm();
+        Animals.Farm();
+        Buildings.Farm();
+        Mine.Farm();
     }
 
     /// <summary>A door: walking into its trigger enters it (Portal.touchPortal); its leaf plays the opening.</summary>

@@ -15,5 +15,11 @@ public static class Scenes
         EngineLoop.RegisterScene("02_CharacterCustomization", Customization.Scene);
         EngineLoop.RegisterScene("01_PlayerHouse", HouseAndFarm.House);
         EngineLoop.RegisterScene("01_PlayerFarm", HouseAndFarm.Farm);
+        EngineLoop.RegisterScene("03_Town", Town.Scene);
+        EngineLoop.RegisterScene("04_Mine", Mine.Scene);
+        EngineLoop.RegisterScene("05_ChickenCoop", Animals.ChickenCoop);
+        EngineLoop.RegisterScene("07_Barn", Animals.Barn);
+        EngineLoop.RegisterScene("09_Stable", Animals.Stable);
+        EngineLoop.RegisterScene("07_Waterfall", Mine.Waterfall);
     }
 }
