@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics: a character controller; Move moves the transform, nothing blocks it.
+// Stand-in for the Unity engine's physics: a character controller; Move moves the transform, and a solid collider below stops a fall.
 namespace UnityEngine
 {
     public class CharacterController : Collider
@@ -35,12 +35,39 @@ namespace UnityEngine
 
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position = transform.position + motion;
+            Vector3 target = transform.position + motion;
+            bool landed = false;
+            if (motion.y <= 0f)
+            {
+                // The feet may step up by stepOffset onto a solid top, and a fall stops on one.
+                float feet = center.y - height / 2f;
+                float? top = GroundTop(target, transform.position.y + feet + stepOffset);
+                if (top.HasValue && target.y + feet <= top.Value)
+                {
+                    target.y = top.Value - feet;
+                    landed = true;
+                }
+            }
+            transform.position = target;
             float dt = Time.deltaTime;
             lastVelocity = dt > 0f ? motion / dt : Vector3.zero;
-            grounded = motion.y <= 0f;
+            grounded = landed || motion.y <= 0f;
             collisionFlags = grounded ? CollisionFlags.Below : CollisionFlags.None;
             return collisionFlags;
+        }
+
+        /// <summary>The highest top, no higher than maxY, of the solid colliders under the point (not this character's own).</summary>
+        float? GroundTop(Vector3 at, float maxY)
+        {
+            float? best = null;
+            foreach (Collider c in Physics.LiveColliders())
+            {
+                if (c.isTrigger || c.transform.IsChildOf(transform.root)) continue;
+                Bounds b = c.bounds;
+                if (at.x < b.min.x || at.x > b.max.x || at.z < b.min.z || at.z > b.max.z || b.max.y > maxY + 0.001f) continue;
+                if (!best.HasValue || b.max.y > best.Value) best = b.max.y;
+            }
+            return best;
         }
 
         /// <summary>Moves by speed (units per second) along x and z; the y of speed is ignored, as in Unity.</summary>
