@@ -162,8 +162,14 @@ public class Commands
         var buttons = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => s.enabled && s.interactable).Select(s => s.name)
             .Concat(UnityEngine.Object.FindObjectsOfType<EventTrigger>().Where(t => t.enabled).Select(t => t.name)).Distinct();
         output.WriteLine("buttons: " + string.Join(", ", buttons));
+        if (GUI.shownButtons.Count > 0) output.WriteLine("gui buttons: " + string.Join(", ", GUI.shownButtons.Select(b => b.Replace("\n", " "))));
+        foreach (Furniture piece in UnityEngine.Object.FindObjectsOfType<Furniture>()) output.WriteLine("furniture " + piece.name + ": " + piece.transform.position + " " + piece.transform.eulerAngles.y);
         GameObject player = GameObject.FindWithTag("Player");
         if (player) output.WriteLine("player: " + player.transform.position);
+        var things = UnityEngine.Object.FindObjectsOfType<Decoration>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<PickupItem>()).Concat(UnityEngine.Object.FindObjectsOfType<Transportation>());
+        foreach (Component thing in things.Where(c => c.GetComponent<Collider>() && c.GetComponent<Collider>().enabled)) output.WriteLine("object " + thing.name + ": " + thing.transform.position);
+        foreach (AnimalController a in UnityEngine.Object.FindObjectsOfType<AnimalController>()) output.WriteLine("animal " + a.name.Replace("(Clone)", "") + " " + a.animal?.animalName + ": " + a.transform.position);
+        foreach (ActorController villager in UnityEngine.Object.FindObjectsOfType<ActorController>()) output.WriteLine("villager " + villager.npcName + ": " + villager.transform.position);
         var playing = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name);
         if (playing.Any()) output.WriteLine("particles: " + string.Join(", ", playing));
         if (Camera.main) output.WriteLine("camera: " + Camera.main.transform.position);

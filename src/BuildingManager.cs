@@ -149,6 +149,7 @@ public class BuildingManager : MonoBehaviour
             if (!building.isUpgrade || building.upgradeToBuildingIndex != a.index)
                 continue;
             a.UpgradeBuilding(building);
+            AnimalManager.single.UpdateAnimalsHouses();
             return;
         }
 

@@ -279,6 +279,7 @@ public class FurnishSystem : MonoBehaviour
             if (furnitureFromInventory) RemoveFurniture(selectedFurniture, selectedFurnitureObject);
         }
 
+        furnitureFromInventory = false;
         selectedFurnitureObject = null;
         selectedFurniture = null;
 

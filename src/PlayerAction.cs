@@ -228,6 +228,11 @@ public class PlayerAction : MonoBehaviour
             soil.HarvestThis ();
             yield return StartCoroutine (inventory.GrabItem (crop));
         }
+        else if (target.tag == Tags.interactive)
+        {
+            // A vehicle in front is ridden; the action lasts until the rider gets off.
+            yield return StartCoroutine (target.GetComponent<Transportation> ().Ride ());
+        }
         else if (target.tag == Tags.deco && inventory.ActiveItem.CarryItem ())
         {
             // Feed carried to a feed slot goes into it and leaves the hand as a tossed item does.

@@ -16,6 +16,7 @@ public class Storage : MonoBehaviour
 
         void Start()
         {
+                LoadStorage(storage.furnitureOnSceneIndex);
                 AddRemainingItemsOnMainStorage();
         }
 

@@ -13,8 +13,6 @@ public static class Customization
 
     public static void Scene()
     {
-        // Built before World's bare one, so that this one, with the moments, wakes first and is kept.
-        Achievements();
         World.Scene(LevelType.INDOOR, StepType.WOOD, new Vector3(-1.3f, 0.1f, -7.24f));
         GameObject player = GameObject.FindWithTag("Player");
         player.transform.eulerAngles = new Vector3(0, 156.5f, 0);
@@ -123,7 +121,7 @@ public static class Customization
         c.finishCreationButton = Build.Inactive(Build.Button("Finish", canvas.transform, () => { c.ShowFinishCustomizationPrompt(); prompt.SetActive(true); }).gameObject);
         c.playerNameBigText = Build.Label("Player Name Big", canvas.transform);
         c.playerNameBigText.gameObject.SetActive(false);
-        ShareEffect(canvas.transform, c);
+        Achievements.Creation(c);
 
         // The intro: the message shrinks, the backdrop fades, then the creation screen.
         GameObject intro = Build.Obj("Intro", canvas.transform);
@@ -136,41 +134,6 @@ public static class Customization
         GameObject message = Build.Label("Create Your Character", intro.transform, "Create your character!").gameObject;
         start.createYourCharacterMessageAnim = Build.Animator(message, "Big", "Shrink");
         start.createYourCharacterMessageAnim.AddTransition("Big", "Shrink", "Shrink");
-    }
-
-    /// <summary>The moments worth sharing; creating the character is the first.</summary>
-    public static AchievementSystem Achievements()
-    {
-        AchievementSystem achievements = Build.Add<AchievementSystem>("Achievement System");
-        achievements.achievements = new[] { new ShareMoment { name = "You created your character!", gpgsId = "achievement_character_created" } };
-        achievements.achievementsDone = new bool[achievements.achievements.Length];
-        achievements.momentsToShareQueue = new bool[achievements.achievements.Length];
-        return achievements;
-    }
-
-    /// <summary>
-    /// The shared moment over the paused game: a flash, the moment's name (its clip plays the shutter, takes the
-    /// picture and opens the share dialog), and the dialog whose buttons go on to the player's house.
-    /// </summary>
-    static void ShareEffect(Transform canvas, CharacterCustomizationController c)
-    {
-        AchievementEffect effect = Build.Add<AchievementEffect>("Achievement Effect", canvas);
-        effect.cameraShutterClip = Build.Clip("Camera Shutter", 0.5f);
-        effect.flashEffect = Build.Inactive(Build.Obj("Flash", effect.transform));
-        effect.flashEffect.AddComponent<DeactivateGameObject>();
-        Animator flash = effect.flashEffect.AddComponent<Animator>();
-        flash.updateMode = AnimatorUpdateMode.UnscaledTime;
-        flash.AddState("Flash", 0.5f, Build.Event(0.5f, "DisableGameObject")).loop = false;
-        effect.achievementText = Build.Label("Achievement Text", effect.transform);
-        GameObject text = Build.Inactive(effect.achievementText.gameObject);
-        AchievementTextScript script = text.AddComponent<AchievementTextScript>();
-        script.achievementAudioClip = Build.Clip("Achievement", 1f);
-        Animator anim = text.AddComponent<Animator>();
-        anim.updateMode = AnimatorUpdateMode.UnscaledTime;
-        anim.AddState("Show", 2f, Build.Event(0.2f, "PlayAudioClip"), Build.Event(1f, "CaptureScreenshot"), Build.Event(1.5f, "ShowShareDialog")).loop = false;
-        script.shareDialog = Build.Inactive(Build.Obj("Share Dialog", effect.transform));
-        Build.Button("Share", script.shareDialog.transform, () => { effect.ConfirmShare(); c.LoadPlayerHouseLevel(); script.shareDialog.SetActive(false); });
-        Build.Button("Not Now", script.shareDialog.transform, () => { effect.CancelShare(); c.LoadPlayerHouseLevel(); script.shareDialog.SetActive(false); });
     }
 
     static Animator ShowAnimator(GameObject go)

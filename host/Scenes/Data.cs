@@ -7,6 +7,10 @@ public static class Data
     {
         Items(db);
         Plants(db);
+        Farming.Items(db);
+        Buildings.Data(db);
+        Villagers.Data(db);
+        Animals.Data(db);
     }
 
     /// <summary>One ItemData per ItemIndex value, in its order (the index is the place in the list).</summary>

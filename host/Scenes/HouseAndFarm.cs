@@ -10,7 +10,7 @@ public static class HouseAndFarm
         DropPoint("From Farm", new Vector3(0, 0, 4), 180);
         Portal back = Door("Back Door", new Vector3(6, 0, 0), "01_PlayerFarm", "Back Yard");
         back.openOptions = OpenOptions.ByLabel;
-        back.portalLinkedToLabel = 0;
+        back.portalLinkedToLabel = 1;
         back.lockedMessage = "The back door is locked. Its key must be somewhere in the house.";
 
         ClockScript clock = Build.Add<ClockScript>("Wall Clock");

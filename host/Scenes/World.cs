@@ -26,8 +26,8 @@ public static class World
         MainCamera();
         Canvas();
         GameController();
-        Build.Add<FurnishSystem>("Furnish System");
-        Build.Add<AchievementSystem>("Achievement System");
+        Buildings.FurnishCursor();
+        Achievements.Scene();
     }
 
     /// <summary>The player with the managers that the character's components switch with it (CharacterCustomization).</summary>
@@ -63,15 +63,19 @@ public static class World
         Bag(inventory);
         player.AddComponent<Persistence>();
         player.AddComponent<StorageManager>();
-        player.AddComponent<LabelManager>().labels = new[] { new Label { name = "Back Door Key" } };
+        player.AddComponent<LabelManager>().labels = new[] { new Label { name = "None" }, new Label { name = "Back Door Key" }, new Label { name = "Mayor's Gift" } };
         player.AddComponent<BuildingManager>();
         player.AddComponent<RelationshipManager>();
         AnimalManager animals = player.AddComponent<AnimalManager>();
         animals.horse = new Animal(AnimalType.HORSE, "", "");
         animals.dog = new Animal(AnimalType.DOG, "", "");
         animals.cat = new Animal(AnimalType.CAT, "", "");
+        Animals.Player(animals);
         Character.AddModel(player);
         Character.FillBodyPieces(player.AddComponent<BodyPieceDb>());
+        Villagers.Player(player);
+        Farming.Player(player);
+        Mine.Player(player);
         return player;
     }
 
@@ -163,6 +167,7 @@ public static class World
         environment.windsClip = Build.Clip("Winds", 4f);
         environment.lightning = Build.Inactive(Build.Obj("Lightning", go.transform));
         environment.lightningSounds = new[] { Build.Clip("Thunder Double", 3f), Build.Clip("Thunder", 3f) };
+        Farming.Field(environment);
         return environment;
     }
 
@@ -242,26 +247,16 @@ public static class World
         ui.fadeInOut = Fade("Fade", t, Color.black);
         ui.whiteFadeInOut = Fade("White Fade", t, Color.white);
         ui.animalNamePrompt = Build.Inactive(Build.Obj("Animal Name Prompt", t));
-        ui.animalInputField = Build.Add<InputField>("Animal Name Field", ui.animalNamePrompt.transform);
+        ui.animalInputField = Build.Add<InputField>("Name", ui.animalNamePrompt.transform);
         ui.animalNameText = Build.Label("Animal Name", t);
         ui.animalNameText.gameObject.SetActive(false);
         ui.animalAdoptionPrompt = Build.Inactive(Build.Obj("Animal Adoption Prompt", t));
-        ui.doubleInventory = Build.Add<DoubleInventoryWindow>("Double Inventory Window", t);
-        ui.doubleInventory.gameObject.SetActive(false);
-        ui.adOfferWall = Build.Inactive(Build.Obj("Ad Offer Wall", t));
-        ui.offerTimeLeft = ui.adOfferWall.AddComponent<OfferTimeLeft>();
-        ui.addMoney = Money("Add Money", t);
-        ui.changeMoney = Money("Change Money", t);
+        Animals.Ui(ui, t);
+        Shops.Hud(ui, t);
+        Achievements.Canvas(ui, t);
         ui.flashEffect = Build.Inactive(Build.Obj("Flash Effect", t));
         ui.achievementText = Build.Label("Achievement Text", t);
         return ui;
-    }
-
-    static AddMoneyScript Money(string name, Transform parent)
-    {
-        AddMoneyScript money = Build.Add<AddMoneyScript>(name, parent);
-        money.addMoneyText = Build.Label(name + " Text", money.transform);
-        return money;
     }
 
     static FadeInOut Fade(string name, Transform parent, Color color)
@@ -299,7 +294,8 @@ public static class World
         ui.staminaBarScript.staminaBarImage.type = Image.Type.Filled;
         ui.staminaBarScript.staminaGradient = Colors(Color.red, Color.green);
         ui.activeItem = Build.Add<Image>("Active Item", hud.transform);
-        ui.furnishUI = Build.Inactive(Build.Obj("Furnish UI", hud.transform));
+        ui.furnishUI = Buildings.FurnishUI(hud.transform);
+        Villagers.Hud(ui, hud.transform);
         return hud;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Everyplay video-recording service: supported, ready at once, keeps the recording state; records nothing.
+// Stand-in for the Everyplay video-recording service: supported, ready at once, keeps the recording state; records nothing, its sharing dialog only says that it opens.
 public class Everyplay
 {
     public delegate void ReadyForRecordingDelegate(bool enabled);
@@ -64,8 +64,9 @@ public class Everyplay
         paused = false;
     }
 
-    /// <summary>The sharing dialog does nothing here.</summary>
+    /// <summary>The sharing dialog only says that it opens.</summary>
     public static void ShowSharingModal()
     {
+        System.Console.WriteLine("Everyplay: sharing dialog");
     }
 }

@@ -124,7 +124,7 @@ public class WorldTests
         Assert.Contains("text Message Text: The back door is locked.", s.Run("wait 0.5\naxis Horizontal 1 1.4\nshow"));
         Assert.DoesNotContain("Message Text", s.Run("wait 2.5\nshow"));
         Assert.Equal("01_PlayerHouse", Application.loadedLevelName);
-        LabelManager.TriggerLabel(0);
+        LabelManager.TriggerLabel(1);
         s.Run("axis Horizontal -1 1\naxis Horizontal 1 1.5\nwait 3");
         Assert.Equal(GameObject.Find("Back Yard").transform.position, PlayerAt());
     }

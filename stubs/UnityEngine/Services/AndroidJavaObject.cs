@@ -1,4 +1,4 @@
-// Stand-in for the engine's Android bridge (AndroidJavaClass / AndroidJavaObject): calls are accepted and do nothing.
+// Stand-in for the engine's Android bridge (AndroidJavaClass / AndroidJavaObject): calls are accepted and printed, and do nothing else.
 using System;
 
 namespace UnityEngine
@@ -14,19 +14,23 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
+            Print(methodName, args);
         }
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
+            Print(methodName, args);
             return Nothing<ReturnType>(methodName);
         }
 
         public void CallStatic(string methodName, params object[] args)
         {
+            Print(methodName, args);
         }
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
+            Print(methodName, args);
             return Nothing<ReturnType>(methodName);
         }
 
@@ -50,6 +54,17 @@ namespace UnityEngine
 
         public void Dispose()
         {
+        }
+
+        // What the device would act on (the file handed to an intent, the activity started), as OpenURL prints its address.
+        void Print(string method, object[] args)
+        {
+            System.Console.WriteLine("Android: " + className + "." + method + "(" + string.Join(", ", args) + ")");
+        }
+
+        public override string ToString()
+        {
+            return className;
         }
 
         // A Java object result is a new, equally inert object; anything else is the type's default.
