@@ -168,6 +168,7 @@ public class Commands
         if (player) output.WriteLine("player: " + player.transform.position);
         var things = UnityEngine.Object.FindObjectsOfType<Decoration>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<PickupItem>()).Concat(UnityEngine.Object.FindObjectsOfType<Transportation>());
         foreach (Component thing in things.Where(c => c.GetComponent<Collider>() && c.GetComponent<Collider>().enabled)) output.WriteLine("object " + thing.name + ": " + thing.transform.position);
+        foreach (Soil soil in UnityEngine.Object.FindObjectsOfType<Soil>().Where(t => t.GetComponent<Collider>().enabled && (t.isPlowed || t.plantObject))) output.WriteLine("soil " + soil.name + ": " + soil.GetComponent<MeshFilter>().mesh.name + (soil.plantObject ? ", " + soil.plantObject.name.Replace("(Clone)", "") : ""));
         foreach (AnimalController a in UnityEngine.Object.FindObjectsOfType<AnimalController>()) output.WriteLine("animal " + a.name.Replace("(Clone)", "") + " " + a.animal?.animalName + ": " + a.transform.position);
         foreach (ActorController villager in UnityEngine.Object.FindObjectsOfType<ActorController>()) output.WriteLine("villager " + villager.npcName + ": " + villager.transform.position);
         var playing = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name);

@@ -44,8 +44,7 @@ public class AnimalManager : MonoBehaviour {
 
 	public List<GameObject> spawnPoints;
 	/// <summary>
-	/// Index of the next free spawn point; it is never reset here, so it keeps growing across scene
-	/// loads.
+	/// Index of the next free spawn point of the loaded scene.
 	/// </summary>
 	public int spawnPointsUsed;
 
@@ -98,6 +97,7 @@ public class AnimalManager : MonoBehaviour {
 
 		// Sorting by name gives a stable order, so spawn point 0 is always the same one.
 		spawnPoints = spawnPoints.OrderBy (a => a.name).ToList ();
+		spawnPointsUsed = 0;
 	}
 
 	public void SpawnAllAnimals(){

@@ -73,8 +73,6 @@ public class MineEnvironment : MonoBehaviour {
 			Decoration.chancesOfOre[3] = 1.0f;
 		if (veinsExhaustedAmount > 35)
 			Decoration.chancesOfOre[4] = 1.0f;
-		if (veinsExhaustedAmount > 45)
-			Decoration.chancesOfOre[5] = 1.0f;
 	}
 
 	public virtual void Main () {

@@ -583,6 +583,8 @@ public class UIController : MonoBehaviour {
 			yield return null;
 		}
 		ReturnFromAnimalNamePrompt();
+		isBuyingAnimal = false;
+		waitingAnimalName = false;
 	}
 
 	/// <summary>

@@ -41,7 +41,7 @@ public static class Animals
         CharacterController body = go.AddComponent<CharacterController>();
         body.center = new Vector3(0, 0.5f, 0);
         body.height = 1;
-        body.radius = 0.4f;
+        body.radius = 0.3f;
         go.AddComponent<AudioSource>();
         Build.Animator(Build.Obj(name + " Model", go.transform), "Idle");
         AnimalController controller = go.AddComponent<AnimalController>();
@@ -123,7 +123,7 @@ public static class Animals
         WildAnimal wild = cat.AddComponent<WildAnimal>();
         wild.animalType = AnimalType.CAT;
         wild.adoptionText = "The cat purrs and rubs against your legs. It seems to want a home.";
-        wild.adoptionCriteria.minimumAffection = 0.3f;
+        wild.adoptionCriteria.minimumAffection = 0.1f;
         cat.GetComponent<AnimalController>().wildAnimal = wild;
     }
 
@@ -158,30 +158,34 @@ public static class Animals
         return store;
     }
 
-    /// <summary>05_ChickenCoop: five nests (spawn points) and five feed slots, the door back to the farm.</summary>
+    /// <summary>
+    /// 05_ChickenCoop (and the big coop): ten nests (spawn points) and ten feed slots, as many as AnimalManager keeps
+    /// for the biggest coop; the door back to the farm.
+    /// </summary>
     public static void ChickenCoop()
     {
-        Inside("Chicken Coop", "Nest", 5);
-        for (int i = 0; i < 5; i++) Slot("Feed Slot " + i, DecoType.FEED_SLOT, i, -5 + 2 * i);
+        Inside("Chicken Coop", "Nest", 10);
+        for (int i = 0; i < 10; i++) Slot("Feed Slot " + i, DecoType.FEED_SLOT, i);
     }
 
-    /// <summary>07_Barn: four stalls and four fodder troughs (fodder tossed into one falls in: FodderSlot).</summary>
+    /// <summary>07_Barn (and the big barn): eight stalls and eight fodder troughs (fodder tossed into one falls in).</summary>
     public static void Barn()
     {
-        Inside("Barn", "Stall", 4);
-        for (int i = 0; i < 4; i++) Trough(Slot("Fodder Slot " + i, DecoType.FODDER_SLOT, i, -5 + 2 * i));
+        Inside("Barn", "Stall", 8);
+        for (int i = 0; i < 8; i++) Trough(Slot("Fodder Slot " + i, DecoType.FODDER_SLOT, i));
     }
 
     /// <summary>09_Stable: the horse's place and its feed and water slot.</summary>
     public static void Stable()
     {
         Inside("Stable", "Stable Spot", 1);
-        Trough(Slot("Horse Feed and Water Slot", DecoType.FODDER_SLOT, 0, -5)).buildingFamily = BuildingFamily.STABLE;
+        Trough(Slot("Horse Feed and Water Slot", DecoType.FODDER_SLOT, 0)).buildingFamily = BuildingFamily.STABLE;
     }
 
     /// <summary>
     /// An animal building from the inside: the door back to the farm's drop point for it, the drop point from the farm,
-    /// the spawn points (tagged "Animal Spawn Point") in a row ahead of the door, the first in the middle.
+    /// the spawn points (tagged "Animal Spawn Point", taken in the order of their names) in rows of five ahead of the
+    /// door, the first in the middle.
     /// </summary>
     static void Inside(string building, string spot, int spots)
     {
@@ -190,15 +194,16 @@ public static class Animals
         HouseAndFarm.DropPoint("From Farm", new Vector3(0, 0, -5), 0);
         for (int i = 0; i < spots; i++)
         {
-            float x = (i + 1) / 2 * (i % 2 == 0 ? 2 : -2);
-            Build.Obj(spot + " " + (i + 1), null, x, 0, 0).tag = "Animal Spawn Point";
+            int k = i % 5;
+            float x = (k + 1) / 2 * (k % 2 == 0 ? 2 : -2);
+            Build.Obj(spot + " " + (i + 1).ToString("00"), null, x, 0, 2 * (i / 5)).tag = "Animal Spawn Point";
         }
     }
 
-    /// <summary>A feed or fodder slot along the east wall: a decoration with its food model, shown when full.</summary>
-    static Decoration Slot(string name, DecoType type, int index, float z)
+    /// <summary>A feed or fodder slot, five along the east wall, then five along the west one: a decoration with its food model, shown when full.</summary>
+    static Decoration Slot(string name, DecoType type, int index)
     {
-        GameObject go = Build.Obj(name, null, 5, 0, z);
+        GameObject go = Build.Obj(name, null, index < 5 ? 5 : -5, 0, -5 + 2 * (index % 5));
         go.tag = Tags.deco;
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = new Vector3(1, 1, 1.5f);

@@ -27,9 +27,9 @@ public static class Buildings
         Piece(db, "Lamp", 60, 30, 1, 1);
         for (int i = 0; i < 5; i++) db.editableBuildings.Add(new BuildingData { index = i, paintings = new Texture2D[0] });
         Building(db, "Barn", "Barn", 300, "07_Barn", 4, new Vector3(-12, 0, -2));
-        Building(db, "Big Barn", "Barn", 600, "08_BigBarn", 8, new Vector3(-12, 0, -2));
+        Building(db, "Big Barn", "Barn", 600, "08_Barn2", 8, new Vector3(-12, 0, -2));
         Building(db, "Chicken Coop", "Chicken Coop", 150, "05_ChickenCoop", 5, new Vector3(-12, 0, -12));
-        Building(db, "Big Chicken Coop", "Chicken Coop", 250, "06_BigChickenCoop", 10, new Vector3(-12, 0, -12));
+        Building(db, "Big Chicken Coop", "Chicken Coop", 250, "06_ChickenCoop2", 10, new Vector3(-12, 0, -12));
     }
 
     /// <summary>A piece of furniture: its prefab is tagged Furniture, its trigger box is its footprint (x by z cells).</summary>

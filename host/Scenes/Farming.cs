@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Farming
 {
-    public const string FarmScene = "01_PlayerFarm";
+    const string FarmScene = "01_PlayerFarm";
     public const string WaterTag = "Water";
 
     /// <summary>
@@ -15,12 +15,12 @@ public static class Farming
     {
         player.GetComponent<PlayerAction>().playerActions.AddRange(new[]
         {
-            Front("Pet", ItemIndex.NONE, Tags.animal),
-            Front("Door", ItemIndex.NONE, Tags.portal), Front("Shop", ItemIndex.NONE, Tags.store),
-            Front("Chest", ItemIndex.NONE, Tags.storage), Front("Grab", ItemIndex.NONE, Tags.pickup),
-            Front("Harvest", ItemIndex.NONE, Tags.crop), Front("Refill", ItemIndex.WATERING_CAN, WaterTag),
-            Front("Fish", ItemIndex.FISHING_ROD, WaterTag), Front("Pickaxe", ItemIndex.PICKAXE, Tags.deco),
-            Front("Hammer", ItemIndex.HAMMER, Tags.deco), Front("Feed", ItemIndex.CHICKEN_FEED, Tags.deco),
+            Front("Pet", ItemIndex.NONE, Tags.animal), Front("Door", ItemIndex.NONE, Tags.portal),
+            Front("Shop", ItemIndex.NONE, Tags.store), Front("Chest", ItemIndex.NONE, Tags.storage),
+            Front("Grab", ItemIndex.NONE, Tags.pickup), Front("Harvest", ItemIndex.NONE, Tags.crop),
+            Front("Refill", ItemIndex.WATERING_CAN, WaterTag), Front("Fish", ItemIndex.FISHING_ROD, WaterTag),
+            Front("Pickaxe", ItemIndex.PICKAXE, Tags.deco), Front("Hammer", ItemIndex.HAMMER, Tags.deco),
+            Front("Feed", ItemIndex.CHICKEN_FEED, Tags.deco),
             OnSoil("Hoe", ItemIndex.HOE), OnSoil("Water", ItemIndex.WATERING_CAN), OnSoil("Sickle", ItemIndex.SICKLE),
             OnSoil("Hammer", ItemIndex.HAMMER), OnSoil("Sow", ItemIndex.TURNIP_SEEDS), OnSoil("Sow", ItemIndex.TOMATO_SEEDS),
             OnSoil("Sow", ItemIndex.PUMPKIN_SEEDS)
@@ -75,8 +75,9 @@ public static class Farming
 
     /// <summary>
     /// The soil field of 01_PlayerFarm, built with the environment that lives across scenes (EnvironmentController
-    /// finds its tiles on Awake, whichever scene comes first); its tiles hide in the other scenes (Persistence), their
-    /// plants too (Soil.soilIsOnLevel). Also the wild grass and diseased plant that days bring to the field.
+    /// finds its tiles on Awake, whichever scene comes first), with a hammer and some wool lying by it (taken, they stay
+    /// taken); all hide in the other scenes (Persistence), the plants too (Soil.soilIsOnLevel). Also the wild grass
+    /// and diseased plant that days bring to the field.
     /// </summary>
     public static void Field(EnvironmentController environment)
     {
@@ -85,10 +86,7 @@ public static class Farming
         environment.wildGrass = EngineLoop.Prefab(grass);
         environment.diseasedPlant = Data.Prefab("Diseased Plant");
         bool shown = Application.loadedLevelName == FarmScene;
-        GameObject field = Build.Obj("Farm Soils", environment.transform);
-        Persistence persistence = field.AddComponent<Persistence>();
-        persistence.levelName = FarmScene;
-        persistence.hideObject = true;
+        GameObject field = OnFarmOnly(Build.Obj("Farm Soils", environment.transform));
         for (int z = 0; z < 3; z++)
         {
             for (int x = 0; x < 3; x++)
@@ -96,19 +94,36 @@ public static class Farming
                 GameObject tile = Build.Obj("Soil " + (z * 3 + x + 1), field.transform, x - 1, 0, -6 - z);
                 tile.tag = Tags.soil;
                 tile.AddComponent<MeshFilter>();
-                tile.AddComponent<MeshRenderer>().enabled = shown;
+                tile.AddComponent<MeshRenderer>();
                 BoxCollider box = tile.AddComponent<BoxCollider>();
                 box.center = new Vector3(0, -0.05f, 0);
                 box.size = new Vector3(1, 0.1f, 1);
-                box.enabled = shown;
+                Shown(tile, shown);
                 tile.AddComponent<Soil>().soilIsOnLevel = FarmScene;
             }
         }
+        Shown(OnFarmOnly(Pickup(Build.Obj("Lost Hammer", environment.transform, 3, 0, -7), ItemIndex.HAMMER)), shown);
+        Shown(OnFarmOnly(Pickup(Build.Obj("Stray Wool", environment.transform, 3, 0, -9), ItemIndex.WOOL)), shown);
     }
 
-    /// <summary>Carried items can lie in the world and be tossed; a ripe plant can be harvested.</summary>
+    /// <summary>Kept across scenes (with the environment), its renderers and colliders off outside the farm.</summary>
+    static GameObject OnFarmOnly(GameObject go)
+    {
+        Persistence persistence = go.AddComponent<Persistence>();
+        persistence.levelName = FarmScene;
+        persistence.hideObject = true;
+        return go;
+    }
+
+    static void Shown(GameObject thing, bool shown)
+    {
+        thing.GetComponent<Renderer>().enabled = thing.GetComponent<Collider>().enabled = shown;
+    }
+
+    /// <summary>The empty hand shows as a hand; carried items can lie in the world and be tossed; a ripe plant can be harvested.</summary>
     public static void Items(Database db)
     {
+        db.items[(int)ItemIndex.NONE].icon = new Sprite("Hand");
         foreach (ItemData item in db.items)
         {
             if (item.CarryItem()) Pickup(item.prefab, item.index);
@@ -137,14 +152,12 @@ public static class Farming
         return go;
     }
 
-    /// <summary>01_PlayerFarm: the pond (refills the watering can; issue 10 adds its fish) and a hammer and a stone lying by the field.</summary>
+    /// <summary>01_PlayerFarm: the pond, where the watering can refills (Mine adds its fish).</summary>
     public static void Farm()
     {
         GameObject pond = HouseAndFarm.Model("Pond", new Vector3(-4, 0, -9)).gameObject;
         pond.tag = WaterTag;
         pond.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
         pond.AddComponent<Water>().thingsHere = new ThingsHere[0];
-        Pickup(new GameObject("Hammer"), ItemIndex.HAMMER).transform.position = new Vector3(3, 0, -7);
-        Pickup(new GameObject("Copper Ore"), ItemIndex.COPPER_ORE).transform.position = new Vector3(3, 0, -9);
     }
 }

@@ -24,6 +24,7 @@ public static class Mine
     {
         GameObject.Find("Pond").GetComponent<Water>().thingsHere = Catch(6, 3, 1);
         Lying(ItemIndex.FISHING_ROD, new Vector3(-2, 0, -11));
+        // The ground's top is the model's, under the soil tiles' tops, so that the aim at the soil still finds them.
         Solid("Farm Ground", new Vector3(0, -0.6f, 0), new Vector3(60, 1, 60));
         Solid("Hill", new Vector3(0, 0.05f, -16), new Vector3(4, 0.2f, 3));
         Scooter(new Vector3(0, 0, -12));
@@ -162,7 +163,7 @@ public static class Mine
     /// The scooter: its controller (off until ridden) drives the model with the seat, spins the tires and raises dust by
     /// the ground's step type; its body meets the portals' triggers, whose Transportation takes the rider through.
     /// </summary>
-    static Transportation Scooter(Vector3 at)
+    static void Scooter(Vector3 at)
     {
         GameObject go = Solid("Scooter (transportation)", at, Vector3.one);
         go.tag = Tags.interactive;
@@ -200,7 +201,6 @@ public static class Mine
         });
         Transportation transportation = go.AddComponent<Transportation>();
         transportation.seat = Build.Obj("Seat", model, 0, 0.3f, -0.1f).transform;
-        transportation.getOffPoint = Build.Obj("Get Off Point", model, 1.2f, -0.35f, 0).transform;
-        return transportation;
+        transportation.getOffPoint = Build.Obj("Get Off Point", model, 1.2f, -0.25f, 0).transform;
     }
 }

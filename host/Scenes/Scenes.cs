@@ -21,7 +21,7 @@ public static class Scenes
         EngineLoop.RegisterScene("07_Barn", Animals.Barn);
         EngineLoop.RegisterScene("09_Stable", Animals.Stable);
         EngineLoop.RegisterScene("07_Waterfall", Mine.Waterfall);
-        EngineLoop.RegisterScene("06_BigChickenCoop", Animals.ChickenCoop);
-        EngineLoop.RegisterScene("08_BigBarn", Animals.Barn);
+        EngineLoop.RegisterScene("06_ChickenCoop2", Animals.ChickenCoop);
+        EngineLoop.RegisterScene("08_Barn2", Animals.Barn);
     }
 }

@@ -64,13 +64,13 @@ public class BuildingTests
         s.Run("click Big Chicken Coop\nclick Buy\nwait 0.2\nclick Close");
         Assert.Equal(250, PlayerInventory.single.money);
         Assert.Equal(8, BuildingManager.single.playerBuildings.Single().index);
-        Assert.Equal("06_BigChickenCoop", hen.house);
-        Assert.Equal("06_BigChickenCoop", hen.location);
+        Assert.Equal("06_ChickenCoop2", hen.house);
+        Assert.Equal("06_ChickenCoop2", hen.location);
         s.Run("axis Horizontal -1 1.8\naxis Vertical -1 1\nwait 3");
         Assert.Null(GameObject.Find("Chicken Coop(Clone)"));
         Assert.Equal(new Vector3(-12, 0, -14), At("Big Chicken Coop(Clone)"));
         s.Run("axis Vertical 1 1.6\naxis Horizontal -1 3\nwait 3");
-        Assert.Equal("06_BigChickenCoop", Application.loadedLevelName);
+        Assert.Equal("06_ChickenCoop2", Application.loadedLevelName);
         Assert.Equal("Hen", Object.FindObjectOfType<AnimalController>().animal.animalName);
     }
 

@@ -28,16 +28,21 @@ public class MineTests
         return PlayerInventory.single.items.Where(i => indexes.Contains(i.index)).Sum(i => i.count);
     }
 
-    /// <summary>The vein nearest the entrance (nothing stands between it and a player south of it).</summary>
     static Decoration FirstVein()
     {
         return Object.FindObjectsOfType<Decoration>().Where(d => d.decoType == DecoType.ORE_VEIN).OrderBy(d => d.transform.position.z).First();
     }
 
+    /// <summary>A vein with the others moved off: none stands in the way or where its ore falls (on a random side).</summary>
+    static Decoration LoneVein()
+    {
+        Decoration vein = FirstVein();
+        foreach (Decoration other in Object.FindObjectsOfType<Decoration>().Where(d => d != vein)) other.transform.position += Vector3.right * 100;
+        return vein;
+    }
+
     static Session Mine()
     {
-        MineEnvironment.veinsExhaustedAmount = 0;
-        Decoration.chancesOfOre = new float[] { 0, 1, 0, 0, 0, 0 };
         var s = new Session("04_Mine");
         s.Run("wait 0.5");
         return s;
@@ -56,9 +61,7 @@ public class MineTests
         Assert.InRange(seen.Split('\n').Count(l => l.StartsWith("object Ore Vein")), 5, 8);
         Assert.Equal(1, InBag(ItemIndex.PICKAXE));
         s.Run("axis Mouse ScrollWheel -1 0.1\nwait 0.5");
-        Decoration vein = FirstVein();
-        // Its ore falls on a random side; no other vein stands there.
-        foreach (Decoration other in Object.FindObjectsOfType<Decoration>().Where(d => d != vein)) other.transform.position += Vector3.right * 100;
+        Decoration vein = LoneVein();
         StandBefore(vein, new Vector3(0, 0, -1.5f));
         for (int i = 0; i < 8 && !vein.exhausted; i++) s.Run("key Fire1 0.1\nwait 1.2");
         Assert.True(vein.exhausted);
@@ -79,11 +82,11 @@ public class MineTests
         Decoration.mineEnv.VeinsExhausted(1);
         Assert.Equal(new float[] { 0, 1, 1, 0, 0, 0 }, Decoration.chancesOfOre);
         Decoration.mineEnv.VeinsExhausted(30);
-        Assert.Equal(new float[] { 0, 1, 1, 1, 1, 1 }, Decoration.chancesOfOre);
+        Assert.Equal(new float[] { 0, 1, 1, 1, 1, 0 }, Decoration.chancesOfOre);
         NextDrawBetween(0.99f, 1);
         FirstVein().SetOre();
-        Assert.Equal(OreType.DIAMOND, FirstVein().oreType);
-        Assert.InRange(FirstVein().hitsToReleaseOre, 40, 49);
+        Assert.Equal(OreType.GOLD, FirstVein().oreType);
+        Assert.InRange(FirstVein().hitsToReleaseOre, 16, 18);
     }
 
     [Fact]
@@ -91,7 +94,7 @@ public class MineTests
     {
         var s = Mine();
         Hold(s, ItemIndex.PICKAXE);
-        Decoration vein = FirstVein();
+        Decoration vein = LoneVein();
         vein.oreType = OreType.DIAMOND;
         vein.hitsToReleaseOre = 0;
         StandBefore(vein, new Vector3(0, 0, -1.5f));
@@ -134,7 +137,6 @@ public class MineTests
     [Fact]
     public void MushroomAppearsAtMostOnceADayALevelAndIsPickedUp()
     {
-        MushroomSpawner.ResetLevelsSpawnedToday();
         var s = new Session("07_Waterfall");
         s.Run("wait 4\nclick Not Now\nwait 0.5");
         MushroomSpawner spawner = Object.FindObjectOfType<MushroomSpawner>();

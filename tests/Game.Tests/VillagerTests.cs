@@ -25,18 +25,13 @@ public class VillagerTests
         return s;
     }
 
-    static ActorController Tom()
-    {
-        return Object.FindObjectOfType<ActorController>();
-    }
-
     [Fact]
     public void VillagerComesInItsHoursAndWalksItsWay()
     {
         var s = new Session("03_Town");
         Assert.DoesNotContain("villager", s.Run("wait 0.5\nshow"));
         Assert.Contains("villager Tom: ", s.Run("slide Time Slider 600\n" + BackToTown + "\nshow"));
-        Vector3 walking = Tom().transform.position;
+        Vector3 walking = Object.FindObjectOfType<ActorController>().transform.position;
         Assert.True(walking.x > 1 && walking.x < 11 && walking.z > 0 && walking.z < 4, "on the way to its first point");
         Assert.Contains("villager Tom: (0.2, 0.0, 1.7)", s.Run("wait 6\nshow"));
         Assert.Contains("villager Tom: (0.2, 0.0, 1.7)", s.Run("wait 5\nshow"));
