@@ -134,28 +134,15 @@ public static class Animals
     /// </summary>
     public static void Town()
     {
-        Store store = Counter("Animal Store", StoreType.ANIMALS, -6);
+        Store store = Buildings.Counter("Animal Store", StoreType.ANIMALS, new Vector3(-4, 0, -6));
         for (int i = 0; i < Species.Length; i++)
         {
             store.animalsToSell.Add(new BuyableAnimal(i, 0) { animalPrice = Prices[i] });
             Build.Obj("Camera Face " + Species[i] + " Transform", null, -6, 2, -8 + 2 * i).transform.rotation = Quaternion.Euler(20, 270, 0);
         }
-        Store feed = Counter("Feed Counter", StoreType.ITEMS, -3);
+        Store feed = Buildings.Counter("Feed Counter", StoreType.ITEMS, new Vector3(-4, 0, -3));
         feed.itemsToSell.Add(new Item(ItemIndex.CHICKEN_FEED, 1));
         feed.itemsToSell.Add(new Item(ItemIndex.FODDER, 1));
-    }
-
-    static Store Counter(string name, StoreType type, float z)
-    {
-        GameObject counter = Build.Obj(name, null, -4, 0, z);
-        counter.tag = Tags.store;
-        BoxCollider box = counter.AddComponent<BoxCollider>();
-        box.size = new Vector3(1, 2, 2);
-        box.center = new Vector3(0, 1, 0);
-        Store store = counter.AddComponent<Store>();
-        store.storeName = name;
-        store.storeType = type;
-        return store;
     }
 
     /// <summary>

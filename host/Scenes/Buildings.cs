@@ -150,10 +150,11 @@ public static class Buildings
         for (int i = 1; i < filled.editableFurnitures.Count; i++) furniture.furnituresToSell.Add(new FurnitureObject(i, 1));
     }
 
-    static Store Counter(string name, StoreType type, Vector3 at)
+    /// <summary>A shop counter: a solid box tagged Store that the player faces to shop.</summary>
+    public static Store Counter(string name, StoreType type, Vector3 at)
     {
         GameObject counter = Build.Obj(name, null, at.x, at.y, at.z);
-        counter.tag = "Store";
+        counter.tag = Tags.store;
         BoxCollider box = counter.AddComponent<BoxCollider>();
         box.size = new Vector3(1, 2, 2);
         box.center = new Vector3(0, 1, 0);
