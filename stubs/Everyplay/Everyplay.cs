@@ -26,11 +26,6 @@ public class Everyplay
         return true;
     }
 
-    public static bool IsRecordingSupported()
-    {
-        return true;
-    }
-
     /// <summary>True while recording and not paused.</summary>
     public static bool IsRecording()
     {

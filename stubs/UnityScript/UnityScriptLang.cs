@@ -18,28 +18,6 @@ namespace UnityScript.Lang
             if (items != null) this.items.AddRange(items);
         }
 
-        public object this[int index]
-        {
-            get { return items[index]; }
-            set { items[index] = value; }
-        }
-
-        public int length
-        {
-            get { return items.Count; }
-        }
-
-        public void Add(object value)
-        {
-            items.Add(value);
-        }
-
-        public int Push(object value)
-        {
-            items.Add(value);
-            return items.Count;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return items.GetEnumerator();

@@ -17,6 +17,7 @@ public sealed class Session
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         host = new Commands(output);
+        UnityEngine.Random.InitState(7); // the same draws on every run of the tests
         host.Start(firstScene);
     }
 

@@ -19,18 +19,6 @@ namespace UnityEngine
         {
             get { return clip != null ? clip.length : 0f; }
         }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
-
-        public bool enabled
-        {
-            get { return playing; }
-            set { playing = value; }
-        }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -66,28 +54,12 @@ namespace UnityEngine
             }
         }
 
-        public int GetClipCount()
-        {
-            return states.Count;
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             if (clip == null) return;
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { clip = clip, name = newName });
             if (defaultClip == null) defaultClip = clip;
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            states.RemoveAll(s => s.name == clipName);
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = this[name];
-            return s != null && s.playing && isActiveAndEnabled;
         }
 
         public bool Play()
@@ -132,14 +104,6 @@ namespace UnityEngine
                 s.playing = false;
                 s.time = 0f;
             }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s == null) return;
-            s.playing = false;
-            s.time = 0f;
         }
 
         public IEnumerator GetEnumerator()

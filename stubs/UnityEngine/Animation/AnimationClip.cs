@@ -13,7 +13,6 @@ namespace UnityEngine
         public float floatParameter { get; set; }
         public int intParameter { get; set; }
         public Object objectReferenceParameter { get; set; }
-        public SendMessageOptions messageOptions { get; set; } = SendMessageOptions.DontRequireReceiver;
 
         /// <summary>
         /// Calls functionName on the object's scripts with the parameter that the receiving method takes
@@ -101,26 +100,6 @@ namespace UnityEngine
         public float length
         {
             get { return clipLength; }
-        }
-
-        public bool isLooping
-        {
-            get { return loop; }
-        }
-
-        public AnimationEvent[] events
-        {
-            get { return clipEvents.ToArray(); }
-            set
-            {
-                clipEvents.Clear();
-                if (value != null) clipEvents.AddRange(value);
-            }
-        }
-
-        public void AddEvent(AnimationEvent evt)
-        {
-            clipEvents.Add(evt);
         }
 
         internal List<AnimationEvent> EventList

@@ -19,7 +19,6 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 
         public int fullPathHash { get; internal set; }
         public int shortNameHash { get; internal set; }
-        public int nameHash { get { return fullPathHash; } }
         public int tagHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
@@ -43,30 +41,10 @@ namespace UnityEngine
             if (stateName == null || name == null) return false;
             return name == stateName || name == Animator.BaseLayer + stateName || Animator.BaseLayer + name == stateName;
         }
-
-        public bool IsTag(string tag)
-        {
-            return tagHash != 0 && tagHash == Animator.StringToHash(tag);
-        }
     }
 
     public struct AnimatorTransitionInfo
     {
-        public int fullPathHash { get; internal set; }
-        public int nameHash { get; internal set; }
-        public int userNameHash { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public bool anyState { get; internal set; }
-
-        public bool IsName(string name)
-        {
-            return false;
-        }
-
-        public bool IsUserName(string name)
-        {
-            return false;
-        }
     }
 
     public class Animator : Behaviour
@@ -117,7 +95,6 @@ namespace UnityEngine
         bool justEntered;
 
         public float speed = 1f;
-        public bool applyRootMotion;
         /// <summary>UnscaledTime: the states run on while timeScale is 0 (menus shown over a paused game).</summary>
         public AnimatorUpdateMode updateMode;
 
@@ -198,11 +175,6 @@ namespace UnityEngine
         }
 
 
-        public void SetInteger(string name, int value)
-        {
-            ints[name] = value;
-        }
-
 
         public int GetInteger(string name)
         {
@@ -217,43 +189,6 @@ namespace UnityEngine
         }
 
 
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
-        }
-
-
-        public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            State s = Find(stateName);
-            if (s == null)
-            {
-                Debug.LogWarning("Animator.Play: State could not be found: " + stateName);
-                return;
-            }
-            Enter(s);
-            stateTime = s.length * (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-        }
-
-        public void CrossFade(string stateName, float transitionDuration)
-        {
-            Play(stateName);
-        }
-
-        public void CrossFade(string stateName, float transitionDuration, int layer)
-        {
-            Play(stateName);
-        }
 
         public bool IsInTransition(int layerIndex)
         {
@@ -276,11 +211,6 @@ namespace UnityEngine
                 speedMultiplier = 1f,
                 loop = current.loop
             };
-        }
-
-        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex)
-        {
-            return new AnimatorTransitionInfo();
         }
 
         /// <summary>Advances the current state, calls its events, and takes the transitions whose conditions hold.</summary>

@@ -15,29 +15,10 @@ namespace UnityEngine
             get { return clipLength; }
         }
 
-        public int samples
-        {
-            get { return (int)(clipLength * frequency); }
-        }
-
-        public int channels { get; private set; } = 1;
-        public int frequency { get; private set; } = 44100;
-
         /// <summary>Host-facing: a silent clip standing for the named sound, lasting the given seconds.</summary>
         public static AudioClip Create(string name, float length)
         {
             return new AudioClip { name = name, clipLength = length };
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip
-            {
-                name = name,
-                channels = channels,
-                frequency = frequency,
-                clipLength = frequency > 0 ? (float)lengthSamples / frequency : 0f
-            };
         }
     }
 }

@@ -11,13 +11,11 @@ namespace UnityEngine
         bool paused;
         // Unscaled times (sound is not slowed by Time.timeScale) when the clip and the one-shots end.
         float clipEnd;
-        float pausedLeft;
         float oneShotEnd;
         bool awakeChecked;
 
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
 
@@ -65,20 +63,6 @@ namespace UnityEngine
             clipPlaying = false;
             paused = false;
             oneShotEnd = 0f;
-        }
-
-        public void Pause()
-        {
-            if (!clipPlaying || paused) return;
-            paused = true;
-            pausedLeft = clipEnd - Time.unscaledTime;
-        }
-
-        public void UnPause()
-        {
-            if (!paused) return;
-            paused = false;
-            clipEnd = Time.unscaledTime + pausedLeft;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -10,8 +10,6 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static string version = "1.0";
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         public static string persistentDataPath
         {
@@ -64,17 +62,9 @@ namespace UnityEngine
         const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==";
     }
 
-    public enum RuntimePlatform
-    {
-        LinuxPlayer,
-        Android,
-        IPhonePlayer
-    }
-
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
-        public static float dpi = 96;
     }
 }

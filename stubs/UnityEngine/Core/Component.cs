@@ -39,30 +39,16 @@ namespace UnityEngine
             set { owner.tag = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return owner.tag == tag;
-        }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return owner.GetComponentsInParent<T>(); }
 
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
 
         /// <summary>Called once a frame, after Update, for components on active objects (behaviours: when enabled).</summary>
         internal virtual void EngineFrame() { }
@@ -137,8 +123,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<KeyValuePair<float, string>> invokes = new List<KeyValuePair<float, string>>();
 
-        public bool useGUILayout = true;
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -158,11 +142,6 @@ namespace UnityEngine
             return Messages.Invoke(this, m, arg, withArg);
         }
 
-        internal bool HasMessage(string method)
-        {
-            return Messages.Find(GetType(), method, false) != null || Messages.Find(GetType(), method, true) != null;
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) return null;
@@ -177,36 +156,9 @@ namespace UnityEngine
             return StartCoroutine(routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Messages.Find(GetType(), methodName, value != null) ?? Messages.Find(GetType(), methodName, false);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            Coroutine c = StartCoroutine(routine);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToList())
-            {
-                if (c.root == routine) c.Stop();
-            }
         }
 
         public void StopCoroutine(string methodName)
@@ -220,26 +172,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines.ToList()) c.Stop();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName));
-        }
-
-        public void CancelInvoke()
-        {
-            invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            invokes.RemoveAll(i => i.Value == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invokes.Any(i => i.Value == methodName);
         }
 
         internal void RunInvokes()

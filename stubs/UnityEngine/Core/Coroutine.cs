@@ -22,18 +22,6 @@ namespace UnityEngine
     {
     }
 
-    public class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;

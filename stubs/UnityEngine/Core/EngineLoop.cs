@@ -21,11 +21,6 @@ namespace UnityEngine
             scenes.Add(new KeyValuePair<string, Action>(name, build));
         }
 
-        public static IEnumerable<string> SceneNames
-        {
-            get { return scenes.Select(s => s.Key); }
-        }
-
         /// <summary>Marks a host-built object as a prefab asset: out of the scene, never awoken, kept across loads.</summary>
         public static T Prefab<T>(T obj) where T : Object
         {

@@ -42,11 +42,6 @@ namespace UnityEngine
             get { return ownTransform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return selfActive; }
@@ -60,13 +55,6 @@ namespace UnityEngine
                 Transform p = ownTransform.parent;
                 return p == null || p.gameObject.activeInHierarchy;
             }
-        }
-
-        [Obsolete]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public void SetActive(bool value)
@@ -153,11 +141,6 @@ namespace UnityEngine
             return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.Where(c => !c.destroyed).OfType<T>().ToArray();
@@ -217,24 +200,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -250,13 +218,6 @@ namespace UnityEngine
             bool any = false;
             for (Transform t = ownTransform; t != null; t = t.parent) any |= t.gameObject.Deliver(methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (GameObject g in GetComponentsInChildren<Transform>().Select(t => t.gameObject)) any |= g.Deliver(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         internal bool Deliver(string methodName, object value)

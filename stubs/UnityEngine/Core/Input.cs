@@ -10,8 +10,6 @@ namespace UnityEngine
         static readonly HashSet<string> held = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static Vector3 mousePosition;
-
         /// <summary>Host: presses or releases a key or a button; GetKeyDown/GetButtonDown see it on the next frame only.</summary>
         public static void SetButton(string name, bool down)
         {
@@ -50,7 +48,6 @@ namespace UnityEngine
 
         public static bool GetKey(string name) { return held.Contains(name.ToLowerInvariant()); }
         public static bool GetKeyDown(string name) { return Down(name); }
-        public static bool GetKeyUp(string name) { return Up(name); }
         public static bool GetButton(string name) { return held.Contains(name.ToLowerInvariant()); }
         public static bool GetButtonDown(string name) { return Down(name); }
         public static bool GetButtonUp(string name) { return Up(name); }
@@ -58,12 +55,6 @@ namespace UnityEngine
         public static float GetAxis(string name)
         {
             return axes.TryGetValue(name, out float v) ? v : 0f;
-        }
-
-        public static float GetAxisRaw(string name)
-        {
-            float v = GetAxis(name);
-            return v > 0 ? 1 : v < 0 ? -1 : 0;
         }
     }
 }

@@ -125,19 +125,9 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static Object Instantiate(Object original)
@@ -145,24 +135,9 @@ namespace UnityEngine
             return Copy(original, null, null, null, false);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Copy(original, null, null, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Copy(original, null, null, parent, instantiateInWorldSpace);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Copy(original, position, rotation, null, true);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Copy(original, position, rotation, parent, true);
         }
 
         static Object Copy(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace)

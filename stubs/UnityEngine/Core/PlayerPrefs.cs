@@ -34,12 +34,9 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void SetFloat(string key, float value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static void SetString(string key, string value) { Values[key] = value; }
 
         public static float GetFloat(string key, float defaultValue = 0f)
         {
@@ -49,11 +46,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out string s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out string s) ? s : defaultValue;
         }
 
         public static void Save()

@@ -9,8 +9,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; internal set; }
         internal static float levelLoadTime;
 
@@ -22,12 +20,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime
         {
             get { return FrameLength; }
-        }
-
-        public static float fixedDeltaTime
-        {
-            get { return FrameLength; }
-            set { }
         }
 
         internal static void Advance()

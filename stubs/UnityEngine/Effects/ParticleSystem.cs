@@ -19,7 +19,6 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public Color startColor { get; set; } = Color.white;
         public bool enableEmission { get; set; } = true;
 
         public bool isPlaying
@@ -28,24 +27,6 @@ namespace UnityEngine
             {
                 Refresh();
                 return playing && !paused;
-            }
-        }
-
-        public bool isPaused
-        {
-            get
-            {
-                Refresh();
-                return paused;
-            }
-        }
-
-        public bool isStopped
-        {
-            get
-            {
-                Refresh();
-                return !playing && !paused && !AliveSelf();
             }
         }
 
@@ -74,36 +55,9 @@ namespace UnityEngine
             }
         }
 
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        public void Pause(bool withChildren)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.Refresh();
-                if (!ps.playing || ps.paused) continue;
-                ps.paused = true;
-                ps.pausedAt = Time.time;
-            }
-        }
-
-        public void Clear()
-        {
-            Clear(true);
-        }
-
         public void Clear(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren)) ps.aliveUntil = 0f;
-        }
-
-        public void Emit(int count)
-        {
-            started = true;
-            if (count > 0) aliveUntil = Math.Max(aliveUntil, Time.time + startLifetime);
         }
 
         /// <summary>True while the system plays or any particle it emitted still lives.</summary>

@@ -3,22 +3,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual bool used
-        {
-            get { return m_Used; }
-        }
-
-        public virtual void Reset()
-        {
-            m_Used = false;
-        }
-
-        public virtual void Use()
-        {
-            m_Used = true;
-        }
     }
 
     public class BaseEventData : AbstractEventData
@@ -29,21 +13,13 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystem = eventSystem;
         }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)

@@ -70,11 +70,6 @@ namespace UnityEngine.EventSystems
             return UIInput.pointerOverUI;
         }
 
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return UIInput.pointerOverUI;
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();

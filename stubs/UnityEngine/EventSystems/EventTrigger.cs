@@ -12,22 +12,12 @@ namespace UnityEngine.EventSystems
         PointerDown = 2,
         PointerUp = 3,
         PointerClick = 4,
-        Drag = 5,
-        Drop = 6,
-        Scroll = 7,
-        UpdateSelected = 8,
         Select = 9,
-        Deselect = 10,
-        Move = 11,
-        InitializePotentialDrag = 12,
-        BeginDrag = 13,
-        EndDrag = 14,
-        Submit = 15,
-        Cancel = 16
+        Deselect = 10
     }
 
     public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
-        IPointerClickHandler, ISelectHandler, IDeselectHandler, ISubmitHandler
+        IPointerClickHandler, ISelectHandler, IDeselectHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>
@@ -104,11 +94,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnDeselect(BaseEventData eventData)
         {
             Execute(EventTriggerType.Deselect, eventData);
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Execute(EventTriggerType.Submit, eventData);
         }
 
         internal override void OnCopiedFrom(Component original, Func<object, object> remap)

@@ -32,21 +32,6 @@ namespace UnityEngine.EventSystems
             get { return (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d)); }
         }
 
-        public static EventFunction<ISelectHandler> selectHandler
-        {
-            get { return (h, d) => h.OnSelect(d); }
-        }
-
-        public static EventFunction<IDeselectHandler> deselectHandler
-        {
-            get { return (h, d) => h.OnDeselect(d); }
-        }
-
-        public static EventFunction<ISubmitHandler> submitHandler
-        {
-            get { return (h, d) => h.OnSubmit(d); }
-        }
-
         public static T ValidateEventData<T>(BaseEventData data) where T : class
         {
             if (!(data is T result)) throw new System.ArgumentException("Invalid type: " + data.GetType() + " passed to event expecting " + typeof(T));
@@ -84,15 +69,6 @@ namespace UnityEngine.EventSystems
                 }
             }
             return handlers.Count > 0;
-        }
-
-        /// <summary>Delivers to the first object, from root up its parents, that has a handler; returns it.</summary>
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            GameObject handlerObject = GetEventHandler<T>(root);
-            if (handlerObject == null) return null;
-            Execute(handlerObject, eventData, callbackFunction);
-            return handlerObject;
         }
 
         public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler

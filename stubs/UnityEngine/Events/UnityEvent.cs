@@ -29,21 +29,10 @@ namespace UnityEngine.Events
             if (call != null) calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            int index = calls.FindIndex(c => c.Equals(call));
-            if (index >= 0) calls.RemoveAt(index);
-        }
-
         /// <summary>A snapshot, so listeners may add or remove listeners while the event runs.</summary>
         protected Delegate[] Snapshot()
         {
             return calls.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
         }
 
         /// <summary>
@@ -104,11 +93,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in Snapshot())
@@ -128,11 +112,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)

@@ -36,32 +36,6 @@ namespace UnityEngine
             set { s_Skin = value; }
         }
 
-        public static Color color
-        {
-            get { return s_Color; }
-            set { s_Color = value; }
-        }
-
-        public static Color backgroundColor
-        {
-            get { return s_BackgroundColor; }
-            set { s_BackgroundColor = value; }
-        }
-
-        public static Color contentColor
-        {
-            get { return s_ContentColor; }
-            set { s_ContentColor = value; }
-        }
-
-        public static bool enabled
-        {
-            get { return s_Enabled; }
-            set { s_Enabled = value; }
-        }
-
-        public static int depth { get; set; }
-
         public static bool changed { get; set; }
 
         /// <summary>The engine calls this before each frame's OnGUI pass.</summary>
@@ -110,124 +84,10 @@ namespace UnityEngine
             if (!string.IsNullOrEmpty(text)) shownTexts.Add(text);
         }
 
-        internal static string TextOf(GUIContent content)
-        {
-            if (content == null) return string.Empty;
-            if (!string.IsNullOrEmpty(content.text)) return content.text;
-            return content.image != null ? content.image.name : string.Empty;
-        }
-
-        internal static string TextOf(Texture image)
-        {
-            return image != null ? image.name : string.Empty;
-        }
-
-        public static void Label(Rect position, string text)
-        {
-            Show(text);
-        }
-
-        public static void Label(Rect position, string text, GUIStyle style)
-        {
-            Show(text);
-        }
-
-        public static void Label(Rect position, GUIContent content)
-        {
-            Show(TextOf(content));
-        }
-
-        public static void Label(Rect position, GUIContent content, GUIStyle style)
-        {
-            Show(TextOf(content));
-        }
-
-        public static void Label(Rect position, Texture image)
-        {
-            Show(TextOf(image));
-        }
-
-        public static void Label(Rect position, Texture image, GUIStyle style)
-        {
-            Show(TextOf(image));
-        }
-
-        public static void Box(Rect position, string text)
-        {
-            Show(text);
-        }
-
-        public static void Box(Rect position, string text, GUIStyle style)
-        {
-            Show(text);
-        }
-
-        public static void Box(Rect position, GUIContent content)
-        {
-            Show(TextOf(content));
-        }
-
-        public static void Box(Rect position, GUIContent content, GUIStyle style)
-        {
-            Show(TextOf(content));
-        }
-
-        public static void Box(Rect position, Texture image)
-        {
-            Show(TextOf(image));
-        }
-
-        public static void Box(Rect position, Texture image, GUIStyle style)
-        {
-            Show(TextOf(image));
-        }
-
-        public static void DrawTexture(Rect position, Texture image)
-        {
-            Show(TextOf(image));
-        }
-
-        public static bool Button(Rect position, string text)
-        {
-            return DoButton(text);
-        }
-
-        public static bool Button(Rect position, string text, GUIStyle style)
-        {
-            return DoButton(text);
-        }
-
-        public static bool Button(Rect position, GUIContent content)
-        {
-            return DoButton(TextOf(content));
-        }
-
-        public static bool Button(Rect position, GUIContent content, GUIStyle style)
-        {
-            return DoButton(TextOf(content));
-        }
-
-        public static bool Button(Rect position, Texture image)
-        {
-            return DoButton(TextOf(image));
-        }
-
-        public static bool Button(Rect position, Texture image, GUIStyle style)
-        {
-            return DoButton(TextOf(image));
-        }
-
         /// <summary>Shows the title and runs the window's contents at once; the window keeps its rectangle.</summary>
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
         {
             Show(text);
-            if (func != null) func(id);
-            return clientRect;
-        }
-
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content)
-        {
-            Show(TextOf(content));
             if (func != null) func(id);
             return clientRect;
         }

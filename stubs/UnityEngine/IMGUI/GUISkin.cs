@@ -4,9 +4,5 @@ namespace UnityEngine
     public sealed class GUISkin : Object
     {
         public GUIStyle box = new GUIStyle { name = "box" };
-        public GUIStyle label = new GUIStyle { name = "label" };
-        public GUIStyle button = new GUIStyle { name = "button" };
-        public GUIStyle window = new GUIStyle { name = "window" };
-        public GUIStyle scrollView = new GUIStyle { name = "scrollview" };
     }
 }

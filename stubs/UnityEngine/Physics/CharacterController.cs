@@ -13,11 +13,7 @@ namespace UnityEngine
 
         public Vector3 center { get; set; } = Vector3.zero;
 
-        public float slopeLimit { get; set; } = 45f;
-
         public float stepOffset { get; set; } = 0.3f;
-
-        public float skinWidth { get; set; } = 0.08f;
 
         /// <summary>Grounded after a move whose y was zero or downward.</summary>
         public bool isGrounded
@@ -68,13 +64,6 @@ namespace UnityEngine
                 if (!best.HasValue || b.max.y > best.Value) best = b.max.y;
             }
             return best;
-        }
-
-        /// <summary>Moves by speed (units per second) along x and z; the y of speed is ignored, as in Unity.</summary>
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
-            return grounded;
         }
 
         internal override Bounds ComputeWorldBounds()

@@ -19,17 +19,6 @@ namespace UnityEngine
             get { return GetComponentInParent<Rigidbody>(); }
         }
 
-        public Vector3 ClosestPointOnBounds(Vector3 position)
-        {
-            Bounds b = bounds;
-            Vector3 min = b.min;
-            Vector3 max = b.max;
-            return new Vector3(
-                Mathf.Clamp(position.x, min.x, max.x),
-                Mathf.Clamp(position.y, min.y, max.y),
-                Mathf.Clamp(position.z, min.z, max.z));
-        }
-
         /// <summary>A bare collider is a point at the transform's position.</summary>
         internal virtual Bounds ComputeWorldBounds()
         {

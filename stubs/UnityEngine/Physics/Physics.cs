@@ -7,19 +7,12 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool queriesHitTriggers { get; set; } = true;
 
         // ---- Ray queries ----
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -45,73 +38,6 @@ namespace UnityEngine
                 }
             }
             return found;
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        /// <summary>Every collider the ray enters within maxDistance, nearest first.</summary>
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            List<RaycastHit> hits = new List<RaycastHit>();
-            Vector3 dir = direction.normalized;
-            if (dir == Vector3.zero)
-            {
-                return hits.ToArray();
-            }
-            foreach (Collider c in LiveColliders())
-            {
-                if (!InMask(c, layerMask))
-                {
-                    continue;
-                }
-                float t;
-                Vector3 normal;
-                if (IntersectRay(c.bounds, origin, dir, out t, out normal) && t <= maxDistance)
-                {
-                    hits.Add(MakeHit(c, origin, dir, t, normal));
-                }
-            }
-            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-            return hits.ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
-        }
-
-        /// <summary>Every collider whose world bounds come within radius of position.</summary>
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> found = new List<Collider>();
-            float r2 = radius * radius;
-            foreach (Collider c in LiveColliders())
-            {
-                if (!InMask(c, layerMask))
-                {
-                    continue;
-                }
-                Bounds b = c.bounds;
-                Vector3 min = b.min;
-                Vector3 max = b.max;
-                float dx = position.x - Mathf.Clamp(position.x, min.x, max.x);
-                float dy = position.y - Mathf.Clamp(position.y, min.y, max.y);
-                float dz = position.z - Mathf.Clamp(position.z, min.z, max.z);
-                if (dx * dx + dy * dy + dz * dz <= r2)
-                {
-                    found.Add(c);
-                }
-            }
-            return found.ToArray();
         }
 
         // ---- Triggers ----

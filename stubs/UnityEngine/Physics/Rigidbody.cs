@@ -41,10 +41,5 @@ namespace UnityEngine
                     break;
             }
         }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
     }
 }

@@ -4,8 +4,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float orthographicSize = 5f;
-        public bool orthographic;
 
         /// <summary>The Camera on the first active object tagged "MainCamera", or null.</summary>
         public static Camera main
@@ -28,9 +26,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public LightShadows shadows = LightShadows.None;
-        public Color color = Color.white;
-        public float intensity = 1f;
-        public float range = 10f;
     }
 
     public static class RenderSettings

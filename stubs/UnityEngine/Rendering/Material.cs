@@ -63,12 +63,6 @@ namespace UnityEngine
             set { materialShader = value; }
         }
 
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
         public Texture mainTexture
         {
             get { return GetTexture("_MainTex"); }
@@ -96,16 +90,6 @@ namespace UnityEngine
         public Color GetColor(string propertyName)
         {
             return colors.TryGetValue(propertyName, out Color c) ? c : default(Color);
-        }
-
-        public void SetFloat(string propertyName, float value)
-        {
-            floats[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            return floats.TryGetValue(propertyName, out float f) ? f : 0f;
         }
 
         public void SetTexture(string propertyName, Texture value)

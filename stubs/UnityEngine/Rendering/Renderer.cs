@@ -54,11 +54,6 @@ namespace UnityEngine
             set { sharedMaterials = value; }
         }
 
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.one); }
-        }
-
         void SetSlot0(Material value)
         {
             if (slots.Length == 0)
@@ -93,7 +88,6 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
     }
 
     public class TrailRenderer : Renderer

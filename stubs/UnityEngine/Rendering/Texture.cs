@@ -6,12 +6,8 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7
+        RGBA32 = 4
     }
 
     public class Texture : Object
@@ -100,10 +96,6 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
-        public Vector2 pivot;
-
         /// <summary>Host-facing: a blank sprite standing for the named art.</summary>
         public Sprite(string name)
         {
@@ -112,11 +104,6 @@ namespace UnityEngine
 
         Sprite()
         {
-        }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
         }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public static class Advertisement
@@ -26,16 +25,6 @@ namespace UnityEngine.Advertisements
         public static bool IsReady()
         {
             return true;
-        }
-
-        public static bool IsReady(string placementId)
-        {
-            return true;
-        }
-
-        public static void Show()
-        {
-            Show(null, null);
         }
 
         public static void Show(ShowOptions options)

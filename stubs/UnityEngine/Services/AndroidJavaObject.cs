@@ -23,33 +23,15 @@ namespace UnityEngine
             return Nothing<ReturnType>(methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-        }
-
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             Print(methodName, args);
             return Nothing<ReturnType>(methodName);
         }
 
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            return Nothing<FieldType>(fieldName);
-        }
-
-        public void Set<FieldType>(string fieldName, FieldType val)
-        {
-        }
-
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             return Nothing<FieldType>(fieldName);
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
         }
 
         public void Dispose()

@@ -11,18 +11,8 @@ namespace UnityEngine.UI
             Filled
         }
 
-        public enum FillMethod
-        {
-            Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
-            Radial360
-        }
-
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Type m_Type = Type.Simple;
-        [SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
         [SerializeField] float m_FillAmount = 1f;
 
         public Sprite sprite
@@ -35,12 +25,6 @@ namespace UnityEngine.UI
         {
             get { return m_Type; }
             set { m_Type = value; }
-        }
-
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set { m_FillMethod = value; }
         }
 
         /// <summary>Clamped to 0..1.</summary>

@@ -28,22 +28,10 @@ namespace UnityEngine.UI
             set { m_TextComponent = value; UpdateLabel(); }
         }
 
-        public Graphic placeholder
-        {
-            get { return m_Placeholder; }
-            set { m_Placeholder = value; UpdateLabel(); }
-        }
-
         public SubmitEvent onEndEdit
         {
             get { return m_OnEndEdit; }
             set { m_OnEndEdit = value; }
-        }
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         /// <summary>Setting it shows it in textComponent and raises onValueChanged if it changed.</summary>

@@ -13,18 +13,6 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        /// <summary>The rectangle in local space, centred on the pivot.</summary>
-        public Rect rect
-        {
-            get { return new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y); }
-        }
-
         internal override void OnCopiedFrom(Component original, Func<object, object> remap)
         {
             if (original is RectTransform r) m_SizeDelta = r.m_SizeDelta;

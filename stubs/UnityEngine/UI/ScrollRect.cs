@@ -12,47 +12,14 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] RectTransform m_Content;
-        [SerializeField] bool m_Horizontal = true;
-        [SerializeField] bool m_Vertical = true;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         // Scrolled to the top left, where a list starts.
         [SerializeField] Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-
-        public RectTransform content
-        {
-            get { return m_Content; }
-            set { m_Content = value; }
-        }
-
-        public bool horizontal
-        {
-            get { return m_Horizontal; }
-            set { m_Horizontal = value; }
-        }
-
-        public bool vertical
-        {
-            get { return m_Vertical; }
-            set { m_Vertical = value; }
-        }
-
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
 
         public Vector2 normalizedPosition
         {
             get { return m_NormalizedPosition; }
             set { SetNormalizedPosition(value); }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { SetNormalizedPosition(new Vector2(value, m_NormalizedPosition.y)); }
         }
 
         public float verticalNormalizedPosition

@@ -7,18 +7,11 @@ namespace UnityEngine.UI
         ISelectHandler, IDeselectHandler
     {
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] Graphic m_TargetGraphic;
 
         public bool interactable
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
         }
 
         public virtual bool IsInteractable()

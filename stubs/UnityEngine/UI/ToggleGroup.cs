@@ -41,11 +41,6 @@ namespace UnityEngine.UI
             return Members().Any(t => t.isOn);
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Members().Where(t => t.isOn);
-        }
-
         public void SetAllTogglesOff()
         {
             bool oldAllowSwitchOff = m_AllowSwitchOff;
