@@ -110,6 +110,14 @@ public static class HouseAndFarm
         return go;
     }
 
+    /// <summary>A solid box that characters stand on and rays hit.</summary>
+    public static GameObject Solid(string name, Vector3 at, Vector3 size)
+    {
+        GameObject go = Build.Obj(name, null, at.x, at.y, at.z);
+        go.AddComponent<BoxCollider>().size = size;
+        return go;
+    }
+
     /// <summary>A placeholder model: a renderer with its own material.</summary>
     public static Renderer Model(string name, Vector3 at)
     {

@@ -25,12 +25,12 @@ public static class Mine
         GameObject.Find("Pond").GetComponent<Water>().thingsHere = Catch(6, 3, 1);
         Lying(ItemIndex.FISHING_ROD, new Vector3(-2, 0, -11));
         // The ground's top is the model's, under the soil tiles' tops, so that the aim at the soil still finds them.
-        Solid("Farm Ground", new Vector3(0, -0.6f, 0), new Vector3(60, 1, 60));
-        Solid("Hill", new Vector3(0, 0.05f, -16), new Vector3(4, 0.2f, 3));
+        HouseAndFarm.Solid("Farm Ground", new Vector3(0, -0.6f, 0), new Vector3(60, 1, 60));
+        HouseAndFarm.Solid("Hill", new Vector3(0, 0.05f, -16), new Vector3(4, 0.2f, 3));
         Scooter(new Vector3(0, 0, -12));
         GameObject walls = Build.Obj("Transport Colliders");
         walls.tag = "Transport Collider";
-        GameObject wall = Solid("Pond Wall", new Vector3(-4, 0.5f, -9), new Vector3(3, 1, 3));
+        GameObject wall = HouseAndFarm.Solid("Pond Wall", new Vector3(-4, 0.5f, -9), new Vector3(3, 1, 3));
         wall.layer = TransportLayer;
         wall.transform.SetParent(walls.transform, true);
         HouseAndFarm.Door("Waterfall Path", new Vector3(16, 0, -3.5f), "07_Waterfall", "From Farm");
@@ -86,7 +86,7 @@ public static class Mine
         World.Scene(LevelType.OUTDOOR_WILD, StepType.GRASS, new Vector3(0, 0, -6));
         HouseAndFarm.Model("Ground", new Vector3(0, -0.1f, 0));
         HouseAndFarm.Model("Waterfall", new Vector3(0, 4, 8));
-        GameObject pool = Solid("Waterfall Pool", new Vector3(0, 0, 5), new Vector3(6, 1, 2));
+        GameObject pool = HouseAndFarm.Solid("Waterfall Pool", new Vector3(0, 0, 5), new Vector3(6, 1, 2));
         pool.tag = Farming.WaterTag;
         pool.AddComponent<Water>().thingsHere = Catch(1, 3, 3);
         HouseAndFarm.Door("Farm Path", new Vector3(0, 0, -8), "01_PlayerFarm", "From Waterfall");
@@ -132,7 +132,7 @@ public static class Mine
     /// <summary>A tool lying on the ground, to be picked up.</summary>
     static void Lying(ItemIndex index, Vector3 at)
     {
-        GameObject tool = Solid(Item(index).name, at, new Vector3(0.6f, 0.6f, 0.6f));
+        GameObject tool = HouseAndFarm.Solid(Item(index).name, at, new Vector3(0.6f, 0.6f, 0.6f));
         tool.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
         tool.tag = Tags.pickup;
         tool.AddComponent<PickupItem>().index = index;
@@ -141,7 +141,7 @@ public static class Mine
     /// <summary>A rock (a Decoration) with its two models: the rock and its vein.</summary>
     static Decoration Rock(string name, Vector3 at)
     {
-        GameObject rock = Solid(name, at, Vector3.one);
+        GameObject rock = HouseAndFarm.Solid(name, at, Vector3.one);
         rock.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
         rock.tag = Tags.deco;
         Decoration decoration = rock.AddComponent<Decoration>();
@@ -152,20 +152,13 @@ public static class Mine
         return decoration;
     }
 
-    static GameObject Solid(string name, Vector3 at, Vector3 size)
-    {
-        GameObject go = Build.Obj(name, null, at.x, at.y, at.z);
-        go.AddComponent<BoxCollider>().size = size;
-        return go;
-    }
-
     /// <summary>
     /// The scooter: its controller (off until ridden) drives the model with the seat, spins the tires and raises dust by
     /// the ground's step type; its body meets the portals' triggers, whose Transportation takes the rider through.
     /// </summary>
     static void Scooter(Vector3 at)
     {
-        GameObject go = Solid("Scooter (transportation)", at, Vector3.one);
+        GameObject go = HouseAndFarm.Solid("Scooter (transportation)", at, Vector3.one);
         go.tag = Tags.interactive;
         go.GetComponent<BoxCollider>().center = new Vector3(0, 0.6f, 0);
         go.AddComponent<Rigidbody>().isKinematic = true;

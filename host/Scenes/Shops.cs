@@ -19,7 +19,7 @@ public static class Shops
     /// <summary>The main chest, west of where the player wakes up; its storage is kept by the StorageManager.</summary>
     public static void House()
     {
-        GameObject chest = Solid("Main Chest", new Vector3(-4, 0.5f, 0), Vector3.one);
+        GameObject chest = HouseAndFarm.Solid("Main Chest", new Vector3(-4, 0.5f, 0), Vector3.one);
         chest.tag = Tags.storage;
         Storage storage = chest.AddComponent<Storage>();
         storage.openSound = Build.Clip("Chest Open");
@@ -30,20 +30,9 @@ public static class Shops
     /// <summary>The general store's counter, east of the gate from the farm.</summary>
     public static void Town()
     {
-        GameObject counter = Solid("General Store", new Vector3(4, 0.75f, -6), new Vector3(1, 1.5f, 2));
-        counter.tag = Tags.store;
-        Store store = counter.AddComponent<Store>();
-        store.storeName = "General Store";
-        store.storeType = StoreType.ITEMS;
+        Store store = Buildings.Counter("General Store", StoreType.ITEMS, new Vector3(4, 0, -6));
         foreach (ItemIndex item in Sells) store.itemsToSell.Add(new Item(item, 1));
         foreach (ItemIndex item in Buys) store.itemsToBuy.Add(new Item(item, 1));
-    }
-
-    static GameObject Solid(string name, Vector3 at, Vector3 size)
-    {
-        GameObject go = HouseAndFarm.Model(name, at).gameObject;
-        go.AddComponent<BoxCollider>().size = size;
-        return go;
     }
 
     /// <summary>
