@@ -78,9 +78,12 @@ public class Commands
                     break;
                 case "hold":
                     {
-                        GameObject target = Find(Rest(words, 1, 1));
+                        // hold NAME SECONDS [DX DY]: with DX DY the pointer moves by that much after the press.
+                        int numbers = words.Length > 4 && words.Skip(words.Length - 3).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _)) ? 3 : 1;
+                        GameObject target = Find(Rest(words, 1, numbers));
                         UIInput.PointerDown(target);
-                        EngineLoop.Run(Number(words[words.Length - 1]));
+                        if (numbers == 3) UIInput.Drag(target, new Vector2(Number(words[words.Length - 2]), Number(words[words.Length - 1])));
+                        EngineLoop.Run(Number(words[words.Length - numbers]));
                         UIInput.PointerUp(target);
                         EngineLoop.Frame();
                         break;

@@ -11,7 +11,7 @@ private Animator anim;
 private CharacterController cc;
 public string npcName; // this is the name of the actor
 public int npcId; // this is the id where the npc is contained on relationship values
-public bool npcGender; // 0 : male 1 : female
+public bool npcGender; // true : male false : female, as CharacterCustomization.playerGender
  [Header("\tConditinal Speech:")]
  public			 bool useConditionalSpeech = false; // if this npc will use conditional speech
 public			     	Condition condition; 

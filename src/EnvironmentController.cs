@@ -350,6 +350,7 @@ public class EnvironmentController : MonoBehaviour {
 
 		// Update Time:
 		timePassed = setClockTo; 
+		weatherNotUpdated = true; // The clock's refresh at the new hour shows the day's weather.
 
 
 		// Update Date

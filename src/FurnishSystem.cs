@@ -646,9 +646,9 @@ public class FurnishSystem : MonoBehaviour
     #region About the Save File
     public List<SaveableFurniturePlaced> GetFurnishmentLayoutForSave()
     {
-        // Re-enumerates first, so the save reflects the objects in the scene rather than a stale
-        // list.
-        EnumerateFurnitures();
+        // Re-enumerates first where the room is loaded, so the save reflects the objects in the
+        // scene rather than a stale list; elsewhere the list kept from the room is saved.
+        if (furnishingBounds) EnumerateFurnitures();
         List<SaveableFurniturePlaced> furnishmentLayout = new List<SaveableFurniturePlaced>();
         foreach (FurniturePlaced f in furnituresOnScene)
         {

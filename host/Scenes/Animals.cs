@@ -1,6 +1,6 @@
 // The host's part for issue 7, animals: their data and prefabs on AnimalManager; the chicken coop, the barn and the
 // stable with their spawn points and feed and fodder slots; the animal store; the naming and adoption prompts and the
-// animals window; the stable's door and a wild cat on the farm. The coop's and the barn's doors on the farm come with
+// animals window; the stable's door on the farm and a wild cat in the town. The coop's and the barn's doors on the farm come with
 // their buildings (Buildings.cs).
 using System.Collections.Generic;
 using UnityEngine;
@@ -77,7 +77,7 @@ public static class Animals
     public static void Ui(UIController ui, Transform canvas)
     {
         Build.Label("Name Prompt Text", ui.animalNamePrompt.transform, "What will you call it?");
-        ui.animalInputField.onEndEdit.AddListener(name => UIController.single.SetAnimalName(name));
+        ui.animalInputField.onValueChanged.AddListener(name => UIController.single.SetAnimalName(name));
         Build.Button("Name OK", ui.animalNamePrompt.transform, () => UIController.single.FinishNamingAnimal());
         Build.Label("Adoption Text", ui.animalAdoptionPrompt.transform, "Adopt it?");
         Build.Button("Adopt", ui.animalAdoptionPrompt.transform, () => UIController.single.AdoptAnimal(true));
@@ -113,27 +113,28 @@ public static class Animals
         return go;
     }
 
-    /// <summary>01_PlayerFarm: the stable's door, and a wild cat by the house that can be adopted once it likes the player.</summary>
+    /// <summary>01_PlayerFarm: the stable's door.</summary>
     public static void Farm()
     {
         HouseAndFarm.Door("Stable Door", new Vector3(-12, 0, 8), "09_Stable", "From Farm");
         HouseAndFarm.DropPoint("From Stable", new Vector3(-12, 0, 11), 0);
-        GameObject cat = Creature("Wild Cat");
-        cat.transform.position = new Vector3(5, 0, -4);
-        WildAnimal wild = cat.AddComponent<WildAnimal>();
-        wild.animalType = AnimalType.CAT;
-        wild.adoptionText = "The cat purrs and rubs against your legs. It seems to want a home.";
-        wild.adoptionCriteria.minimumAffection = 0.1f;
-        cat.GetComponent<AnimalController>().wildAnimal = wild;
     }
 
     /// <summary>
-    /// 03_Town, west of the gate from the farm: the animal store's counter (StoreType ANIMALS: chickens, cows, sheep)
+    /// 03_Town, east of the gate from the farm: a wild cat that can be adopted once it likes the player (a pet lives
+    /// on the farm); west of the gate the animal store's counter (StoreType ANIMALS: chickens, cows, sheep)
     /// with the views that the camera takes while the player names the animal bought; its feed counter (chicken feed,
     /// fodder) north of it.
     /// </summary>
     public static void Town()
     {
+        GameObject cat = Creature("Wild Cat");
+        cat.transform.position = new Vector3(5, 0, -8);
+        WildAnimal wild = cat.AddComponent<WildAnimal>();
+        wild.animalType = AnimalType.CAT;
+        wild.adoptionText = "The cat purrs and rubs against your legs. It seems to want a home.";
+        wild.adoptionCriteria.minimumAffection = 0.1f;
+        cat.GetComponent<AnimalController>().wildAnimal = wild;
         Store store = Buildings.Counter("Animal Store", StoreType.ANIMALS, new Vector3(-4, 0, -6));
         for (int i = 0; i < Species.Length; i++)
         {

@@ -77,7 +77,7 @@ public static class Customization
         // Clothing: a tab for each list, the owned pieces as boxes, equip, unequip and the piece's colour.
         GameObject apparelTabs = Build.Obj("Clothing Tabs", clothing.transform);
         apparelTabs.AddComponent<ToggleGroup>();
-        ApparelTab("Hats", apparelTabs, custom.CreateHatItems);
+        Toggle hats = ApparelTab("Hats", apparelTabs, custom.CreateHatItems);
         ApparelTab("Tops", apparelTabs, custom.CreateUpperBodyItems);
         ApparelTab("Bottoms", apparelTabs, custom.CreateLowerBodyItems);
         ApparelTab("Shoes", apparelTabs, custom.CreateShoesItems);
@@ -88,6 +88,8 @@ public static class Customization
         c.unequipButton = Build.Button("Unequip", clothing.transform, custom.UnequipPiece).gameObject;
         c.currentColorImage = PaletteButton("Change Color", clothing, custom.InstantiateColorBoxesForApparel, custom, c, colorWindow);
         c.changeColorBox = Build.Inactive(c.currentColorImage.gameObject);
+        // Opening the tab lists the hats of the gender chosen, as SetUIForApparel does at start.
+        tabs.transform.Find("Clothing").GetComponent<Toggle>().onValueChanged.AddListener(on => { if (on) { hats.isOn = true; custom.SetUIForApparel(); } });
 
         // The palette window: swatches placed in the scene (more come from the prefab), the custom colour, the RGB mixer.
         c.colorBoxesParent = Build.Obj("Color Boxes", colorWindow.transform).transform;

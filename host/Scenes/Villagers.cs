@@ -50,6 +50,7 @@ public static class Villagers
 
         ActorController actor = npc.AddComponent<ActorController>();
         actor.npcName = "Tom";
+        actor.npcGender = true; // male, as CharacterCustomization.playerGender holds it
         actor.routines = new[]
         {
             new ActorRoutine

@@ -208,11 +208,8 @@ public class AnimalTests
         // An animal bought first: the naming prompt then serves the adoption.
         var s = AtStore();
         Buy(s, "Chicken", "Clucky");
-        Application.LoadLevel("01_PlayerFarm");
-        s.Run("wait 1");
-        GameController.single.PlacePlayerOnSafeArea();
         Animal cat = Animals.cat;
-        s.Run("axis Horizontal 1 0.9\nkey Fire1\nwait 3");
+        s.Run("axis Vertical -1 0.55\naxis Horizontal 1 1.8\nkey Fire1\nwait 3");
         Assert.Equal(0.1f, cat.playerAffection, 4);
         Assert.DoesNotContain("Adopt", s.Run("show"));
 
@@ -226,12 +223,16 @@ public class AnimalTests
         Assert.True(GameObject.Find("Wild Cat").GetComponent<WildAnimal>().enabled);
         Assert.False(PlayerAction.single.usingAction);
 
-        s.Run("key Fire1\nwait 6\nkey Fire1\nwait 1\nclick Adopt\nwait 4\ntype Name Whiskers\nclick Name OK\nwait 4\nclick Not Now\nwait 3");
+        // The field emptied after Clucky counts as empty: the prompt waits for a name.
+        Assert.Contains("text Name Prompt Text", s.Run("key Fire1\nwait 6\nkey Fire1\nwait 1\nclick Adopt\nwait 4\nclick Name OK\nwait 1\nshow"));
+        s.Run("type Name Whiskers\nclick Name OK\nwait 4\nclick Not Now\nwait 3");
         Assert.True(cat.alreadyAdopted);
         Assert.Equal("Whiskers", cat.animalName);
         Assert.Equal("01_PlayerFarm", cat.location);
         Assert.Equal("Clucky", Animals.chickens.Single().animalName);
         Assert.False(PlayerAction.single.usingAction);
         Assert.Equal(1, Time.timeScale);
+        Application.LoadLevel("01_PlayerFarm");
+        Assert.Single(Regex.Matches(s.Run("wait 1\nshow"), "animal .*Whiskers"));
     }
 }

@@ -155,11 +155,11 @@ public class BuildingTests
     }
 
     [Fact]
-    public void TheLayoutStaysAfterLeavingTheHouseAndComingBack()
+    public void TheLayoutStaysAfterLeavingTheHouseAndADayEndingOnTheFarm()
     {
         var s = new Session("01_PlayerFarm");
         s.Run("wait 0.5\naxis Vertical 1 1\nwait 3\nclick Furnish\naxis Furniture Horizontal -1 0.3\naxis Furniture Vertical -1 0.25\nwait 0.2");
-        s.Run("axis Furniture Vertical 1 0.05\nwait 0.3\ngui Place/Deselect Highlighted Furniture\nclick Done Furnishing\naxis Vertical 1 1.5\nwait 3");
+        s.Run("axis Furniture Vertical 1 0.05\nwait 0.3\ngui Place/Deselect Highlighted Furniture\nclick Done Furnishing\naxis Vertical 1 1.5\nwait 3\nclick Pass Day\nwait 1");
         Assert.Equal("01_PlayerFarm", Application.loadedLevelName);
         string seen = s.Run("axis Vertical 1 1\nwait 3\nshow");
         Assert.Contains("scene: 01_PlayerHouse", seen);

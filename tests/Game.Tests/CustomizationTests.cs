@@ -34,7 +34,10 @@ public class CustomizationTests
     {
         var s = Created();
         Assert.Contains("Plaid Shirt", s.Run("click Clothing\nclick Tops\nshow"));
-        string seen = s.Run("click Body\nclick Female\nclick Clothing\nclick Tops\nshow");
+        string seen = s.Run("click Body\nclick Female\nclick Clothing\nshow");
+        Assert.Contains("Item Name: Flower Band", seen);
+        Assert.DoesNotContain("Item Name: Cap\n", seen);
+        seen = s.Run("click Tops\nshow");
         Assert.Contains("Dress Top", seen);
         Assert.DoesNotContain("Plaid Shirt", seen);
         Assert.Equal("Face_Female", Player.faceRenderer.name);

@@ -179,6 +179,16 @@ public class MineTests
     }
 
     [Fact]
+    public void ScooterTurnsRoundAndRidesBack()
+    {
+        var s = new Session("01_PlayerFarm");
+        s.Run("wait 0.5\naxis Vertical -1 1.75\nkey Fire1 0.1\nwait 1\naxis Horizontal 1 1");
+        float x = Player.position.x;
+        s.Run("axis Horizontal -1 1");
+        Assert.True(x - Player.position.x > 3);
+    }
+
+    [Fact]
     public void GettingOffGivesTheWalkAndCameraBack()
     {
         var s = new Session("01_PlayerFarm");

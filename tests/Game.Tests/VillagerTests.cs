@@ -20,6 +20,7 @@ public class VillagerTests
     {
         Session s = InTownAt(600);
         CharacterCustomization.single.playerName = "Ann";
+        CharacterCustomization.single.playerGender = true; // male, as a new character is, and so is Tom
         PlayerInventory.single.items[5] = new Item(inBag, 2);
         s.Run("wait 6\naxis Vertical 1 2.1" + (inBag == ItemIndex.NONE ? "" : "\naxis Mouse ScrollWheel -1 0.1\nwait 1"));
         return s;

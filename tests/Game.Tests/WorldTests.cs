@@ -59,6 +59,14 @@ public class WorldTests
     }
 
     [Fact]
+    public void AnalogStickDraggedNorthWalksThePlayerNorth()
+    {
+        var s = new Session("01_PlayerHouse");
+        s.Run("wait 0.5\nkey escape\nclick Settings\nclick Virtual Joystick Toggle\nclick Return to game\nhold Joystick 1 0 60");
+        Assert.True(PlayerAt().z > 2);
+    }
+
+    [Fact]
     public void HudShowsClockDateWeatherAndStamina()
     {
         var s = new Session("01_PlayerHouse");
@@ -80,6 +88,7 @@ public class WorldTests
         seen = s.Run("click Pass Day\nwait 1\nshow");
         Assert.Contains("text Clock: 06:0", seen);
         Assert.Contains("Spring</color> 3, TUE", seen);
+        Assert.Contains("image Weather: RAINY Day", seen);
         Assert.Contains("particles: Rain", seen);
         Assert.True(EnvironmentController.single.isWet);
     }

@@ -34,6 +34,12 @@ namespace UnityEngine.EventSystems
             Down(go);
         }
 
+        /// <summary>Moves the pointer pressed on the object by delta (a drag).</summary>
+        public static void Drag(GameObject go, Vector2 delta)
+        {
+            if (go != null && pressed.TryGetValue(go, out PointerEventData data)) { data.position += delta; data.delta = delta; }
+        }
+
         /// <summary>Pointer up, click (if it was pressed by PointerDown) and exit on the object.</summary>
         public static void PointerUp(GameObject go)
         {

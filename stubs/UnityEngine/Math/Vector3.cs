@@ -101,8 +101,9 @@ namespace UnityEngine
             Vector3 axis;
             if (Mathf.PI - theta < 0.0001f)
             {
-                // Opposite directions: turn around any axis perpendicular to a.
-                axis = Cross(dirA, Math.Abs(dirA.x) < 0.9f ? right : up).normalized;
+                // Opposite directions: turn around the axis perpendicular to a nearest the vertical, so
+                // horizontal directions turn round about up.
+                axis = (Math.Abs(dirA.y) < 0.9f ? Cross(Cross(dirA, up), dirA) : Cross(dirA, right)).normalized;
             }
             else
             {

@@ -34,6 +34,11 @@ namespace UnityEngine.UI
             set { m_OnEndEdit = value; }
         }
 
+        public OnChangeEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+        }
+
         /// <summary>Setting it shows it in textComponent and raises onValueChanged if it changed.</summary>
         public string text
         {
