@@ -42,10 +42,10 @@ public class ActiveTime
         // 0 -- 200 -------------------- 800 -- 1440
         else
         {
-            if(time < to && time < 1440 - from)
+            if(time < to)
                 return true;
             
-            if(time > from && time > 1440 - to)
+            if(time > from)
                 return true;
         }
         

@@ -84,12 +84,11 @@ public virtual void Update () {
 		
 			// if not grounded then apply gravity
 		if (!cc.isGrounded) {
-		// This assignment replaces any vertical speed rather than adding to it, so the fall speed
-		// stays at gravity times one frame's delta.
-		moveDirection.y = Physics.gravity.y * Time.deltaTime;
+		// Gravity adds to the vertical speed each frame while in the air, so the fall speeds up.
+		moveDirection.y += Physics.gravity.y * Time.deltaTime;
 		}
-		// Move is scaled by deltaTime again, so walkSpeed is in units per second and the fall step
-		// is gravity times deltaTime squared.
+		// Move is scaled by deltaTime again, so walkSpeed and the fall speed are in units per
+		// second.
 		cc.Move (moveDirection * Time.deltaTime);
 	}
 	else

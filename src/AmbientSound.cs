@@ -131,8 +131,8 @@ public class AmbientSound : MonoBehaviour
 		else if(isDay)
 		{
 			// Seasons are used as one-based indexes here. For example, season 2 reads entry 1, and
-			// it needs at least 3 entries to pass the length check.
-			if(daySounds != null && daySounds.Length > (int)currentSeason)
+			// it needs at least 2 entries to pass the length check; NONE reads no entry.
+			if(daySounds != null && currentSeason != Season.NONE && daySounds.Length >= (int)currentSeason)
 				selectedSound = daySounds[(int)currentSeason-1];
 
 			if(diminishDaySounds)
@@ -148,7 +148,7 @@ public class AmbientSound : MonoBehaviour
 		}
 		else
 		{
-			if(nightSounds != null && nightSounds.Length > (int)currentSeason)
+			if(nightSounds != null && currentSeason != Season.NONE && nightSounds.Length >= (int)currentSeason)
 				selectedSound = nightSounds[(int)currentSeason-1];
 
 			if(diminishNightSounds)

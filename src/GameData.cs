@@ -363,18 +363,25 @@ public class GameData : MonoBehaviour
         }
 
         /// <summary>
-        /// Overwrites the single save file each time; the snapshot is taken after the file has
-        /// already been created.
+        /// Overwrites the single save file each time; the snapshot is taken before the file is
+        /// created, so a failing snapshot leaves the previous save as it was.
         /// </summary>
         public static void SaveGame()
         {
                 BinaryFormatter bf = new BinaryFormatter();
 
+                playerData.GetVars();
+
                 FileStream file = File.Create(Application.persistentDataPath + "/playerInfo.dat");
 
-                playerData.GetVars();
-                bf.Serialize(file, playerData);
-                file.Close();
+                try
+                {
+                        bf.Serialize(file, playerData);
+                }
+                finally
+                {
+                        file.Close();
+                }
         }
 
         /// <summary>
@@ -386,20 +393,31 @@ public class GameData : MonoBehaviour
                 if (HasGameSaved())
                 {
                         print("loading game");
-                        // Needs the GameData singleton to exist already, otherwise instance is
-                        // null here.
-                        instance.loadGame = true;
 
                         BinaryFormatter bf = new BinaryFormatter();
                         // The binder limits which types the stream may create while the save file
                         // is read.
                         bf.Binder = new SaveDataBinder();
                         FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-                        // A stream whose root is not PlayerData gives null here rather than an
-                        // exception.
-                        playerData = bf.Deserialize(file) as PlayerData;
+                        PlayerData loaded;
+                        try
+                        {
+                                // A stream whose root is not PlayerData gives null here rather than an
+                                // exception.
+                                loaded = bf.Deserialize(file) as PlayerData;
+                        }
+                        finally
+                        {
+                                file.Close();
+                        }
 
-                        file.Close();
+                        // Needs the GameData singleton to exist already, otherwise instance is
+                        // null here. Set only once the file has given a PlayerData.
+                        if (loaded != null)
+                        {
+                                playerData = loaded;
+                                instance.loadGame = true;
+                        }
                 }
         }
 

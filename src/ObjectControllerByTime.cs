@@ -103,8 +103,8 @@ public class ObjectControllerByTime : MonoBehaviour
 		else if ((bool)keepActiveAtSameAsPortal)
 		{
 			// Exact match on the floored minute: the fade fires only while the clock sits on that
-			// whole value, so it can fire again on every frame within that minute once the
-			// previous fade has finished.
+			// whole value, so a fade-out can fire again on every frame within that minute once the
+			// previous fade has finished; a fade-in starts only while the renderer is hidden.
 			if (Mathf.Floor(TimePassed()) == keepActiveAtSameAsPortal.openTime.to)
 			{
 				if ((bool)rendererToControl)
@@ -129,7 +129,7 @@ public class ObjectControllerByTime : MonoBehaviour
 			{
 				if ((bool)rendererToControl)
 				{
-					if (fadeIn)
+					if (fadeIn && !rendererToControl.enabled)
 					{
 						StartCoroutine_Auto(StartFadeIn());
 					}
@@ -166,7 +166,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		{
 			if ((bool)rendererToControl)
 			{
-				if (fadeIn)
+				if (fadeIn && !rendererToControl.enabled)
 				{
 					StartCoroutine_Auto(StartFadeIn());
 				}

@@ -19,7 +19,7 @@ public class OpenTime
 				result = true;
 			}
 		}
-		else if ((!(time >= to) && time < 1440f - from) || (!(time <= from) && !(time <= 1440f - to)))
+		else if (!(time >= to) || !(time <= from))
 		{
 			result = true;
 		}

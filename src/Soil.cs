@@ -155,11 +155,6 @@ public class Soil : MonoBehaviour {
 			if (plantStage == db.editablePlants[(int)seedPlantedHere].stagePlants.Length+1) {
 				crop		=	db.editablePlants[(int)seedPlantedHere].cropItem;
 				cropAmount	=	1;
-				// Plants that don't regrow leave the tile unplowed and dry once they ripen.
-				if(!db.editablePlants[(int)seedPlantedHere].regrows){
-					isPlowed  =	false;
-					isWet     =	false;
-				}
 			}
 		}
 	}

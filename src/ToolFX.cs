@@ -23,7 +23,7 @@ public class ToolUseSituation  {
 
 	/// <summary>
 	/// A situation matches only if every enabled condition passes; empty tag or name strings skip
-	/// that check, and targetNotTag is only tested when targetTag is set.
+	/// that check.
 	/// </summary>
 	public virtual bool CheckCorrectFX(Transform target, Item item){
 
@@ -32,11 +32,11 @@ public class ToolUseSituation  {
 				return false;
 			}
 
+			if(target.tag == targetNotTag){
+				return false;
+			}
 			if(targetTag != string.Empty){
 				if(target.tag != targetTag){
-					return false;
-				}
-				if(target.tag == targetNotTag){
 					return false;
 				}
 				// Only soil targets are checked for wild grass, so the flag has no effect on other

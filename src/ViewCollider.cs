@@ -7,13 +7,14 @@ using UnityEngine;
 public class ViewCollider : MonoBehaviour {
 
 	public bool blockedPath;
+	int obstacles; // colliders inside other than the safe area
 
 	void OnTriggerEnter(Collider other){
-		if (other.name != "SafeArea") blockedPath = true;
+		if (other.name != "SafeArea") blockedPath = ++obstacles > 0;
 	}
 
 	void OnTriggerExit(Collider other){
-		// Any exit clears the flag, even while another collider is still inside.
-		if (other) blockedPath = false;
+		// The flag clears only when the last obstacle has left.
+		if (other && other.name != "SafeArea") blockedPath = --obstacles > 0;
 	}
 }

@@ -43,9 +43,9 @@ public class WeatherController : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		if(isRaining)	{
-			// Follows the player six units overhead so the weather particles stay on screen. This
-			// needs FindPlayer to have succeeded.
+		if(isRaining && playerTransform)	{
+			// Follows the player six units overhead so the weather particles stay on screen, once
+			// FindPlayer has succeeded.
 			rainTransformPosition				=	playerTransform.position;
 			rainTransformPosition.y 			=	playerTransform.position.y + 6;
 			transform.position					=	rainTransformPosition;

@@ -135,7 +135,7 @@ public class FarmingTests
             stages.Add(tile.plantStage);
         }
         Assert.Equal(new[] { 1, 2, 2, 2, 3, 3, 3, 3, 4 }, stages);
-        Assert.Contains("soil Soil 2: Normal Tile, Turnip Ripe\n", s.Run("show"));
+        Assert.Contains("soil Soil 2: Watered Tile, Turnip Ripe\n", s.Run("click Pass Day\nwait 0.5\nshow")); // a day left unharvested, in the rain
         s.Run("key Fire3\nwait 1.5\nkey Fire1\nwait 3");
         Assert.Equal(1, Bag.items.Single(i => i.index == ItemIndex.TURNIP).count);
         Assert.False(tile.plantObject);

@@ -36,6 +36,13 @@ public class VillagerTests
         Assert.True(walking.x > 1 && walking.x < 11 && walking.z > 0 && walking.z < 4, "on the way to its first point");
         Assert.Contains("villager Tom: (0.2, 0.0, 1.7)", s.Run("wait 6\nshow"));
         Assert.Contains("villager Tom: (0.2, 0.0, 1.7)", s.Run("wait 5\nshow"));
+        ViewCollider view = Object.FindObjectOfType<ViewCollider>();
+        BoxCollider[] crates = { new GameObject("Crate").AddComponent<BoxCollider>(), new GameObject("Crate").AddComponent<BoxCollider>() };
+        foreach (BoxCollider crate in crates) crate.transform.position = view.transform.position;
+        s.Run("wait 0.5");
+        crates[0].transform.position += Vector3.right * 20;
+        s.Run("wait 0.5");
+        Assert.True(view.blockedPath, "one crate is still in Tom's view");
     }
 
     [Fact]

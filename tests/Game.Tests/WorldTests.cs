@@ -106,6 +106,9 @@ public class WorldTests
         Assert.True(Named<Renderer>("Snowman").enabled);
         Assert.False(Named<Renderer>("Flower Bed").enabled);
         Assert.Equal("Grass Winter", World.Grass.material.mainTexture.name);
+        NextDrawBetween(0.9f, 1f);
+        s.Run("click Pass Day\nwait 3");
+        Assert.Equal("Winter Day", AmbientSound.single.audioSource.clip.name);
         EnvironmentController.single.totalDays = 119;
         Assert.Contains("Spring</color> 1, <color=red>SUN</color>", s.Run("click Pass Day\nwait 1\nshow"));
         Assert.Equal(2, EnvironmentController.single.curYear);
@@ -158,6 +161,10 @@ public class WorldTests
         EnvironmentController.single.totalDays = 0;
         EnvironmentController.single.UpdateDate();
         Assert.False(door.CheckIfIsOpen());
+        door.daysOfWeek.sunday = true;
+        door.openTime = new OpenTime { from = 1200, to = 300 };
+        UIController.single.SetTimePassed(250);
+        Assert.True(door.CheckIfIsOpen(), "open over midnight");
     }
 
     [Fact]
@@ -171,7 +178,11 @@ public class WorldTests
         Assert.False(Named<Light>("Lamp Light").enabled);
         Assert.False(Named<Renderer>("Lamp Glow").enabled);
         Assert.Equal("Spring Day", AmbientSound.single.audioSource.clip.name);
-        s.Run("slide Time Slider 1078\nwait 5");
+        Renderer glow = Named<Renderer>("Lamp Glow");
+        glow.GetComponent<ObjectControllerByTime>().fadeInTime = 0.3f;
+        s.Run("slide Time Slider 1078\nwait 2.5");
+        Assert.Equal(1, glow.material.GetColor("_Color").a);
+        s.Run("wait 2.5");
         Assert.True(Named<Light>("Lamp Light").enabled);
         Assert.True(Named<Renderer>("Lamp Glow").enabled);
         Assert.Equal("Spring Night", AmbientSound.single.audioSource.clip.name);
@@ -181,6 +192,9 @@ public class WorldTests
         Assert.Equal(view, Named<Transform>("Lamp Glow").rotation);
         Transform sign = Named<Transform>("Mailbox Sign");
         Assert.True(Vector3.Angle(sign.forward, Camera.main.transform.position - sign.position) < 1);
+        Named<ObjectControllerByTime>("Lamp Light").keepActiveAt.from = 1060;
+        s.Run("slide Time Slider 1065\nwait 0.5");
+        Assert.True(Named<Light>("Lamp Light").enabled, "on just after an evening start");
     }
 
     [Fact]
@@ -261,6 +275,13 @@ public class WorldTests
         Assert.Equal(weather, EnvironmentController.single.weatherCondition);
         Assert.Equal(ItemIndex.BREAD, PlayerInventory.single.items[5].index);
         Assert.Equal(2, PlayerInventory.single.items[5].count);
+
+        AchievementSystem.single = null; // a manager missing at the day's end: that save fails
+        again.Run("click Pass Day");
+        Assert.Contains("Spring</color> 2, MON", new Session("MainMenu", s.DataDir).Run("wait 0.5\nclick Continue\nwait 3\nshow"));
+        System.IO.File.WriteAllText(System.IO.Path.Combine(s.DataDir, "playerInfo.dat"), "damaged");
+        new Session("MainMenu", s.DataDir).Run("wait 0.5\nclick Continue\nwait 3");
+        Assert.False(GameData.instance.loadGame);
     }
 
     [Fact]
