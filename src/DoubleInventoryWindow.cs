@@ -140,6 +140,7 @@ public class DoubleInventoryWindow : MonoBehaviour
 		sellButton.SetActive(false);
 		sellAmountGO.SetActive(false);
 		bagIsFullGO.SetActive(false);
+		nothingToSellGO.SetActive(false);
 		notEnoughMoneyGO.SetActive(false);
 		currentStore = store;
 		
@@ -628,10 +629,12 @@ public class DoubleInventoryWindow : MonoBehaviour
 	{
 		Item data = (Item)selectedItem;
 		data.count -= amountToTransfer;
-		// When the stack reaches zero, the selection is cleared so that it is not reused.
+		// When the stack reaches zero, the selection is cleared so that it is not reused, and the
+		// toss button goes with it.
 		if (data.count == 0)
 		{
 			selectedItem = null;
+			tossButton.SetActive(false);
 			storageItemsToSpawn.Remove(data);
 		}
 	}

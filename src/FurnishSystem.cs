@@ -572,6 +572,9 @@ public class FurnishSystem : MonoBehaviour
     #region Furniture Inventory
     public void PlaceFurniture(FurnitureObject furniture)
     {
+        // Not while the selected piece still moves or turns: its selection would wait, and its
+        // deselect would then read the flag set below for the new piece.
+        if (isBusy) return;
         Vector3 point = ClosestPointOnGrid();
         GameObject furnitureObject = (GameObject)Instantiate(furniture.Prefab(), point, furniture.Prefab().transform.rotation);
         Furniture furnitureScript = furnitureObject.GetComponent<Furniture>();

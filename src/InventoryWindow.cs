@@ -125,10 +125,10 @@ public class InventoryWindow : MonoBehaviour
 
     public virtual void Unequip()
     {
+        PlayerInventory.single.Unequip();
         if (!PlayerInventory.single.ActiveItemIsSelectedItem())
             tossButton.SetActive(selectedItem.Data.tossable);
 
-        PlayerInventory.single.Unequip();
         ResetItems();
     }
 

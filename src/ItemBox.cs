@@ -116,6 +116,7 @@ public class ItemBox : MonoBehaviour
 		if (switchExpression == InventoryType.Bag) {
 			price.text = string.Empty;
 		} else if (switchExpression == InventoryType.BagToSell) {
+			price.text = string.Empty;
 		} else if (switchExpression == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", clothing.Data.price.ToString ());
 			itemBuyPrice = clothing.Data.price;

@@ -614,7 +614,9 @@ public class PlayerInventory : MonoBehaviour
     {
         print("<color=red>tossing item</color>");
         items[activeItem].index = ItemIndex.NONE;
-        StartCoroutine(BrowseInventory(1));
+        UpdateBag();
+        if (totalItemsInBag > 0) { StartCoroutine(BrowseInventory(1)); }
+        else { StartCoroutine(EquipItem(0, false)); }
     }
 
     public IEnumerator TossItem(bool stayStill)
@@ -692,12 +694,12 @@ public class PlayerInventory : MonoBehaviour
         }
 
         var stack = default(bool);
-        // Stacking onto an existing slot comes first. A match adds exactly 1 to that stack, no
+        // Stacking onto an existing slot comes first. A stackable match adds exactly 1 to that stack, no
         // matter what count the hand held, and empties the hand. Setting i to bagCapacity ends the
         // loop after this pass.
         for (int i = 1; i < bagCapacity + 1; i++)
         {
-            if (items[0].index == items[i].index)
+            if (items[0].index == items[i].index && items[0].IsStackable())
             {
                 Debugs.Print("stacking", debugIt);
                 items[i].count = items[i].count + 1;
@@ -1017,7 +1019,7 @@ public class PlayerInventory : MonoBehaviour
         items[0] = items[selectedItem];
         items[selectedItem] = tempItem;
 
-        handIsBusy = ActiveItem.CarryItem();
+        handIsBusy = items[0].CarryItem();
         activeItem = 0;
 
         yield return StartCoroutine(FinishItemChange(false));
@@ -1117,6 +1119,10 @@ public class PlayerInventory : MonoBehaviour
         {
             print("not enough money!");
         }
+        else if (emptySlots.Length == 0 && !CanStackOnInventory(new Item(itemIndex, count)))
+        {
+            print("bag is full!");
+        }
         else
         {
             money -= totalPurchasePrice;
@@ -1149,8 +1155,8 @@ public class PlayerInventory : MonoBehaviour
                 }
             }
 
-            // Money has already been taken at this point. If no stack was found and there is no
-            // empty slot, the purchase is charged but no item is added.
+            // A full bag with no stack of this item was refused above, so a slot is free here when no
+            // stack was found.
             if (!returning && emptySlots.Length > 0) //if no stack was found, create the item on the first empty slot
             {
                 items[emptySlots[0]] = new Item(itemIndex, count);
@@ -1445,14 +1451,18 @@ public class PlayerInventory : MonoBehaviour
             }
         }
 
-        // With no stack and no empty slot, nothing is added, but the storage count is still
-        // decreased below.
+        // With no stack and no empty slot, nothing is added and the storage count is left as it
+        // is.
         if (!stack)
         {
             if (emptySlots.Length > 0)
             {
                 items[emptySlots[0]] = new Item(itemIndex, count);
                 items[emptySlots[0]].charge = charge;
+            }
+            else
+            {
+                return;
             }
         }
 

@@ -139,6 +139,12 @@ public class BuildingTests
         s.Run("gui Place/Deselect Highlighted Furniture\nwait 0.1");
         Assert.Empty(Furnish.furnitureInventory);
         Assert.Equal(new[] { new Vector3(-4, 0.01f, -3), new Vector3(-3, 0.01f, -3) }, Furnish.furnituresOnScene.Select(f => f.pos));
+
+        // Placing from the inventory while the selected table still moves leaves the table in the room.
+        s.Run("axis Furniture Horizontal 1 0.05\nwait 0.2\ngui Remove Selected Furniture\nwait 0.1\ngui Open Furniture Inventory\ngui Chair x1");
+        s.Run("axis Furniture Horizontal -1 0.05\nwait 0.2\naxis Furniture Horizontal 1 0.05\ngui Place Chair\nwait 1");
+        Assert.Equal(FurnitureIndex.CHAIR, Furnish.furnitureInventory.Single().index);
+        Assert.Equal(FurnitureIndex.TABLE, (FurnitureIndex)Object.FindObjectsOfType<Furniture>().Single().index);
     }
 
     [Fact]

@@ -135,7 +135,10 @@ public class ShopTests
         Assert.Equal(8, Chest.itemsStored.Single().count);
         s.Run("click Turnip Seeds\nclick Take Less\nclick Take Less\nclick Toss");
         Assert.Empty(Chest.itemsStored);
-        Assert.Contains("text Storage Title: Storage 0/10", s.Run("show"));
+        seen = s.Run("show");
+        Assert.Contains("text Storage Title: Storage 0/10", seen);
+        // Nothing is selected now, so there is nothing to toss.
+        Assert.DoesNotContain(", Toss,", seen);
     }
 
     [Fact]

@@ -61,8 +61,9 @@ namespace UnityEngine
         {
             if (selfActive == value) return;
             bool wasActive = activeInHierarchy;
-            if (!value && wasActive) Deactivating();
             selfActive = value;
+            // As in the engine, OnDisable already sees the object inactive.
+            if (!value && wasActive) Deactivating();
             if (value && activeInHierarchy) EngineLoop.Awaken(this);
         }
 
