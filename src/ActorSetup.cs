@@ -164,9 +164,8 @@ public class ActorSetup : MonoBehaviour
 				upperMesh.materials[1].SetColor("_MainColor", upperColor);
 			}
 		}
-		// This texture check does not test upperMesh, so a texture assigned without an Upper child
-		// reaches a null renderer.
-		if (upperTexture)
+		// The texture needs an Upper child's renderer as well.
+		if (upperTexture && upperMesh)
 		{
 			upperMesh.material.SetTexture("_MainTexture", upperTexture);
 		}
@@ -195,7 +194,7 @@ public class ActorSetup : MonoBehaviour
 				lowerMesh.materials[1].SetColor("_MainColor", lowerColor);
 			}
 		}
-		if (lowerTexture)
+		if (lowerTexture && lowerMesh)
 		{
 			lowerMesh.material.SetTexture("_MainTexture", lowerTexture);
 		}
@@ -240,7 +239,7 @@ public class ActorSetup : MonoBehaviour
 		}
 		// As with upper and lower, the texture branch depends on hairMesh existing; hats follow
 		// the same pattern below.
-		if (hairTexture)
+		if (hairTexture && hairMesh)
 		{
 			hairMesh.material.SetTexture("_MainTexture", hairTexture);
 		}
@@ -248,7 +247,7 @@ public class ActorSetup : MonoBehaviour
 		{
 			hatMesh.material.SetColor("_MainColor", hatColor);
 		}
-		if (hatTexture)
+		if (hatTexture && hatMesh)
 		{
 			hatMesh.material.SetTexture("_MainTexture", hatTexture);
 		}

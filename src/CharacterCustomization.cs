@@ -450,11 +450,13 @@ public class CharacterCustomization : MonoBehaviour
 
         wardrobe.shoes = BodyPieceDb.piecesDb.shoesDb.IndexOf(piece);
         if (CurrentShoes().model)
+        {
             CurrentShoes().model.SetActive(true);
 
-        shoesRenderer = CurrentShoes().model.GetComponent<Renderer>();
-        if (CurrentShoes().baseTexture)
-            CurrentShoes().model.GetComponent<Renderer>().material.SetTexture("_MainTexture", CurrentShoes().baseTexture);
+            shoesRenderer = CurrentShoes().model.GetComponent<Renderer>();
+            if (CurrentShoes().baseTexture)
+                CurrentShoes().model.GetComponent<Renderer>().material.SetTexture("_MainTexture", CurrentShoes().baseTexture);
+        }
 
         SetSkinColor(wardrobe.skinColor);
         SetShoesColor(wardrobe.shoesColor);

@@ -75,7 +75,10 @@ public class CharacterCustomizationController : MonoBehaviour
 		if( !instance )
 			instance = this;
 		else
+		{
 			Destroy( gameObject );
+			return;
+		}
 
 		// The shared sound player uses this object's AudioSource, so the controller needs one
 		// attached.

@@ -170,7 +170,8 @@ public class CharacterMesh : MonoBehaviour
     }
 
 	/// <summary>
-	/// Only inactive pooled objects are destroyed; active ones stay tracked in activePool.
+	/// Only inactive pooled objects are destroyed; active ones that outlived the old scene stay
+	/// tracked in activePool, and only they still count toward maxPoolSize.
 	/// </summary>
 	public void DestroyPool()
 	{
@@ -181,5 +182,7 @@ public class CharacterMesh : MonoBehaviour
 		}
 
 		pool.Clear();
+		activePool.RemoveAll( go => !go );
+		poolSize = activePool.Count;
 	}
 }

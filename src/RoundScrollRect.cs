@@ -40,12 +40,13 @@ public class RoundScrollRect : MonoBehaviour
         // Speed is fixed so the snap takes about timeToScroll seconds whatever the distance.
         float scrollSpeed = Mathf.Abs(scrollRect.normalizedPosition.x - targetValue) / timeToScroll;
 
-        // MoveTowards lands exactly on the target, so the exact-equality loop ends.
-        while (scrollRect.normalizedPosition.x != targetValue)
+        // MoveTowards lands exactly on the target, so the exact-equality loop ends; it steps its own
+        // value, since the scroll position may not read back exactly what was set.
+        float x = scrollRect.normalizedPosition.x;
+        while (x != targetValue)
         {
-            scrollRect.normalizedPosition = new Vector2(
-                Mathf.MoveTowards(scrollRect.normalizedPosition.x, targetValue, (Time.deltaTime * scrollSpeed)),
-                scrollRect.normalizedPosition.y);
+            x = Mathf.MoveTowards(x, targetValue, (Time.deltaTime * scrollSpeed));
+            scrollRect.normalizedPosition = new Vector2(x, scrollRect.normalizedPosition.y);
 
             yield return null;
         }

@@ -78,8 +78,8 @@ public class Wardrobe
     }
 
     /// <summary>
-    /// Steps the selection by browseToPiece and wraps around with Mathf.Repeat, so stepping past
-    /// either end returns to the other.
+    /// Steps the selection by browseToPiece through the owned list and wraps around with
+    /// Mathf.Repeat, so stepping past either end returns to the other.
     /// </summary>
     public virtual int FetchNextPiece(PieceType type, int browseToPiece)
     {
@@ -88,21 +88,21 @@ public class Wardrobe
         switch (type)
         {
             case PieceType.HAT:
-                hat = hats[(int) Mathf.Repeat((float) (hat + browseToPiece), (float) hats.Count)];
+                hat = hats[(int) Mathf.Repeat((float) (hats.IndexOf(hat) + browseToPiece), (float) hats.Count)];
                 a = hat;
                 break;
             case PieceType.UPPER_BODY:
-                upperBody = upperBodies[(int) Mathf.Repeat((float) (upperBody + browseToPiece),
+                upperBody = upperBodies[(int) Mathf.Repeat((float) (upperBodies.IndexOf(upperBody) + browseToPiece),
                     (float) upperBodies.Count)];
                 a = upperBody;
                 break;
             case PieceType.LOWER_BODY:
-                lowerBody = lowerBodies[(int) Mathf.Repeat((float) (lowerBody + browseToPiece),
+                lowerBody = lowerBodies[(int) Mathf.Repeat((float) (lowerBodies.IndexOf(lowerBody) + browseToPiece),
                     (float) lowerBodies.Count)];
                 a = lowerBody;
                 break;
             case PieceType.SHOES:
-                shoes = shoesList[(int) Mathf.Repeat((float) (shoes + browseToPiece), (float) shoesList.Count)];
+                shoes = shoesList[(int) Mathf.Repeat((float) (shoesList.IndexOf(shoes) + browseToPiece), (float) shoesList.Count)];
                 a = shoes;
                 break;
         }

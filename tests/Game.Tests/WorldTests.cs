@@ -213,6 +213,14 @@ public class WorldTests
         Assert.NotEmpty(Object.FindObjectsOfType<Footstep>());
         s.Run("wait 4");
         Assert.Empty(Object.FindObjectsOfType<Footstep>());
+        // To the waterfall and back onto the sand, again and again: each level load leaves the footprints to come.
+        s.Run("axis Vertical 1 1.6\naxis Horizontal 1 2\nwait 6\nclick Not Now");
+        for (int i = 0; i < 3; i++)
+        {
+            s.Run("axis Vertical -1 1\nwait 3\naxis Vertical -1 1.5\naxis Horizontal -1 1.5\naxis Horizontal 1 1");
+            Assert.NotEmpty(Object.FindObjectsOfType<Footstep>());
+            s.Run("axis Vertical 1 1.6\naxis Horizontal 1 1\nwait 3");
+        }
     }
 
     [Fact]
