@@ -222,7 +222,9 @@ public class AchievementSystem : MonoBehaviour
         Application.CaptureScreenshot("Screenshots/achievement.png");
         // ReadPixels needs the finished frame, so the read waits for end of frame.
         yield return new WaitForEndOfFrame();
-        // RGB24 drops alpha; the texture matches the screen size at the moment of capture.
+        // RGB24 drops alpha; the texture matches the screen size at the moment of capture. The
+        // previous capture's texture is freed first.
+        if (shareImage) Destroy(shareImage);
         shareImage = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
         shareImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         shareImage.Apply();
@@ -249,8 +251,8 @@ public class AchievementSystem : MonoBehaviour
 
         System.IO.File.WriteAllBytes(destination, dataToSave);
 
-        // Android intents exist only on device; in the editor the PNG is just written to disk.
-        if (!Application.isEditor) {
+        // Android intents exist only on an Android device; elsewhere the PNG is just written to disk.
+        if (Application.platform == RuntimePlatform.Android) {
             AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
             intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -260,7 +262,7 @@ public class AchievementSystem : MonoBehaviour
             destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"),
                 uriObject);
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

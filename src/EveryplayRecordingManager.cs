@@ -30,8 +30,9 @@ public class EveryplayRecordingManager : MonoBehaviour {
 	}
 
 	public virtual void  OnLevelWasLoaded (){
-		// The handler is added again on every level load, so one ready event can call it more than
-		// once.
+		// The handler is removed before it is added again, so it stays subscribed once across level
+		// loads.
+		Everyplay.ReadyForRecording -= OnReadyForRecording;
 		Everyplay.ReadyForRecording += OnReadyForRecording;
 		if(RecButtonScript.single)
 			RecButtonScript.SetRecButton(true);

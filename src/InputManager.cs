@@ -239,6 +239,11 @@ public class InputManager : MonoBehaviour
                 {
                         if (virtualJoystickDisabled == false)
                         {
+                                joy.gameObject.SetActive(false);
+                                foreach (VirtualPad button in buttons)
+                                {
+                                        button.gameObject.SetActive(false);
+                                }
                                 virtualJoystickDisabled = true;
                                 Debugs.Print("virtual joysticks disabled!", debugIt);
                         }

@@ -261,11 +261,13 @@ public class ScooterController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling resets speed and engine so the next OnEnable runs the start sequence again.
+	/// Disabling resets speed and engine and stops the engine sound, so the next OnEnable runs the
+	/// start sequence again.
 	/// </summary>
 	public virtual void OnDisable () {
 		currentSpeed = 0f;
 		engineStarted = false;
+		audioSource.Stop ();
 		StopAccelFX ();
 	}
 

@@ -50,7 +50,8 @@ public class ShareButtonScript : MonoBehaviour {
 		Application.CaptureScreenshot("Screenshots/achievement.png");
 		// ReadPixels must run after the frame renders, so the read waits for end of frame.
 		yield return new WaitForEndOfFrame();
-		// The texture always has the full screen size.
+		// The texture always has the full screen size; the previous share's texture is freed first.
+		if(shareImage) Destroy(shareImage);
 		shareImage = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 		shareImage.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0);
 		shareImage.Apply();
@@ -67,8 +68,8 @@ public class ShareButtonScript : MonoBehaviour {
 
 		File.WriteAllBytes(destination,dataToSave);
 
-		// Every non-editor platform takes the Android intent path.
-		if(!Application.isEditor){
+		// Only Android takes the intent path; elsewhere the PNG is just written to disk.
+		if(Application.platform == RuntimePlatform.Android){
 
 			// Because the sharing is native in iOS and Android, we need to call native functions and as such the below access the native Activity to do this.
 
@@ -78,7 +79,7 @@ public class ShareButtonScript : MonoBehaviour {
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse","file://"+destination);
 			intentObject.Call<AndroidJavaObject>("putExtra",intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 

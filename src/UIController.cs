@@ -169,7 +169,7 @@ public class UIController : MonoBehaviour {
 		// Stops any running fade first, so two fades never fight over the same image.
 		fadeInOut.StopCurrentCoroutine();
 		fadeInOut.currentCoroutine = StartCoroutine_Auto(fadeInOut.Fade(FadeType.IN, fadeSpeed, Color.black, 0));
-		yield return StartCoroutine_Auto(fadeInOut.Fade(FadeType.IN, fadeSpeed, Color.black, 0));
+		yield return fadeInOut.currentCoroutine;
 	}
 
 	public virtual IEnumerator PerformFadeOut(float fadeSpeed)
@@ -179,7 +179,7 @@ public class UIController : MonoBehaviour {
 	
 	public virtual IEnumerator PerformHalfFade(float fadeSpeed, Color color, float until)
 	{
-		yield return StartCoroutine_Auto(fadeInOut.Fade(FadeType.UNTIL, fadeSpeed, Color.black, until));
+		yield return StartCoroutine_Auto(fadeInOut.Fade(FadeType.UNTIL, fadeSpeed, color, until));
 	}
 
 	public virtual IEnumerator PerformWhiteFadeIn(float fadeSpeed)
@@ -208,7 +208,7 @@ public class UIController : MonoBehaviour {
 		{
 			dialogBox.SetActive(true);
 		}
-		else if (dialogBox.activeInHierarchy)
+		else if (!@bool && dialogBox.activeInHierarchy)
 		{
 			dialogBox.SetActive(false);
 		}

@@ -9,11 +9,10 @@ public class AvatarShoot : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		if ( Input.GetKey ( "return" ) )
+		if ( Input.GetKeyDown ( "return" ) )
 		{
 			System.DateTime n = System.DateTime.Now;
-			// Input.GetKey fires every frame while Enter is held, so one press can write several
-			// files; names only resolve to the second.
+			// One file a press of Enter, however long it is held; names only resolve to the second.
 			Application.CaptureScreenshot ( "Avatars/" + "avatar shoot at d" + n.Day + "_" + n.Month + "_" + n.Year + " at h" + n.Hour + "_" + n.Minute + "_" + n.Second + ".png") ;
 			print ( "Screenshot captured as " + "avatar shoot at d" + n.Day + "_" + n.Month + "_" + n.Year + " at h" + n.Hour + "_" + n.Minute + "_" + n.Second + ".png" );
 		}

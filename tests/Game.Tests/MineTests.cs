@@ -197,6 +197,7 @@ public class MineTests
         s.Run("key Fire1 0.1\nwait 0.5");
         Assert.Null(Player.parent);
         Assert.False(Object.FindObjectOfType<ScooterController>().enabled);
+        Assert.False(Object.FindObjectOfType<ScooterController>().audioSource.isPlaying);
         Assert.Equal("Run", UIController.single.buttonsActionItemImage[1].actionItemImage.sprite.name);
         float x = Player.position.x;
         s.Run("axis Horizontal 1 1");

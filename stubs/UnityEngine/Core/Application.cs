@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the application (levels, data path, quitting, URLs, screenshots) and the screen.
+// Stand-in for the Unity engine: the application (levels, data path, platform, quitting, URLs, screenshots) and the screen.
 using System;
 using System.IO;
 
@@ -9,7 +9,7 @@ namespace UnityEngine
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
         public static string version = "1.0";
-        public static bool isEditor { get { return false; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static string persistentDataPath
         {
@@ -60,6 +60,12 @@ namespace UnityEngine
         }
 
         const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==";
+    }
+
+    /// <summary>The platforms that the game tells apart; the host plays an Android device (its share intents, ads and games service).</summary>
+    public enum RuntimePlatform
+    {
+        Android = 11
     }
 
     public static class Screen
