@@ -174,7 +174,9 @@ public class UIController : MonoBehaviour {
 
 	public virtual IEnumerator PerformFadeOut(float fadeSpeed)
 	{
-		yield return StartCoroutine_Auto(fadeInOut.Fade(FadeType.OUT, fadeSpeed, Color.black, 1));
+		fadeInOut.StopCurrentCoroutine();
+		fadeInOut.currentCoroutine = StartCoroutine_Auto(fadeInOut.Fade(FadeType.OUT, fadeSpeed, Color.black, 1));
+		yield return fadeInOut.currentCoroutine;
 	}
 	
 	public virtual IEnumerator PerformHalfFade(float fadeSpeed, Color color, float until)
