@@ -19,9 +19,9 @@ public class AnimalBox : MonoBehaviour
 	{
 		SetAnimalIcon (animal.animalType);
 		animalName.text = animal.animalName;
-		// Affection is truncated, not rounded, so 2.9 shows two hearts. It must not exceed
-		// likenessObjects.Length or SetLikenessObjects indexes past the array.
-		likeness = (int)animal.playerAffection;
+		// Affection is truncated, not rounded, so 2.9 shows two hearts; more affection than hearts
+		// shows them all.
+		likeness = Mathf.Min ((int)animal.playerAffection, likenessObjects.Length);
 		SetLikenessObjects ();
 	}
 

@@ -266,6 +266,8 @@ public class AnimalController : MonoBehaviour{
 				if (!IsBlocked && !(moveFrequency <= Random.value))
 				{
 					float walkTimeCountDown = 0;
+					// Rolled once a walk, so the animal may do something and then walks on.
+					bool doSomething = doSomethingChance > Random.value;
 					//move for a while instead of only one frame
 					while (walkTimeCountDown < walkTime)
 					{
@@ -291,11 +293,9 @@ public class AnimalController : MonoBehaviour{
 							yield return null;
 						}
 
-						// This is tested on every frame of the walk, so with the default
-						// doSomethingChance of 1 the animal does something on each frame instead
-						// of walking.
-						if (doSomethingChance > Random.value)
+						if (doSomething)
 						{
+							doSomething = false;
 							moveVector = Vector3.zero;
 							yield return StartCoroutine(DoSomething());
 						}

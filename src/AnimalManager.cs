@@ -98,6 +98,7 @@ public class AnimalManager : MonoBehaviour {
 		// Sorting by name gives a stable order, so spawn point 0 is always the same one.
 		spawnPoints = spawnPoints.OrderBy (a => a.name).ToList ();
 		spawnPointsUsed = 0;
+		animalsHere = 0;
 	}
 
 	public void SpawnAllAnimals(){
@@ -271,7 +272,7 @@ public class AnimalManager : MonoBehaviour {
 			}
 		}
 
-		if (stableFodderSlot && horse != null) stableFodderSlot = false;
+		if (stableFodderSlot && horse != null && horse.alreadyAdopted && horse.alreadyAte) stableFodderSlot = false;
 	}
 
 	/// <summary>
@@ -415,7 +416,7 @@ public class AnimalManager : MonoBehaviour {
 
 		//Si se lo echamos, necesita esperar al día siguiente para generar
 		foreach (Animal chicken in single.chickens) {
-			if (!chicken.alreadyAte){
+			if (enable && !chicken.alreadyAte){
 				chicken.alreadyAte = true;
 				break;
 			}
@@ -429,14 +430,14 @@ public class AnimalManager : MonoBehaviour {
 		//Si se lo echamos, necesita esperar al día siguiente para generar
 		bool cowHasAlreadyAte = false;
 		foreach (Animal cow in single.cows) {
-			if (!cow.alreadyAte){
+			if (enable && !cow.alreadyAte){
 				cow.alreadyAte = true;
 				cowHasAlreadyAte = true;
 				break;
 			}
 		}
 
-		if (!cowHasAlreadyAte){
+		if (enable && !cowHasAlreadyAte){
 			foreach (Animal sheep in single.sheeps) {
 				if (!sheep.alreadyAte){
 					sheep.alreadyAte = true;
@@ -451,7 +452,7 @@ public class AnimalManager : MonoBehaviour {
 	public static void SetStableFodderSlot(bool enable){
 		single.stableFodderSlot = enable;
 
-		if (single.horse != null) single.horse.alreadyAte = true;
+		if (single.horse != null && enable) single.horse.alreadyAte = true;
 	}
 
 	public void SpawnEgg(Animal chicken, Vector3 spawnPosition){

@@ -162,24 +162,25 @@ public class BuildingManager : MonoBehaviour
 
     public virtual bool HasCapacity(AnimalType animalType)
     {
-        // Falls through to false when the animal type is not handled or the building is full.
+        // Falls through to false when the animal type is not handled, no building of its family is
+        // owned, or the building is full.
         bool a = default(bool);
 
         switch (animalType)
         {
             case AnimalType.CHICKEN:
-                if (AnimalManager.single.chickens.Count < CurrentBuildingOfFamily("Chicken Coop").buildingAnimalCapacity)
+                if (AnimalManager.single.chickens.Count < CurrentBuildingOfFamily("Chicken Coop")?.buildingAnimalCapacity)
                     return true;
                 break;
             case AnimalType.COW:
                 // Cows and sheep share the barn, so both counts are checked against one capacity.
                 if (AnimalManager.single.cows.Count + AnimalManager.single.sheeps.Count <
-                    this.CurrentBuildingOfFamily("Barn").buildingAnimalCapacity)
+                    this.CurrentBuildingOfFamily("Barn")?.buildingAnimalCapacity)
                     return true;
                 break;
             case AnimalType.SHEEP:
                 if (AnimalManager.single.cows.Count + AnimalManager.single.sheeps.Count <
-                    CurrentBuildingOfFamily("Barn").buildingAnimalCapacity)
+                    CurrentBuildingOfFamily("Barn")?.buildingAnimalCapacity)
                     return true;
                 break;
         }

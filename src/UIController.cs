@@ -496,9 +496,9 @@ public class UIController : MonoBehaviour {
 
 	public virtual void SetAdoptAnimalPrompt(bool enabled, Animal _animalToAdopt)
 	{
-		animalAdoptionPrompt.SetActive(true);
+		animalAdoptionPrompt.SetActive(enabled);
 		animalToAdopt = _animalToAdopt;
-		waitingAdoptionChoice = true;
+		waitingAdoptionChoice = enabled;
 	}
 
 	public virtual void AdoptAnimal(bool choice)

@@ -133,6 +133,8 @@ public class AnimalTests
         Assert.Equal(1, Bag.items[5].count);
         Assert.True(cow.alreadyAte);
         Assert.False(sheep.alreadyAte);
+        AnimalManager.SetBarnFodderSlot(0, false);
+        Assert.False(sheep.alreadyAte);
     }
 
     [Fact]
@@ -140,6 +142,8 @@ public class AnimalTests
     {
         new Session("05_ChickenCoop").Run("wait 0.5");
         Animal chicken = Add(AnimalType.CHICKEN, "Clucky");
+        AnimalManager.SetChickenCoopFeedSlot(2, false);
+        Assert.False(chicken.alreadyAte);
         AnimalManager.SetChickenCoopFeedSlot(0, true);
         AnimalManager.SetChickenCoopFeedSlot(1, true);
         AnimalManager.PassDay();
@@ -167,6 +171,10 @@ public class AnimalTests
         string seen = s.Run("wait 0.2\nshow");
         Assert.Contains("animal Chicken Clucky: (0.0, 0.0, 0.0)", seen);
         Assert.Contains("animal Chicken Plucky: (-2.0, 0.0, 0.0)", seen);
+        Animals.horse.alreadyAdopted = true;
+        Animals.horse.location = "09_Stable";
+        Application.LoadLevel("09_Stable");
+        Assert.Contains("animal Horse : (0.0, 0.0, 0.0)", s.Run("wait 0.2\nshow"));
     }
 
     [Fact]
@@ -185,6 +193,22 @@ public class AnimalTests
         Assert.Single(Regex.Matches(seen, "image Heart: Heart"));
         s.Run("click Return to game\nclick Pass Day\nwait 1\nkey Fire1\nwait 2");
         Assert.Equal(1.12f, clucky.playerAffection, 4);
+        clucky.playerAffection = 12;
+        seen = s.Run("click Menu Button\nclick Animals\nshow");
+        Assert.Contains("text Animal: Plucky", seen);
+        Assert.Equal(10, Regex.Matches(seen, "image Heart: Heart").Count);
+    }
+
+    [Fact]
+    public void AnAnimalFreeToWanderWalksOffItsNest()
+    {
+        var s = new Session("05_ChickenCoop");
+        Add(AnimalType.CHICKEN, "Clucky");
+        s.Run("wait 0.2");
+        AnimalController clucky = Object.FindObjectOfType<AnimalController>();
+        clucky.moveFrequency = 1;
+        s.Run("wait 10");
+        Assert.NotEqual(Vector3.zero, clucky.transform.position);
     }
 
     [Fact]
