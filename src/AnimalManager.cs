@@ -312,6 +312,8 @@ public class AnimalManager : MonoBehaviour {
 				}
 			}
 		}
+
+		if (stableFodderSlot && horse != null && horse.alreadyAdopted) horse.alreadyAte = true;
 	}
 
 	public void CheckAnimalsFoodVisibility(){
