@@ -1,4 +1,4 @@
-// The host's part for issue 11: the moments worth sharing and their banner in every gameplay scene; on the canvas the
+// The host's achievements and sharing: the moments worth sharing and their banner in every gameplay scene; on the canvas the
 // ad offer wall, the earn-coins button, the record buttons, the share button and the log; the avatar shots.
 using UnityEngine;
 using UnityEngine.Events;

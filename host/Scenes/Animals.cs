@@ -1,4 +1,4 @@
-// The host's part for issue 7, animals: their data and prefabs on AnimalManager; the chicken coop, the barn and the
+// The host's animals: their data and prefabs on AnimalManager; the chicken coop, the barn and the
 // stable with their spawn points and feed and fodder slots; the animal store; the naming and adoption prompts and the
 // animals window; the stable's door on the farm and a wild cat in the town. The coop's and the barn's doors on the farm come with
 // their buildings (Buildings.cs).

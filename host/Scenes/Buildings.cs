@@ -1,4 +1,4 @@
-// The host's part for issue 8, buildings and furnishing: the furniture and building data with their placeholder
+// The host's buildings and furnishing: the furniture and building data with their placeholder
 // prefabs, the furnish cursor (FurnishSystem) and its UI, the house's room (bounds, a placed piece, the Furnish
 // button), the building lots on the farm, the carpenter's and the furniture store's stock in the town.
 // A bought animal building's door on the farm leads to its scene's "From Farm"; the way back from the coop lands

@@ -1,4 +1,4 @@
-// The host's game data: what the Database's inspector holds (items, plants; the other lists are filled by their scenes' issues).
+// The host's game data: what the Database's inspector holds (items, plants; the other lists are filled with their scenes).
 using UnityEngine;
 
 public static class Data

@@ -1,4 +1,4 @@
-// The host's part for issue 5, player actions and farming: the player's action table, tool animations and tools in
+// The host's player actions and farming: the player's action table, tool animations and tools in
 // hand; the farm's soil field (kept with the environment across scenes), its pond and what lies about on it.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The host's part for issue 10: the mine (04_Mine, its door in the town) with its ore veins and a boulder; fish in the
+// The host's mine, fishing and waterfall: the mine (04_Mine, its door in the town) with its ore veins and a boulder; fish in the
 // farm's pond; the scooter on the farm; 07_Waterfall (its path from the farm) with its pool and its mushrooms.
 using UnityEngine;
 

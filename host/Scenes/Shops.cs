@@ -1,4 +1,4 @@
-// The host's part for issue 6: the main chest in the house, the general store in the town (PlayerAction's Shop and Chest
+// The host's shops and chest: the main chest in the house, the general store in the town (PlayerAction's Shop and Chest
 // entries open them), and the windows: the double inventory (store and chest), the bag, the crops, finances and progress
 // records, the money pop-ups.
 using UnityEngine;

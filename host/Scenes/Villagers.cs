@@ -1,4 +1,4 @@
-// The host's part for issue 9: the town's villager (routine, speeches, liked items), a story event, the villagers'
+// The host's villagers: the town's villager (routine, speeches, liked items), a story event, the villagers'
 // data, the player's event actor and talk action, the relationships window and the dialog box's choices.
 using System.Collections.Generic;
 using System.Linq;
