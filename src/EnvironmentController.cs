@@ -54,7 +54,7 @@ public class EnvironmentController : MonoBehaviour {
 
 	// Names of week days just for visualization
 	string[] weekDay = {"NONE","<color=red>SUN</color>", "MON", "TUE", "WED", "THU", "FRI", "<color=blue>SAT</color>"};
-	public DayOfWeek dayOfWeek = 0;
+	public DayOfWeek dayOfWeek = DayOfWeek.NONE;
 
 
 	/// <summary>
@@ -187,10 +187,10 @@ public class EnvironmentController : MonoBehaviour {
 	{
 		// Assumes saveableSoils is at least as long as soils and in the same soilNumber order
 		// produced by SetSoils.
-		for(int s = 0; s < soils.Count; s++)
+		for(int i = 0; i < soils.Count; i++)
 		{
-			soils[s].saveableSoil = saveableSoils[s];
-			soils[s].LoadFromSaveableSoil();
+			soils[i].saveableSoil = saveableSoils[i];
+			soils[i].LoadFromSaveableSoil();
 		}
 	}
 
@@ -371,7 +371,7 @@ public class EnvironmentController : MonoBehaviour {
 
 
 		// Variables to spawn things
-		int temp_wildGrassPerDay = wildGrassPerDay; // Grass to spawn this day
+		int wildGrassLeftToday = wildGrassPerDay; // Grass to spawn this day
 
 		// Other dependencies
 		foreach(Soil s in soils)
@@ -384,10 +384,10 @@ public class EnvironmentController : MonoBehaviour {
 				s.PassDay(1);			
 			else if (s.plantObject)
 				s.CheckDiseasePlant();
-			else if (temp_wildGrassPerDay > 0 && wildGrassAmount < maxWildGrassAmount && Random.value > 0.8f)
+			else if (wildGrassLeftToday > 0 && wildGrassAmount < maxWildGrassAmount && Random.value > 0.8f)
 			{
 				s.CheckForWildGrass();
-				temp_wildGrassPerDay--;
+				wildGrassLeftToday--;
 
 				wildGrassAmount++;
 			}
@@ -411,15 +411,15 @@ public class EnvironmentController : MonoBehaviour {
 
     public void CheckWeather()
 	{
-		float weatherVar = Random.value;
+		float weatherRoll = Random.value;
 
 		isWet = false;
 
-		if (weatherVar < chancesToRainBySeason[(int)curSeason]) // Rainy day
+		if (weatherRoll < chancesToRainBySeason[(int)curSeason]) // Rainy day
 		{
 			// The lower third of the rain band becomes the heavy variant; with spring's 0.14,
 			// values under about 0.047 are stormy and 0.047 to 0.14 are rainy.
-			if (weatherVar < (chancesToRainBySeason[(int)curSeason])/3)
+			if (weatherRoll < (chancesToRainBySeason[(int)curSeason])/3)
 			{
 				if (curSeason == Season.WINTER)
 					weatherCondition = WeatherCondition.SNOWING_HARD;
@@ -439,7 +439,7 @@ public class EnvironmentController : MonoBehaviour {
 		else
 		{
 			// Dry days are cloudy only above 0.95, so cloudy odds are a flat 5% in every season.
-			if (weatherVar > 0.95f)
+			if (weatherRoll > 0.95f)
 				weatherCondition = WeatherCondition.CLOUDY;
 			else
 				weatherCondition = WeatherCondition.SUNNY;
