@@ -201,8 +201,7 @@ public class FurnishSystem : MonoBehaviour
     {
         furnituresOnScene.Clear();
 
-        GameObject[] furnituresOnScene_store = GameObject.FindGameObjectsWithTag(Tags.furniture);
-        foreach (var item in furnituresOnScene_store) furnituresOnScene.Add(new FurniturePlaced(item));
+        foreach (var furnitureObject in GameObject.FindGameObjectsWithTag(Tags.furniture)) furnituresOnScene.Add(new FurniturePlaced(furnitureObject));
         // Sorting by the stored index keeps the list order, and so the indices assigned by
         // SetFurnituresIndexOnScene and InstantiateThis, stable across re-enumeration.
         furnituresOnScene = furnituresOnScene.OrderBy(f => f.furnitureOnSceneIndex).ToList();
@@ -225,8 +224,7 @@ public class FurnishSystem : MonoBehaviour
 
     public void DestroyFurnituresOnScene()
     {
-        GameObject[] furnituresOnScene_store = GameObject.FindGameObjectsWithTag(Tags.furniture);
-        foreach (var item in furnituresOnScene_store) Destroy(item);
+        foreach (var furnitureObject in GameObject.FindGameObjectsWithTag(Tags.furniture)) Destroy(furnitureObject);
     }
 
     public void SetRoomFurnishment()
@@ -354,11 +352,11 @@ public class FurnishSystem : MonoBehaviour
         lastEulerAngle = selectedFurnitureObject.transform.eulerAngles.y;
         rotating = true;
         rotateInput = Mathf.Round(rotateInput);
-        float rotTarget = rotateInput * 90;
-        float rotation = selectedFurnitureObject.transform.eulerAngles.y;
+        float angleStep = rotateInput * 90;
+        float startAngle = selectedFurnitureObject.transform.eulerAngles.y;
         selectedFurnitureObject.transform.eulerAngles = new Vector3(
             selectedFurnitureObject.transform.eulerAngles.x,
-            selectedFurnitureObject.transform.eulerAngles.y + rotTarget,
+            selectedFurnitureObject.transform.eulerAngles.y + angleStep,
             selectedFurnitureObject.transform.eulerAngles.z);
         furnitureTargetRotation = selectedFurnitureObject.transform.eulerAngles;
         // Bounds are read while the object is briefly turned to the target angle, so the limit
@@ -368,7 +366,7 @@ public class FurnishSystem : MonoBehaviour
         // Restoring the starting yaw here means a rejected rotation leaves the object where it was
         // without any animation.
         selectedFurnitureObject.transform.eulerAngles = new Vector3(selectedFurnitureObject.transform.eulerAngles.x,
-           rotation,
+           startAngle,
            selectedFurnitureObject.transform.eulerAngles.z);
         if (!IsOutsideMapLimits(targetBounds))
         {
@@ -384,17 +382,17 @@ public class FurnishSystem : MonoBehaviour
         // MoveTowardsAngle still reaches it by the short way.
         while (Mathf.Round(selectedFurnitureObject.transform.eulerAngles.y) != Mathf.Round(furnitureTargetRotation.y))
         {
-            float a = Mathf.MoveTowardsAngle(selectedFurnitureObject.transform.eulerAngles.y, furnitureTargetRotation.y, 180 * Time.deltaTime);
+            float angle = Mathf.MoveTowardsAngle(selectedFurnitureObject.transform.eulerAngles.y, furnitureTargetRotation.y, 180 * Time.deltaTime);
             selectedFurnitureObject.transform.eulerAngles = new Vector3(
                 selectedFurnitureObject.transform.eulerAngles.x,
-                a,
+                angle,
                 selectedFurnitureObject.transform.eulerAngles.z);
             yield return null;
         }
 
         // Snaps to a whole degree so repeated quarter turns do not build up a fractional drift.
-        float f = Mathf.Round(selectedFurnitureObject.transform.eulerAngles.y);
-        selectedFurnitureObject.transform.eulerAngles = new Vector3(selectedFurnitureObject.transform.eulerAngles.x, f,
+        float roundedAngle = Mathf.Round(selectedFurnitureObject.transform.eulerAngles.y);
+        selectedFurnitureObject.transform.eulerAngles = new Vector3(selectedFurnitureObject.transform.eulerAngles.x, roundedAngle,
             selectedFurnitureObject.transform.eulerAngles.z);
         rotating = false;
     }
@@ -424,10 +422,10 @@ public class FurnishSystem : MonoBehaviour
     /// The colour change is held back until a move or rotation finishes, so the warning shows for
     /// the settled position.
     /// </summary>
-    public IEnumerator SetSelectionBoxColor(bool b)
+    public IEnumerator SetSelectionBoxColor(bool obstructed)
     {
         while (isBusy) yield return null;
-        if (b)
+        if (obstructed)
         {
             selectionBoxGeo.GetComponent<Renderer>().material = obstructedSlotMaterial;
         }
@@ -451,10 +449,10 @@ public class FurnishSystem : MonoBehaviour
     }
     #endregion
     //Can set the safe area to true or false!
-    public void SetSafeArea(bool b)
+    public void SetSafeArea(bool visible)
     {
         if (safeArea && safeArea.GetComponent<Renderer>())
-            safeArea.GetComponent<Renderer>().enabled = b;
+            safeArea.GetComponent<Renderer>().enabled = visible;
     }
 
     #region Map Limits
@@ -576,7 +574,7 @@ public class FurnishSystem : MonoBehaviour
         // deselect would then read the flag set below for the new piece.
         if (isBusy) return;
         Vector3 point = ClosestPointOnGrid();
-        GameObject furnitureObject = (GameObject)Instantiate(furniture.Prefab(), point, furniture.Prefab().transform.rotation);
+        GameObject furnitureObject = Instantiate(furniture.Prefab(), point, furniture.Prefab().transform.rotation);
         Furniture furnitureScript = furnitureObject.GetComponent<Furniture>();
         furnituresOnScene.Add(new FurniturePlaced(furnitureObject));
         // The new piece is appended, so its scene index is the last slot of the list.
@@ -620,17 +618,17 @@ public class FurnishSystem : MonoBehaviour
         bool alreadyExists = false;
         // An item with the same index is stacked by raising its count. Otherwise a new entry with
         // count 1 is added.
-        int i = furniture.index;
+        int index = furniture.index;
         foreach (FurnitureObject item in furnitureInventory)
         {
-            if ((int)item.index == i)
+            if ((int)item.index == index)
             {
                 item.Add();
                 alreadyExists = true;
                 break;
             }
         }
-        if (!alreadyExists) furnitureInventory.Add(new FurnitureObject((int)i, 1));
+        if (!alreadyExists) furnitureInventory.Add(new FurnitureObject(index, 1));
         FetchFurnituresOnInventoryNames();
     }
 
