@@ -162,21 +162,21 @@ public class InventoryWindow : MonoBehaviour
         {
             if (item.index != ItemIndex.NONE)
             {
-                GameObject newItem = CreateItemBoxInstance();
+                GameObject newItemBox = CreateItemBoxInstance();
 
                 bool isActiveItem = itemIndexOnInventory == PlayerInventory.single.activeItem;
                 //if itemIndex is the active item, show it as active
-                var itemBoxInstance = newItem.GetComponent<ItemBox>();
+                var itemBoxInstance = newItemBox.GetComponent<ItemBox>();
                 itemBoxInstance.SetItemBox(item, itemIndexOnInventory, isActiveItem, inventoryType);
 
-                newItem.transform.SetParent(itemsSpawnedParent.transform, false);
-                newItem.GetComponent<Toggle>().group = itemsSpawnedParent.GetComponent<ToggleGroup>();
+                newItemBox.transform.SetParent(itemsSpawnedParent.transform, false);
+                newItemBox.GetComponent<Toggle>().group = itemsSpawnedParent.GetComponent<ToggleGroup>();
 
-                itemsSpawned.Add(newItem);
+                itemsSpawned.Add(newItemBox);
 
                 //if last selectedItem is previously this item, keep selected
                 if (selectedItem != null && selectedItem == item)
-                    newItem.GetComponent<Toggle>().isOn = true;
+                    newItemBox.GetComponent<Toggle>().isOn = true;
 
             }
 
@@ -202,9 +202,9 @@ public class InventoryWindow : MonoBehaviour
     {
         if (itemsSpawned != null)
         {
-            foreach (GameObject item in itemsSpawned)
+            foreach (GameObject itemBox in itemsSpawned)
             {
-                DestroyItemBoxInstance(item);
+                DestroyItemBoxInstance(itemBox);
             }
         }
 
@@ -214,23 +214,23 @@ public class InventoryWindow : MonoBehaviour
 
     public virtual GameObject CreateItemBoxInstance()
     {
-        GameObject newItem = null;
+        GameObject newItemBox = null;
 
         //Use the pooled ItemBoxs first
         if (itemBoxPool.Count > 0)
         {
             itemBoxPool[0].SetActive(true);
             itemBoxPool[0].transform.SetAsLastSibling();
-            newItem = itemBoxPool[0];
+            newItemBox = itemBoxPool[0];
             itemBoxPool.RemoveAt(0);
         }
         //Instantiate a new ItemBox
         else
         {
-            newItem = Instantiate(itemBoxPrefab);
+            newItemBox = Instantiate(itemBoxPrefab);
         }
 
-        return newItem;
+        return newItemBox;
     }
 
     /// <summary>
