@@ -42,21 +42,20 @@ public class ItemBox : MonoBehaviour
 		}
 		spawnedForInventoryType = inventoryType;
 
-		var switchExpression = inventoryType;
-		if (switchExpression == InventoryType.Bag) {
+		if (inventoryType == InventoryType.Bag) {
 			price.text = string.Empty;
 			count.text = "x" + item.count.ToString ();
-		} else if (switchExpression == InventoryType.BagToSell) {
+		} else if (inventoryType == InventoryType.BagToSell) {
 			// Sell price shows in green and buy price in red through rich-text colour tags.
 			price.text = string.Format ("<color=#7cce0e>${0}</color>", item.Data.sellPrice.ToString ());
 			count.text = "x" + item.count.ToString ();
-		} else if (switchExpression == InventoryType.Store) {
+		} else if (inventoryType == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", item.Data.buyPrice.ToString ());
 			count.text = string.Empty;
 			// Only the Store branch records itemBuyPrice; Select passes it to
 			// DoubleInventoryWindow, so other branches leave the last value set.
 			itemBuyPrice = item.Data.buyPrice;
-		} else if (switchExpression == InventoryType.Storage) {
+		} else if (inventoryType == InventoryType.Storage) {
 			price.text = string.Empty;
 			count.text = "x" + item.count.ToString ();
 		}
@@ -84,15 +83,14 @@ public class ItemBox : MonoBehaviour
 		spawnedForInventoryType = inventoryType;
 		count.text = string.Empty;
 
-		var switchExpression = inventoryType;
-		if (switchExpression == InventoryType.Bag) {
+		if (inventoryType == InventoryType.Bag) {
 			price.text = string.Empty;
-		} else if (switchExpression == InventoryType.BagToSell) {
+		} else if (inventoryType == InventoryType.BagToSell) {
 			price.text = "$" + animal.Data.sellPrice.ToString ();
-		} else if (switchExpression == InventoryType.Store) {
+		} else if (inventoryType == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", animal.Data.buyPrice.ToString ());
 			itemBuyPrice = animal.Data.buyPrice;
-		} else if (switchExpression == InventoryType.Storage) {
+		} else if (inventoryType == InventoryType.Storage) {
 			price.text = string.Empty;
 		}
 		itemName.text = animal.Name ();
@@ -112,15 +110,14 @@ public class ItemBox : MonoBehaviour
 		spawnedForInventoryType = inventoryType;
 		count.text = string.Empty;
 
-		var switchExpression = inventoryType;
-		if (switchExpression == InventoryType.Bag) {
+		if (inventoryType == InventoryType.Bag) {
 			price.text = string.Empty;
-		} else if (switchExpression == InventoryType.BagToSell) {
+		} else if (inventoryType == InventoryType.BagToSell) {
 			price.text = string.Empty;
-		} else if (switchExpression == InventoryType.Store) {
+		} else if (inventoryType == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", clothing.Data.price.ToString ());
 			itemBuyPrice = clothing.Data.price;
-		} else if (switchExpression == InventoryType.Storage) {
+		} else if (inventoryType == InventoryType.Storage) {
 			price.text = string.Empty;
 		}
 		itemName.text = clothing.Data.name;
@@ -140,15 +137,14 @@ public class ItemBox : MonoBehaviour
 		spawnedForInventoryType = inventoryType;
 		count.text = string.Empty;
 
-		var switchExpression = inventoryType;
-		if (switchExpression == InventoryType.Bag) {
+		if (inventoryType == InventoryType.Bag) {
 			price.text = string.Empty;
-		} else if (switchExpression == InventoryType.BagToSell) {
+		} else if (inventoryType == InventoryType.BagToSell) {
 			price.text = "$" + furniture.Data.sellPrice.ToString ();
-		} else if (switchExpression == InventoryType.Store) {
+		} else if (inventoryType == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", furniture.Data.buyPrice.ToString ());
 			itemBuyPrice = furniture.Data.buyPrice;
-		} else if (switchExpression == InventoryType.Storage) {
+		} else if (inventoryType == InventoryType.Storage) {
 			price.text = string.Empty;
 		}
 		itemName.text = furniture.Data.name;
@@ -168,15 +164,14 @@ public class ItemBox : MonoBehaviour
 		spawnedForInventoryType = inventoryType;
 		count.text = string.Empty;
 
-		var switchExpression = inventoryType;
-		if (switchExpression == InventoryType.Bag) {
+		if (inventoryType == InventoryType.Bag) {
 			price.text = string.Empty;
-		} else if (switchExpression == InventoryType.BagToSell) {
+		} else if (inventoryType == InventoryType.BagToSell) {
 			price.text = "$" + building.Data.sellPrice.ToString ();
-		} else if (switchExpression == InventoryType.Store) {
+		} else if (inventoryType == InventoryType.Store) {
 			price.text = string.Format ("<color=#ee1c24>${0}</color>", building.Data.buyPrice.ToString ());
 			itemBuyPrice = building.Data.buyPrice;
-		} else if (switchExpression == InventoryType.Storage) {
+		} else if (inventoryType == InventoryType.Storage) {
 			price.text = string.Empty;
 		}
 		itemName.text = building.Data.name;
@@ -208,9 +203,9 @@ public class ItemBox : MonoBehaviour
 	/// Toggle callback; only the switch-on edge acts, so the box turning off does not clear the
 	/// selection.
 	/// </summary>
-	public virtual void Select (bool enabled)
+	public virtual void Select (bool isOn)
 	{
-		if (enabled) {
+		if (isOn) {
 			// Stored before the window is told, so the window can read the new index.
 			PlayerInventory.single.selectedItem = itemIndexOnInventory;
 
@@ -226,21 +221,21 @@ public class ItemBox : MonoBehaviour
 		}
 	}
 
-	public virtual void SelectPiece (bool enabled)
+	public virtual void SelectPiece (bool isOn)
 	{
-		if (enabled) {
+		if (isOn) {
 			CharacterCustomization.single.SelectPiece (clothingPiece);
 		}
 	}
 
-	public virtual void SetPriceVisible (bool enabled)
+	public virtual void SetPriceVisible (bool visible)
 	{
-		price.gameObject.SetActive (enabled);
+		price.gameObject.SetActive (visible);
 	}
 
-	public virtual void SetEquipedIcon (bool enabled)
+	public virtual void SetEquipedIcon (bool isEquiped)
 	{
-		equipedIcon.SetActive (enabled);
+		equipedIcon.SetActive (isEquiped);
 	}
 
 	public virtual void OnDisable ()
