@@ -461,8 +461,8 @@ sealed class SaveDataBinder : SerializationBinder
                 if (type.Assembly == typeof(object).Assembly)
                         return type.IsPrimitive || type.IsEnum || type == typeof(string) || type.Namespace == "System.Collections.Generic";
 
-                string assembly = type.Assembly.GetName().Name;
+                string assemblyName = type.Assembly.GetName().Name;
                 // Blocks framework assemblies by name prefix; game and Unity assemblies pass.
-                return !(assembly.StartsWith("System") || assembly.StartsWith("Microsoft") || assembly.StartsWith("Presentation") || assembly == "WindowsBase");
+                return !(assemblyName.StartsWith("System") || assemblyName.StartsWith("Microsoft") || assemblyName.StartsWith("Presentation") || assemblyName == "WindowsBase");
         }
 }
