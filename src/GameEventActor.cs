@@ -70,9 +70,7 @@ public class GameEventActor : MonoBehaviour
 	{
 		print(gameObject.name + " playing take " + take.name);
 
-		TakeAction action = take.action;
-
-		if(action == TakeAction.Move)
+		if(take.action == TakeAction.Move)
 		{
 			if(take.moveToOriginPosition)
 				yield return StartCoroutine(Move(originPosition, take.moveSpeed));
