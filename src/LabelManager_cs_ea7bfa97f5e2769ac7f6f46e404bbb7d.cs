@@ -41,9 +41,7 @@ public class LabelManager : MonoBehaviour
 
     public static void ToDoEvent( ToDoLabel whatToDo )
     {
-        ToDo _todo = whatToDo.todo;
-
-        if( _todo == ToDo.ADD_ITEM_ON_STORAGE )
+        if( whatToDo.todo == ToDo.ADD_ITEM_ON_STORAGE )
         {
             Storage.AddToItemsToBeAdded( whatToDo.item );
         }
