@@ -94,7 +94,7 @@ public class FurnishSystem : MonoBehaviour
         if (GameController.single.gameMode == GameMode.FURNISH)
         {
             Furnish();
-            isBusy = (rotating || moving) ? true : false;
+            isBusy = rotating || moving;
         }
     }
 
@@ -331,7 +331,7 @@ public class FurnishSystem : MonoBehaviour
         // Shifts the current collider bounds by the step, so the limit check tests the destination
         // rather than the current position.
         targetBounds.center += new Vector3(inputX, 0, inputY);
-        if (!IsOutsideMapLimits(targetBounds))
+        if (!IsInsideMapLimits(targetBounds))
         {
             moving = false;
             yield break;
@@ -368,7 +368,7 @@ public class FurnishSystem : MonoBehaviour
         selectedFurnitureObject.transform.eulerAngles = new Vector3(selectedFurnitureObject.transform.eulerAngles.x,
            startAngle,
            selectedFurnitureObject.transform.eulerAngles.z);
-        if (!IsOutsideMapLimits(targetBounds))
+        if (!IsInsideMapLimits(targetBounds))
         {
             rotating = false;
         }
@@ -456,12 +456,12 @@ public class FurnishSystem : MonoBehaviour
     }
 
     #region Map Limits
-    public bool IsOutsideMapLimits(Bounds furnitureBounds)
+    public bool IsInsideMapLimits(Bounds furnitureBounds)
     {
         // Returns true when the bounds fit inside the furnishing limits, because it negates
         // FurnishingBounds.IsOutsideMapLimits. Callers treat false as blocked and cancel the move
         // or rotation.
-        return furnishingBounds.IsOutsideMapLimits(furnitureBounds) ? false : true;
+        return !furnishingBounds.IsOutsideMapLimits(furnitureBounds);
     }
     #endregion
 
