@@ -68,11 +68,11 @@ public class MineEnvironment : MonoBehaviour {
 	/// </summary>
 	public virtual void CheckForChancesOfOreChanges () {
 		if (veinsExhaustedAmount > 15)
-			Decoration.chancesOfOre[2] = 1.0f;
+			Decoration.chancesOfOre[(int)OreType.BRONZE] = 1.0f;
 		if (veinsExhaustedAmount > 25)
-			Decoration.chancesOfOre[3] = 1.0f;
+			Decoration.chancesOfOre[(int)OreType.SILVER] = 1.0f;
 		if (veinsExhaustedAmount > 35)
-			Decoration.chancesOfOre[4] = 1.0f;
+			Decoration.chancesOfOre[(int)OreType.GOLD] = 1.0f;
 	}
 
 	public virtual void Main () {
