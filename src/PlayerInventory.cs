@@ -444,12 +444,10 @@ public class PlayerInventory : MonoBehaviour
 
     public bool TryToUseItem(bool onSoilOnly)
     {
-        bool returning;
-        returning = default(bool);
-        returning = items[activeItem].TryToUseThis();
+        bool used = items[activeItem].TryToUseThis();
         UpdateCurrentItem();
         UpdateBag();
-        return returning;
+        return used;
     }
 
     public IEnumerator EatItem()
@@ -642,18 +640,17 @@ public class PlayerInventory : MonoBehaviour
 
     public bool IsBagFull()
     {
-        var returning = false;
+        var full = false;
         // The bag counts as full only when UpdateBag found no empty slot. UpdateBag must therefore
         // have run after the last change to the bag.
-        if (emptySlots.Length == 0) { returning = true; }
-        bagIsFull = returning;
-        return returning;
+        if (emptySlots.Length == 0) { full = true; }
+        bagIsFull = full;
+        return full;
     }
 
     public bool CanStack()
     {
-        bool returning;
-        returning = default(bool);
+        bool canStack = false;
         if (ActiveItem.IsStackable())
         {
             // Looks for an existing bag slot (1..bagCapacity) with the same index as the item in
@@ -663,21 +660,21 @@ public class PlayerInventory : MonoBehaviour
                 if (items[i].index == ActiveItem.index)
                 {
                     print("can stack true");
-                    returning = true;
+                    canStack = true;
                     break;
                 }
                 else
                 {
-                    returning = false;
+                    canStack = false;
                 }
             }
         }
         else
         {
-            returning = false;
+            canStack = false;
         }
 
-        return returning;
+        return canStack;
     }
 
     public IEnumerator SaveItem()
@@ -772,20 +769,20 @@ public class PlayerInventory : MonoBehaviour
         // most 16. It is then cut down to the number of empty slots found, in ascending order, so
         // emptySlots[0] is always the lowest free slot.
         Array.Resize(ref emptySlots, 16);
-        int sum = 0;
+        int emptyCount = 0;
         for (int i = 1; i < bagCapacity + 1; i++)
         {
             if (items[i].index == ItemIndex.NONE)
             {
-                emptySlots[sum] = i;
-                sum++;
+                emptySlots[emptyCount] = i;
+                emptyCount++;
             }
             else
             {
                 totalItemsInBag++;
             }
         }
-        Array.Resize(ref emptySlots, sum);
+        Array.Resize(ref emptySlots, emptyCount);
     }
 
     public void UpdateCurrentItem()
@@ -1130,11 +1127,11 @@ public class PlayerInventory : MonoBehaviour
             UIController.single.PlayChangeMoneyAtBottomLeft(false, totalPurchasePrice);
 
 
-            var returning = default(bool);
+            var stacked = default(bool);
 
             if (!db.items[(int)itemIndex].IsStackable)
             {
-                returning = false;
+                stacked = false;
             }
             else
             {
@@ -1145,19 +1142,19 @@ public class PlayerInventory : MonoBehaviour
                     if (items[i].index == itemIndex)
                     {
                         items[i].count = items[i].count + (count);
-                        returning = true;
+                        stacked = true;
                         break; //stop once a matching stack is found
                     }
                     else
                     {
-                        returning = false;
+                        stacked = false;
                     }
                 }
             }
 
             // A full bag with no stack of this item was refused above, so a slot is free here when no
             // stack was found.
-            if (!returning && emptySlots.Length > 0) //if no stack was found, create the item on the first empty slot
+            if (!stacked && emptySlots.Length > 0) //if no stack was found, create the item on the first empty slot
             {
                 items[emptySlots[0]] = new Item(itemIndex, count);
             }
@@ -1237,11 +1234,11 @@ public class PlayerInventory : MonoBehaviour
 
     public void Add(ItemIndex itemIndex, int count)
     {
-        var returning = default(bool);
+        var stacked = default(bool);
 
         if (!db.items[(int)itemIndex].IsStackable)
         {
-            returning = false;
+            stacked = false;
         }
         else
         {
@@ -1250,13 +1247,13 @@ public class PlayerInventory : MonoBehaviour
                 if (items[i].index == itemIndex)
                 {
                     items[i].count = (items[i].count + count);
-                    returning = true;
+                    stacked = true;
                     break; //stop once a matching stack is found
                 }
             }
         }
 
-        if (!returning && emptySlots.Length > 0) //if no stack was found, create the item on the first empty slot
+        if (!stacked && emptySlots.Length > 0) //if no stack was found, create the item on the first empty slot
         {
             items[emptySlots[0]] = new Item(itemIndex, count);
         }
@@ -1472,21 +1469,19 @@ public class PlayerInventory : MonoBehaviour
 
     public bool CanStackOnInventory()
     {
-        bool returning;
-        returning = default(bool);
+        bool canStack = false;
         // items.Contains compares Item references unless Item overrides Equals. That is why this
         // differs from the index-based check in the overload below.
         if (itemsOnWindow[selectedItem].IsStackable() && items.Contains(itemsOnWindow[selectedItem]))
         {
-            returning = true;
+            canStack = true;
         }
-        return returning;
+        return canStack;
     }
 
     public bool CanStackOnInventory(Item item)
     {
         var index = item.index;
-        var returning = default(bool);
         if (db.items[(int)item.index].IsStackable)
         {
             for (int i = 0; i < bagCapacity + 1; i++)
@@ -1497,22 +1492,19 @@ public class PlayerInventory : MonoBehaviour
                 }
             }
         }
-        return returning;
+        return false;
     }
 
     public static bool DoesPlayerHasThisUniqueItem(Item storeItem)
     {
-        Item item;
-        var returning = default(bool);
-        foreach (Item item_ in single.ownedUniqueItems)
+        foreach (Item item in single.ownedUniqueItems)
         {
-            item = item_;
             if (item.index == storeItem.index)
             {
                 return true;
             }
         }
-        return returning;
+        return false;
     }
 
     public void EnumerateUniqueItems()
@@ -1521,25 +1513,19 @@ public class PlayerInventory : MonoBehaviour
         // owned wherever it is kept. It is called again after each item purchase, so the store can
         // refuse duplicates.
         ownedUniqueItems.Clear();
-        Item item;
 
-        foreach (Item item_ in items)
+        foreach (Item item in items)
         {
-            item = item_;
             if (item.Data.unique)
             {
                 ownedUniqueItems.Add(item);
             }
         }
 
-        foreach (SaveableStorage storage_ in StorageManager.single.storages)
+        foreach (SaveableStorage storage in StorageManager.single.storages)
         {
-            SaveableStorage storage = storage_;
-
-            foreach (Item item_ in storage.itemsStored)
+            foreach (Item item in storage.itemsStored)
             {
-                item = item_;
-
                 if (item.Data.unique)
                 {
                     ownedUniqueItems.Add(item);
