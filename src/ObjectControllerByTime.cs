@@ -298,7 +298,7 @@ public class ObjectControllerByTime : MonoBehaviour
 
 	public virtual IEnumerator FadeIn()
 	{
-		bool mainColor = default(bool);
+		bool hasMainColor = default(bool);
 		isBusy = true;
 		Shader oldShader = rendererToControl.material.shader;
 		Color oldColor = default(Color);
@@ -307,7 +307,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		if (rendererToControl.material.HasProperty("_MainColor"))
 		{
 			oldColor = rendererToControl.material.GetColor("_MainColor");
-			mainColor = true;
+			hasMainColor = true;
 		}
 		else if (rendererToControl.material.HasProperty("_Color"))
 		{
@@ -328,7 +328,7 @@ public class ObjectControllerByTime : MonoBehaviour
 				rendererToControl.material.shader = Shader.Find("4 Seasons/Transparent/Alpha Blended Tint");
 			}
 		}
-		if (mainColor)
+		if (hasMainColor)
 		{
 			rendererToControl.material.SetColor("_MainColor", fadeInColor);
 		}
@@ -343,7 +343,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		while (fadeInColor.a < oldColor.a)
 		{
 			fadeInColor.a += increaseAmountBySec * Time.deltaTime;
-			if (mainColor)
+			if (hasMainColor)
 			{
 				rendererToControl.material.SetColor("_MainColor", fadeInColor);
 			}
@@ -356,7 +356,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		// The exact original colour is written back, since the last step can overshoot the target
 		// alpha.
 		rendererToControl.material.shader = oldShader;
-		if (mainColor)
+		if (hasMainColor)
 		{
 			rendererToControl.material.SetColor("_MainColor", oldColor);
 		}
@@ -369,7 +369,7 @@ public class ObjectControllerByTime : MonoBehaviour
 
 	public virtual IEnumerator FadeOut()
 	{
-		bool mainColor = default(bool);
+		bool hasMainColor = default(bool);
 		isBusy = true;
 		Shader oldShader = rendererToControl.material.shader;
 		Color oldColor = default(Color);
@@ -377,7 +377,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		Color fadeOutColor = oldColor;
 		if (rendererToControl.material.HasProperty("_MainColor"))
 		{
-			mainColor = true;
+			hasMainColor = true;
 			oldColor = rendererToControl.material.GetColor("_MainColor");
 		}
 		else if (rendererToControl.material.HasProperty("_Color"))
@@ -396,7 +396,7 @@ public class ObjectControllerByTime : MonoBehaviour
 				rendererToControl.material.shader = Shader.Find("4 Seasons/Transparent/Alpha Blended");
 			}
 		}
-		if (mainColor)
+		if (hasMainColor)
 		{
 			rendererToControl.material.SetColor("_MainColor", fadeOutColor);
 		}
@@ -408,7 +408,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		while (fadeOutColor.a > 0f)
 		{
 			fadeOutColor.a -= decreaseAmountBySec * Time.deltaTime;
-			if (mainColor)
+			if (hasMainColor)
 			{
 				rendererToControl.material.SetColor("_MainColor", fadeOutColor);
 			}
@@ -422,7 +422,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		// back visible.
 		rendererToControl.enabled = false;
 		rendererToControl.material.shader = oldShader;
-		if (mainColor)
+		if (hasMainColor)
 		{
 			rendererToControl.material.SetColor("_MainColor", oldColor);
 		}
