@@ -36,9 +36,9 @@ public class MushroomSpawner : MonoBehaviour {
 	}
 
 	public virtual bool DoesLevelAlreadySpawned () {
-		foreach (string name in alreadySpawnedToday) {
-			print(name);
-			if (Application.loadedLevelName == name)
+		foreach (string levelName in alreadySpawnedToday) {
+			print(levelName);
+			if (Application.loadedLevelName == levelName)
 				return true;
 		}
 
@@ -46,8 +46,8 @@ public class MushroomSpawner : MonoBehaviour {
 	}
 
 	public virtual void AddToLevelsSpawnedToday () {
-		foreach (string name in alreadySpawnedToday) {
-			if (Application.loadedLevelName == name)
+		foreach (string levelName in alreadySpawnedToday) {
+			if (Application.loadedLevelName == levelName)
 				return;
 		}
 
