@@ -1582,6 +1582,6 @@ public class PlayerInventory : MonoBehaviour
 
     public bool IsPlayerBusy
     {
-        get { return (PlayerAction.single.isBusy || PlayerAction.single.usingAction || PlayerAction.single.holdingTool) ? true : false; }
+        get { return PlayerAction.single.isBusy || PlayerAction.single.usingAction || PlayerAction.single.holdingTool; }
     }
 }
