@@ -117,9 +117,9 @@ public virtual void SetActor ()
 
 
 
-public virtual IEnumerator Talking ( bool @bool )
+public virtual IEnumerator Talking ( bool isTalking )
 {
- if ( @bool ) // if the npc has started talking to the player
+ if ( isTalking ) // if the npc has started talking to the player
 {
 print ( "talking" );
 // The only non-zero value is the first-talk bonus; later talks add 0 to the meter.
@@ -142,20 +142,20 @@ RelationshipManager.single.AddLikeness ( npcId, affectionCount );
 
 
 
-talking = @bool;
+talking = isTalking;
 
 yield return null;
 
 }
 
-public virtual IEnumerator ReceiveItem ( bool @bool, GameObject item )
+public virtual IEnumerator ReceiveItem ( bool isTalking, GameObject item )
 {
 
 ItemIndex itemId = item.GetComponent<ItemId>().itemId;// DONTDELETE
 // Saves the speech before gift reactions overwrite it so SetCurrentToLastSpeech can restore it.
 lastSpeech = currentSpeech;
 print ( "npc receiving item" ); // DONTDELETE
-talking = @bool;
+talking = isTalking;
 item.transform.parent = itemsPivot;
 item.transform.localPosition = Vector3.zero; // regardless of the item we want the item to be on this spot: this is for multiple targeting management
 itemInHand = item;
@@ -166,7 +166,7 @@ yield return StartCoroutine_Auto ( ItemScale ( 1f, 0f, 5f ) );
 yield return new WaitForSeconds(0.45f);
 Destroy ( item );
 
-if ( @bool ) // if the npc has started talking to the player
+if ( isTalking ) // if the npc has started talking to the player
 {
 print ( "talking" ); // DONTDELETE
 
@@ -263,19 +263,19 @@ public virtual void SetSpeech()
 		
 		// Likeness is rounded to a whole number before multiplying by 10, so the index is a
 		// multiple of 10: 0.4 gives 0, 1.3 gives 10; conditionParameters must reach that index.
-		float value = Mathf.RoundToInt ( RelationshipManager.single.FetchLikeness ( npcId ) ) * 10;
+		float likenessIndex = Mathf.RoundToInt ( RelationshipManager.single.FetchLikeness ( npcId ) ) * 10;
 		
-		SetCurrentSpeech((int)conditionParameters[(int)value]);
+		SetCurrentSpeech((int)conditionParameters[(int)likenessIndex]);
 		
 
 		break;
 		
 		case Condition.LOVE_STATUS:// love condition
 		
-		float lovValue = Mathf.RoundToInt ( RelationshipManager.single.FetchLoveness ( npcId ) ) * 10;
-		print ( lovValue );
-		SetCurrentSpeech ( (int)conditionParameters [ (int)lovValue ] );
-		print ( lovValue );
+		float lovenessIndex = Mathf.RoundToInt ( RelationshipManager.single.FetchLoveness ( npcId ) ) * 10;
+		print ( lovenessIndex );
+		SetCurrentSpeech ( (int)conditionParameters [ (int)lovenessIndex ] );
+		print ( lovenessIndex );
 		break;
 	}
 	
@@ -285,8 +285,7 @@ public virtual void SetSpeech()
 
 public virtual string GetNextTextOnCurrentSpeech ()
 {
-string text = CurrentSpeech().GetNextText();
-return text;
+return CurrentSpeech().GetNextText();
 
 }
 
@@ -351,9 +350,9 @@ public virtual void SetCurrentToLastSpeech () // this is used to go back to the 
 /// <summary>
 /// No range check; later CurrentSpeech calls throw if the index is outside speeches.
 /// </summary>
-public virtual void SetCurrentSpeech ( int _curSpeech )
+public virtual void SetCurrentSpeech ( int speechIndex )
 {
-	currentSpeech = _curSpeech;
+	currentSpeech = speechIndex;
 }
 
 
@@ -537,7 +536,7 @@ DestroyImmediate ( gameObject );
 
 public virtual bool CanBeSpawned ( EnvironmentController curEnvironment )
 {
-bool _state = false;
+bool canSpawn = false;
 	// Awake sets spawned, so this only returns true for an actor that has not woken, such as a
 	// prefab.
 	if ( !spawned ) // actors would call this method on awake so it is avoiding duplicates
@@ -549,10 +548,10 @@ bool _state = false;
 		if ( routine.startsAt < curEnvironment.timePassed && routine.endsAt > curEnvironment.timePassed )
 		{
 			// now if the routine said true then we can set the way point	
-			 _state = true;		
+			 canSpawn = true;		
 		}
 	}
-	return _state;
+	return canSpawn;
 }
 
 public virtual void SetRoutine ()
