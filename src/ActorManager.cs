@@ -21,7 +21,7 @@ public class ActorManager : MonoBehaviour
 	public virtual void Awake()
 	{
 		// The first instance keeps the static reference; later ones leave it unchanged.
-		if ((UnityEngine.Object) single == (UnityEngine.Object) (null))
+		if (single == null)
 		{
 			single = this;
 		}
@@ -45,10 +45,10 @@ public class ActorManager : MonoBehaviour
 	{
 		GameObject prefab;
 		int i = 0;
-		GameObject[] objArray = actorsPrefabs;
-		for(int length = (( System.Array ) ( objArray )).Length;i < length; i++)
+		GameObject[] prefabs = actorsPrefabs;
+		for(int length = prefabs.Length;i < length; i++)
 		{
-			prefab = objArray[i];
+			prefab = prefabs[i];
 			// Spawns only prefabs whose ActorController allows it in the current
 			// EnvironmentController and whose npcName is absent from actorsInstances, so a loaded
 			// level never gets a duplicate.
