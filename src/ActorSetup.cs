@@ -50,59 +50,59 @@ public class ActorSetup : MonoBehaviour
 	public virtual void FetchMeshRenderers()
 	{
 		object o;
-		Transform mesh;
+		Transform child;
 		// Walks direct children only; each matched child is assigned by the first name keyword it
 		// contains, in this order.
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
 		while (enumerator.MoveNext())
 		{
 			o = enumerator.Current;
-			mesh = o as Transform;
+			child = o as Transform;
 			UnityRuntimeServices.Update(enumerator, o);
 			// A child name holding several keywords, such as "FaceHair", only counts as the first
 			// matching part.
-			if (mesh.name.Contains("Face"))
+			if (child.name.Contains("Face"))
 			{
-				faceMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				faceMesh = child.GetComponent<SkinnedMeshRenderer>();
 				continue;
 			}
 			// The first child containing "Acessory" fills acessoryMesh and every later one
 			// overwrites acessory2Mesh.
-			if (mesh.name.Contains("Acessory"))
+			if (child.name.Contains("Acessory"))
 			{
 				if (!acessoryMesh)
 				{
-					acessoryMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+					acessoryMesh = child.GetComponent<SkinnedMeshRenderer>();
 				}
 				else
 				{
-					acessory2Mesh = mesh.GetComponent<SkinnedMeshRenderer>();
+					acessory2Mesh = child.GetComponent<SkinnedMeshRenderer>();
 				}
 				continue;
 			}
-			if (mesh.name.Contains("Hair"))
+			if (child.name.Contains("Hair"))
 			{
-				hairMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				hairMesh = child.GetComponent<SkinnedMeshRenderer>();
 				continue;
 			}
-			if (mesh.name.Contains("Hat"))
+			if (child.name.Contains("Hat"))
 			{
-				hatMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				hatMesh = child.GetComponent<SkinnedMeshRenderer>();
 				continue;
 			}
-			if (mesh.name.Contains("Upper"))
+			if (child.name.Contains("Upper"))
 			{
-				upperMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				upperMesh = child.GetComponent<SkinnedMeshRenderer>();
 				continue;
 			}
-			if (mesh.name.Contains("Lower"))
+			if (child.name.Contains("Lower"))
 			{
-				lowerMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				lowerMesh = child.GetComponent<SkinnedMeshRenderer>();
 				continue;
 			}
-			if (mesh.name.Contains("Shoes"))
+			if (child.name.Contains("Shoes"))
 			{
-				shoesMesh = mesh.GetComponent<SkinnedMeshRenderer>();
+				shoesMesh = child.GetComponent<SkinnedMeshRenderer>();
 			}
 		}
 	}
