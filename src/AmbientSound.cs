@@ -68,7 +68,7 @@ public class AmbientSound : MonoBehaviour
 
 		// Ceil of the time modulo 5 reaches 5 only for times just past a multiple of 5, so a roll
 		// is attempted only in that window.
-		float timeCounter = (float)(Mathf.Ceil(EnvironmentController.TimePassed() % 5));
+		float timeCounter = Mathf.Ceil(EnvironmentController.TimePassed() % 5);
 
 		if(timeCounter == 5)
 			PlayRandomSounds ();
@@ -86,7 +86,7 @@ public class AmbientSound : MonoBehaviour
 			{
 				// Reseeding from the frame count makes the clip choice repeat for any roll made on
 				// the same frame number.
-				UnityEngine.Random.seed = (int)Time.frameCount;
+				UnityEngine.Random.seed = Time.frameCount;
 
 				AudioClip clip = null;
 
