@@ -31,12 +31,11 @@ public class AnimalBox : MonoBehaviour
 	/// </summary>
 	public virtual void SetAnimalIcon (AnimalType animalType)
 	{
-		var switchExpression = animalType;
-		if (switchExpression == AnimalType.CHICKEN) {
+		if (animalType == AnimalType.CHICKEN) {
 			icon.sprite = Database.db.editableAnimals [0].icon;
-		} else if (switchExpression == AnimalType.COW) {
+		} else if (animalType == AnimalType.COW) {
 			icon.sprite = Database.db.editableAnimals [1].icon;
-		} else if (switchExpression == AnimalType.SHEEP) {
+		} else if (animalType == AnimalType.SHEEP) {
 			icon.sprite = Database.db.editableAnimals [2].icon;
 		}
 	}
