@@ -135,8 +135,7 @@ public class AnimalController : MonoBehaviour{
 
 		if (wildAnimal)
 		{
-			AnimalType animalType = wildAnimal.animalType;
-			switch (animalType) 
+			switch (wildAnimal.animalType) 
 			{
 				case AnimalType.HORSE:
 					animal = AnimalManager.single.horse;
