@@ -106,8 +106,8 @@ public class AnimalManager : MonoBehaviour {
 		if (AnimalIsHere (dog.location) && dog.alreadyAdopted) {
 			// Dogs of age 8 or less use the puppy model, for example age 8 gives a puppy and age 9
 			// the adult.
-			GameObject _dogPrefab = dog.animalAge <= 8 ? puppyDogPrefab : dogPrefab; 
-			SpawnAnimal (dog, _dogPrefab);
+			GameObject prefab = dog.animalAge <= 8 ? puppyDogPrefab : dogPrefab; 
+			SpawnAnimal (dog, prefab);
 		}
 		if (AnimalIsHere (cat.location) && cat.alreadyAdopted) SpawnAnimal (cat, catPrefab);
 
@@ -132,15 +132,15 @@ public class AnimalManager : MonoBehaviour {
 								spawnPos = animalsToSpawn [i].Position ();
 				}
 
-				GameObject animal = (GameObject) Instantiate (animalPrefab, spawnPos, Quaternion.identity);
+				GameObject animalObject = Instantiate (animalPrefab, spawnPos, Quaternion.identity);
 
 				Vector3 angles = new Vector3 ();
-				angles = animal.transform.eulerAngles;
+				angles = animalObject.transform.eulerAngles;
 				// A random heading keeps animals from all facing the same way.
 				angles.y = Random.Range (0, 360);
-				animal.transform.eulerAngles = angles;
+				animalObject.transform.eulerAngles = angles;
 
-				AnimalController controller = (AnimalController) animal.GetComponent(typeof(AnimalController));
+				AnimalController controller = (AnimalController) animalObject.GetComponent(typeof(AnimalController));
 				controller.animal = animalsToSpawn[i];
 
 				// Eggs are laid only when a chicken is spawned, that is, when its coop scene is
@@ -170,15 +170,15 @@ public class AnimalManager : MonoBehaviour {
 		}		
 
 		print (spawnPos);
-		GameObject _animal = (GameObject) Instantiate (animalPrefab, spawnPos, Quaternion.identity);
-		print (_animal.transform.position);
+		GameObject animalObject = Instantiate (animalPrefab, spawnPos, Quaternion.identity);
+		print (animalObject.transform.position);
 
 		Vector3 angles = new Vector3 ();
-		angles = _animal.transform.eulerAngles;
+		angles = animalObject.transform.eulerAngles;
 		angles.y = Random.Range (0, 360);
-		_animal.transform.eulerAngles = angles;
+		animalObject.transform.eulerAngles = angles;
 
-		AnimalController controller = (AnimalController) _animal.GetComponent(typeof(AnimalController));
+		AnimalController controller = (AnimalController) animalObject.GetComponent(typeof(AnimalController));
 		controller.animal = animal;
 
 		animalsHere += 1;
