@@ -81,8 +81,8 @@ public class AnimalsWindow : MonoBehaviour {
 		activeAnimalBoxes.Clear();
 	}
 	
-	public virtual void DestroyAnimalBox(GameObject animalBox){
-		animalBox.SetActive(false);
-		animalBoxPool.Add(animalBox);
+	public virtual void DestroyAnimalBox(GameObject box){
+		box.SetActive(false);
+		animalBoxPool.Add(box);
 	}
 }
