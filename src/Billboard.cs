@@ -40,10 +40,10 @@ public class Billboard : MonoBehaviour
 			// plus the amount.
 			float height = Mathf.PingPong (Time.time * jumpSpeed, jumpAmount) + jumpOffset;
 
-			Vector3 rot = this.transform.position;
-			rot.y = height;
+			Vector3 pos = this.transform.position;
+			pos.y = height;
 
-			this.transform.position = rot;
+			this.transform.position = pos;
 		}
 	}
 }
