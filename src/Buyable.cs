@@ -99,7 +99,7 @@ public class BuildingObject : Buyable
                 {   
                         Debug.Log("instantiating " + Name);
                         if (Data.prefab)
-                                instance = (GameObject)Object.Instantiate(Data.prefab);
+                                instance = Object.Instantiate(Data.prefab);
 
                         // painting picks an entry from paintings and is used only when it is
                         // within range; when no prefab is set, instance is not assigned here.
