@@ -49,9 +49,9 @@ public class BuildingManager : MonoBehaviour
     {
         // Sorting by index first means buildings are instantiated in ascending index order.
         SortBuildingsList();
-        foreach (BuildingObject a in playerBuildings)
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
-            a.InstantiateThis();
+            playerBuilding.InstantiateThis();
         }
 
         // The farm extension replaces these fences, so they are hidden once a building with index
@@ -64,14 +64,14 @@ public class BuildingManager : MonoBehaviour
     /// <summary>
     /// OrderBy is a stable sort, so buildings that share an index keep their relative order.
     /// </summary>
-    public virtual void SortBuildingsList() => playerBuildings = playerBuildings.OrderBy(i => i.index).ToList();
+    public virtual void SortBuildingsList() => playerBuildings = playerBuildings.OrderBy(b => b.index).ToList();
 
     public virtual bool HasFarmExtension()
     {
-        foreach (BuildingObject a in playerBuildings)
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
             // Index 11 is the building treated as the farm extension.
-            if (a.index == 11)
+            if (playerBuilding.index == 11)
                 return true;
         }
 
@@ -83,15 +83,15 @@ public class BuildingManager : MonoBehaviour
     /// </summary>
     public virtual bool HasBuilding(BuildingData building)
     {
-        foreach (BuildingObject a in playerBuildings)
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
-            if (building == a.Data)
+            if (building == playerBuilding.Data)
             {
                 print("you already have this");
                 return true;
             }
 
-            if (a.Data.buildingFamily == building.buildingFamily && a.Data.levelOnFamily > building.levelOnFamily)
+            if (playerBuilding.Data.buildingFamily == building.buildingFamily && playerBuilding.Data.levelOnFamily > building.levelOnFamily)
                 return true;
         }
 
@@ -100,9 +100,9 @@ public class BuildingManager : MonoBehaviour
 
     public virtual bool HasBuilding(int buildingIndex)
     {
-        foreach (BuildingObject a in playerBuildings)
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
-            if (a.index == buildingIndex)
+            if (playerBuilding.index == buildingIndex)
                 return true;
         }
 
@@ -123,22 +123,22 @@ public class BuildingManager : MonoBehaviour
     /// </summary>
     public virtual BuildingData CurrentBuildingOfFamily(string buildingFamily)
     {
-        BuildingData b = null;
-        foreach (BuildingObject a in playerBuildings)
+        BuildingData currentBuilding = null;
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
-            if (a.Data.buildingFamily == buildingFamily)
-                b = a.Data;
+            if (playerBuilding.Data.buildingFamily == buildingFamily)
+                currentBuilding = playerBuilding.Data;
         }
 
-        return b;
+        return currentBuilding;
     }
 
     public virtual void AddBuilding(BuildingData building)
     {
         print(("adding " + building.name));
-        foreach (BuildingObject a in playerBuildings)
+        foreach (BuildingObject playerBuilding in playerBuildings)
         {
-            if (building == a.Data)
+            if (building == playerBuilding.Data)
             {
                 print("you already have this");
                 return;
@@ -146,9 +146,9 @@ public class BuildingManager : MonoBehaviour
 
             // A building that upgrades an owned one replaces it in place instead of being added as
             // a new entry.
-            if (!building.isUpgrade || building.upgradeToBuildingIndex != a.index)
+            if (!building.isUpgrade || building.upgradeToBuildingIndex != playerBuilding.index)
                 continue;
-            a.UpgradeBuilding(building);
+            playerBuilding.UpgradeBuilding(building);
             AnimalManager.single.UpdateAnimalsHouses();
             return;
         }
@@ -164,8 +164,6 @@ public class BuildingManager : MonoBehaviour
     {
         // Falls through to false when the animal type is not handled, no building of its family is
         // owned, or the building is full.
-        bool a = default(bool);
-
         switch (animalType)
         {
             case AnimalType.CHICKEN:
@@ -185,6 +183,6 @@ public class BuildingManager : MonoBehaviour
                 break;
         }
 
-        return a;
+        return false;
     }
 }
