@@ -313,7 +313,7 @@ public virtual void SetNextSpeech()
 /// <summary>
 /// Counts texts in the active speech.
 /// </summary>
-public virtual int GetTextCountOnNextSpeech ()
+public virtual int GetTextCountOnCurrentSpeech ()
 {
 	return speeches[currentSpeech].speechText.Length; // this will return how many lines we can display on the speech bubble
 }
