@@ -43,26 +43,21 @@ public class ActorManager : MonoBehaviour
 
 	public virtual void SpawnActors()
 	{
-		GameObject prefab;
-		int i = 0;
-		GameObject[] prefabs = actorsPrefabs;
-		for(int length = prefabs.Length;i < length; i++)
+		foreach (GameObject prefab in actorsPrefabs)
 		{
-			prefab = prefabs[i];
 			// Spawns only prefabs whose ActorController allows it in the current
 			// EnvironmentController and whose npcName is absent from actorsInstances, so a loaded
 			// level never gets a duplicate.
-			if (prefab.GetComponent<ActorController>().CanBeSpawned(EnvironmentController.single) && CheckIfExists(prefab.GetComponent<ActorController>().npcName))
+			if (prefab.GetComponent<ActorController>().CanBeSpawned(EnvironmentController.single) && DoesNotExist(prefab.GetComponent<ActorController>().npcName))
 			{
 				UnityEngine.Object.Instantiate(prefab);
 			}
 		}
 	}
 
-	public virtual bool CheckIfExists(string actorName)
+	public virtual bool DoesNotExist(string actorName)
 	{
-		// True when the name is not listed, despite the method name; callers rely on that
-		// inversion.
+		// True when the name is not listed.
 		return !actorsInstances.Contains(actorName);
 	}
 	
