@@ -16,15 +16,15 @@ public class ClockScript : MonoBehaviour
         totalMinutes = (int)EnvironmentController.TimePassed();
 
         //Rotate clock hour hand
-        var a = totalMinutes % 720 / 2;
+        var angle = totalMinutes % 720 / 2;
         // 720 minutes make a full turn, at 0.5° per minute with integer division: 150 minutes
         // gives 75°.
-        var _top = hourHand.eulerAngles;
-        var t = _top; t.z = a; hourHand.eulerAngles = t;
+        var angles = hourHand.eulerAngles;
+        angles.z = angle; hourHand.eulerAngles = angles;
 
         //Rotate clock minute hand
-        a = totalMinutes % 60 * 6;
+        angle = totalMinutes % 60 * 6;
         // 6° per minute: 45 minutes gives 270°.
-        _top = minuteHand.eulerAngles; t = _top; t.z = a; minuteHand.eulerAngles = t;
+        angles = minuteHand.eulerAngles; angles.z = angle; minuteHand.eulerAngles = angles;
     }
 }
