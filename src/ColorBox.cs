@@ -26,12 +26,12 @@ public class ColorBox : MonoBehaviour
 	public virtual void CheckIfIsSelected ()
 	{
 		if (CharacterCustomization.single) {
-			var selectedToggle = CharacterCustomizationController.instance.selectedColor;
+			var selectedColor = CharacterCustomizationController.instance.selectedColor;
 			// Alpha is forced to 1 on both sides so only RGB decides the match.
-			selectedToggle.a = 1;
+			selectedColor.a = 1;
 			var currentToggleColor = toggleImage.color;
 			currentToggleColor.a = 1;
-			if (selectedToggle == currentToggleColor) {
+			if (selectedColor == currentToggleColor) {
 				toggle.isOn = true;
 			} else {
 				toggle.isOn = false;
