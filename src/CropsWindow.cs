@@ -65,8 +65,8 @@ public class CropsWindow : MonoBehaviour {
 	/// <summary>
 	/// Hides and pools the box instead of destroying it, so reopening the window reuses it.
 	/// </summary>
-	public virtual void DestroyCropBox(GameObject cropBox){
-		cropBox.SetActive(false);
-		cropBoxPool.Add(cropBox);
+	public virtual void DestroyCropBox(GameObject box){
+		box.SetActive(false);
+		cropBoxPool.Add(box);
 	}
 }
