@@ -546,37 +546,37 @@ public class CharacterCustomization : MonoBehaviour
         }
     }
 
-    public virtual void SetSkinColor(Color _skinColor)
+    public virtual void SetSkinColor(Color skinColor)
     {
-        faceRenderer.material.SetColor("_SkinColor", _skinColor);
+        faceRenderer.material.SetColor("_SkinColor", skinColor);
         
         //Upperbody doesn't always have a second material
         if (upperRenderer && upperRenderer.materials.Length > 1)
-            upperRenderer.materials[1].SetColor("_SkinColor", _skinColor);
+            upperRenderer.materials[1].SetColor("_SkinColor", skinColor);
 
         //Same happens for Lowerbody
         if (lowerRenderer && lowerRenderer.materials.Length > 1)
-            lowerRenderer.materials[1].SetColor("_SkinColor", _skinColor);
+            lowerRenderer.materials[1].SetColor("_SkinColor", skinColor);
 
         if(shoesRenderer)
         {
             // Shoes may include bare skin. Whichever of the first two materials uses the face skin
             // material gets the skin colour.
             if (shoesRenderer.materials[0].name.Contains("character_face_skin_mat"))
-                shoesRenderer.materials[0].SetColor("_SkinColor", _skinColor);
+                shoesRenderer.materials[0].SetColor("_SkinColor", skinColor);
             
             else if (shoesRenderer.materials.Length > 1 && //Same here
                      shoesRenderer.materials[1].name.Contains("character_face_skin_mat"))
-                    shoesRenderer.materials[1].SetColor("_SkinColor", _skinColor);
+                    shoesRenderer.materials[1].SetColor("_SkinColor", skinColor);
         }
 
         // The customization UI may be missing outside its scene, so swatches are updated only when
         // present.
         if (customizationController && customizationController.skinColorImage)
-            customizationController.skinColorImage.color = _skinColor;
+            customizationController.skinColorImage.color = skinColor;
 
         // The wardrobe is written last, so RefreshSkinColor reapplies the same colour.
-        wardrobe.skinColor = _skinColor;
+        wardrobe.skinColor = skinColor;
     }
     
     public virtual void RefreshSkinColor()
@@ -878,12 +878,12 @@ public class CharacterCustomization : MonoBehaviour
     public virtual void CommitBirthdateSelection()
     {
         playerBirthday = new GameDate(customizationController.selectedDay, customizationController.selectedSeason);
-        string[] sString = new string[]{"None", "<color=#8dc63f>Spring</color>", "<color=#197b30>Summer</color>",
+        string[] seasonNames = new string[]{"None", "<color=#8dc63f>Spring</color>", "<color=#197b30>Summer</color>",
                                         "<color=#f26522>Autumn</color>", "<color=#7accc8>Winter</color>"};
 
         customizationController.playerBirthdateText.text = 
         
-        string.Format("{0} / {1}", customizationController.selectedDay.ToString(), sString[(int)customizationController.selectedSeason]);
+        string.Format("{0} / {1}", customizationController.selectedDay.ToString(), seasonNames[(int)customizationController.selectedSeason]);
     }
 
     public virtual void SetHairUIText()
@@ -1009,8 +1009,8 @@ public class CharacterCustomization : MonoBehaviour
         {
             //Set Pool items
             GameObject recycledBox = customizationController.pieceBoxesPool[0];
-            ItemBox tileRef = recycledBox.GetComponent<ItemBox>();
-            tileRef.SetPieceBox(piece, isEquiped, customizationController.pieceBoxesParent);
+            ItemBox itemBox = recycledBox.GetComponent<ItemBox>();
+            itemBox.SetPieceBox(piece, isEquiped, customizationController.pieceBoxesParent);
             recycledBox.SetActive(true);
             customizationController.pieceBoxesPool.RemoveAt(0);
         }
@@ -1018,9 +1018,9 @@ public class CharacterCustomization : MonoBehaviour
         {
             //Instantiate and set items 
             GameObject currentBox = Instantiate(customizationController.pieceBoxPrefab);
-            ItemBox tileRef = currentBox.GetComponent<ItemBox>();
-            if (tileRef)
-                tileRef.SetPieceBox(piece, isEquiped, customizationController.pieceBoxesParent);
+            ItemBox itemBox = currentBox.GetComponent<ItemBox>();
+            if (itemBox)
+                itemBox.SetPieceBox(piece, isEquiped, customizationController.pieceBoxesParent);
         }
     }
 
@@ -1085,22 +1085,22 @@ public class CharacterCustomization : MonoBehaviour
     {
         foreach (Transform child in (customizationController.pieceBoxesParent))
         {
-            ItemBox item = child.GetComponent<ItemBox>();
-            item.SetEquipedIcon(IsPieceEquiped(item.clothingPiece));
+            ItemBox itemBox = child.GetComponent<ItemBox>();
+            itemBox.SetEquipedIcon(IsPieceEquiped(itemBox.clothingPiece));
         }
     }
 
     /// <summary>
     /// The piece's gender is matched against playerGender, where true means male (see
-    /// SetPlayerGender(Gender)). Despite the local's name, FEMALE pieces pass only when
+    /// SetPlayerGender(Gender)). FEMALE pieces pass only when
     /// playerGender is false and MALE pieces only when it is true. UNISEX pieces always pass.
     /// </summary>
     public virtual bool IsPieceGenderCompatible(BuyableClothing piece)
     {
-        bool female = true;
+        bool male = true;
         return (piece.gender == Gender.UNISEX || 
-                (piece.gender == Gender.FEMALE && playerGender == !female) ||
-                (piece.gender == Gender.MALE && playerGender == female) );
+                (piece.gender == Gender.FEMALE && playerGender == !male) ||
+                (piece.gender == Gender.MALE && playerGender == male) );
     }
 
     /// <summary>
@@ -1109,21 +1109,21 @@ public class CharacterCustomization : MonoBehaviour
     /// </summary>
     public virtual void IsEquipedPieceSelected()
     {
-        bool isLookingAtEquipedPiece = false;
+        bool isLookingAtUnequipedPiece = false;
         foreach (Transform child in (customizationController.pieceBoxesParent))
         {
             var toggle = child.GetComponent<Toggle>();
             var itemBox = child.GetComponent<ItemBox>();
             if(toggle.isOn && !IsPieceEquiped(itemBox.clothingPiece))
             {
-                isLookingAtEquipedPiece = true;
+                isLookingAtUnequipedPiece = true;
                 break;
             }
         }
         
-        customizationController.unequipButton.SetActive(!isLookingAtEquipedPiece && 
+        customizationController.unequipButton.SetActive(!isLookingAtUnequipedPiece && 
             (customizationController.currentApparelTab == 3 || customizationController.currentApparelTab == 2));   //0 is upper, 1 lower, 2 shoes, 3 hat;
-        customizationController.equipButton.SetActive(isLookingAtEquipedPiece);
+        customizationController.equipButton.SetActive(isLookingAtUnequipedPiece);
     }
 
     /// <summary>
