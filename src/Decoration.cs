@@ -144,7 +144,6 @@ public class Decoration : MonoBehaviour
         if (oresPrefabs[(int)oreType])
         {
             ore =
-                (GameObject)
                 Instantiate(oresPrefabs[(int)oreType], oreSpawnPoint.position,
                     oreSpawnPoint.rotation);
 
@@ -220,21 +219,21 @@ public class Decoration : MonoBehaviour
             chanceSum += chance;
         }
 
-        // Weighted pick: subtracts each weight until num falls under one. If the weights sum to 0,
+        // Weighted pick: subtracts each weight until roll falls under one. If the weights sum to 0,
         // or Random.value returns exactly 1, no index matches and oreType keeps its previous
         // value.
-        float num = Random.value * chanceSum;
+        float roll = Random.value * chanceSum;
 
         for (int i = 0; i < chancesOfOre.Length; i++)
         {
-            if (num < chancesOfOre[i])
+            if (roll < chancesOfOre[i])
             {
                 oreType = (OreType)i;
                 break;
             }
             else
             {
-                num -= chancesOfOre[i];
+                roll -= chancesOfOre[i];
             }
         }
 
