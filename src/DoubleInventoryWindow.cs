@@ -208,13 +208,13 @@ public class DoubleInventoryWindow : MonoBehaviour
 	public virtual List<Item> ItemsSellableToStore(List<Item> itemList)
 	{
 		List<Item> list = new List<Item>();
-		foreach (Item item in currentStore.itemsToBuy)
+		foreach (Item storeItem in currentStore.itemsToBuy)
 		{
-			foreach (Item item2 in itemList)
+			foreach (Item bagItem in itemList)
 			{
-				if (item2.index == item.index)
+				if (bagItem.index == storeItem.index)
 				{
-					list.Add(item2);
+					list.Add(bagItem);
 					break;
 				}
 			}
@@ -277,16 +277,16 @@ public class DoubleInventoryWindow : MonoBehaviour
 		}
 
 		int itemIndex = 0;
-		foreach (Item item2 in itemList)
+		foreach (Item item in itemList)
 		{
 			// Slots holding ItemIndex.NONE show no box but still count toward itemIndex, for the
 			// same reason.
-			if (item2.index != ItemIndex.NONE)
+			if (item.index != ItemIndex.NONE)
 			{
 				// Skipped entries still advance itemIndex, so each box receives the position of
 				// its entry in the source list, not its position among the shown boxes.
-				if (listType == InventoryType.BagToSell && !DoesTheStoreBuysThis(item2)) { itemIndex++; continue; }
-				if (listType == InventoryType.Store && PlayerInventory.DoesPlayerHasThisUniqueItem(item2)) { itemIndex++; continue; }
+				if (listType == InventoryType.BagToSell && !DoesTheStoreBuysThis(item)) { itemIndex++; continue; }
+				if (listType == InventoryType.Store && PlayerInventory.DoesPlayerHasThisUniqueItem(item)) { itemIndex++; continue; }
 
 				GameObject itemBoxInstance = CreateItemBoxInstance();
 				bool activeItem = false;
@@ -294,7 +294,7 @@ public class DoubleInventoryWindow : MonoBehaviour
 				// source-list position.
 				if (listType == InventoryType.Bag) activeItem = (itemIndex == PlayerInventory.single.activeItem);
 				ItemBox itemBoxScript = itemBoxInstance.GetComponent<ItemBox>();
-				itemBoxScript.SetItemBox(item2, itemIndex, activeItem, listType);
+				itemBoxScript.SetItemBox(item, itemIndex, activeItem, listType);
 				itemBoxInstance.transform.SetParent(itemsParent.transform, false);
 				itemBoxInstance.GetComponent<Toggle>().group = toggleGroup;
 				itemsSpawned.Add(itemBoxInstance);
@@ -310,21 +310,21 @@ public class DoubleInventoryWindow : MonoBehaviour
 		if (itemsSpawned == null) itemsSpawned = new List<GameObject>();
 		
 		int itemIndex = 0;
-		foreach (BuyableAnimal itemData in animalList)
+		foreach (BuyableAnimal animal in animalList)
 		{
 			if (listType == InventoryType.Store)
 			{
 				// Store animals are hidden when the player cannot buy that animal or no building
 				// has room for its type.
-				if (!AnimalManager.single.CanBuyThisAnimal(itemData)) { itemIndex++; continue; }
-				if (!BuildingManager.single.HasCapacity(itemData.animalType)) { itemIndex++; continue; }
+				if (!AnimalManager.single.CanBuyThisAnimal(animal)) { itemIndex++; continue; }
+				if (!BuildingManager.single.HasCapacity(animal.animalType)) { itemIndex++; continue; }
 			}
 
 			GameObject itemBoxInstance = CreateItemBoxInstance();
 			bool activeItem = false;
 			if (listType == InventoryType.Bag) activeItem = (itemIndex == PlayerInventory.single.activeItem);
 			ItemBox itemBox = itemBoxInstance.GetComponent<ItemBox>();
-			itemBox.SetItemBox(itemData, itemIndex, activeItem, listType);
+			itemBox.SetItemBox(animal, itemIndex, activeItem, listType);
 			itemBoxInstance.transform.SetParent(itemsParent.transform, false);
 			itemBoxInstance.GetComponent<Toggle>().group = toggleGroup;
 			itemsSpawned.Add(itemBoxInstance);
@@ -339,19 +339,19 @@ public class DoubleInventoryWindow : MonoBehaviour
 		if (itemsSpawned == null) itemsSpawned = new List<GameObject>();
 
 		int itemIndex = 0;
-		foreach (BuyableClothing itemData in itemList)
+		foreach (BuyableClothing clothing in itemList)
 		{
 			// Clothing the player already owns, or that does not fit the character's gender, is
 			// hidden but still counted in itemIndex.
-			if (CharacterCustomization.single.wardrobe.HasClothing(itemData)) itemIndex++;
-			else if (!CharacterCustomization.single.wardrobe.IsPieceCompatibleWithGender(itemData)) itemIndex++;
+			if (CharacterCustomization.single.wardrobe.HasClothing(clothing)) itemIndex++;
+			else if (!CharacterCustomization.single.wardrobe.IsPieceCompatibleWithGender(clothing)) itemIndex++;
 			else
 			{
 				GameObject itemBoxInstance = CreateItemBoxInstance();
 				bool activeItem = false;
 				if (listType == InventoryType.Bag) activeItem = (itemIndex == PlayerInventory.single.activeItem);
 				ItemBox itemBox = itemBoxInstance.GetComponent<ItemBox>();
-				itemBox.SetItemBox(itemData, itemIndex, activeItem, listType);
+				itemBox.SetItemBox(clothing, itemIndex, activeItem, listType);
 				itemBoxInstance.transform.SetParent(itemsParent.transform, false);
 				itemBoxInstance.GetComponent<Toggle>().group = toggleGroup;
 				itemsSpawned.Add(itemBoxInstance);
@@ -367,13 +367,13 @@ public class DoubleInventoryWindow : MonoBehaviour
 		if (itemsSpawned == null) itemsSpawned = new List<GameObject>();
 
 		int itemIndex = 0;
-		foreach (FurnitureObject itemData in itemList)
+		foreach (FurnitureObject furniture in itemList)
 		{
 			GameObject itemBoxInstance = CreateItemBoxInstance();
 			bool activeItem = false;
 			if (listType == InventoryType.Bag) activeItem = (itemIndex == PlayerInventory.single.activeItem);
 			ItemBox itemBox = itemBoxInstance.GetComponent<ItemBox>();
-			itemBox.SetItemBox(itemData, itemIndex, activeItem, listType);
+			itemBox.SetItemBox(furniture, itemIndex, activeItem, listType);
 			itemBoxInstance.transform.SetParent(itemsParent.transform, false);
 			itemBoxInstance.GetComponent<Toggle>().group = toggleGroup;
 			itemsSpawned.Add(itemBoxInstance);
@@ -388,18 +388,18 @@ public class DoubleInventoryWindow : MonoBehaviour
 		if (itemsSpawned == null) itemsSpawned = new List<GameObject>();
 
 		int itemIndex = 0;
-		foreach (BuildingObject itemData in itemList)
+		foreach (BuildingObject building in itemList)
 		{
 			// Buildings already owned, or not buildable now, are hidden. Furniture, by contrast,
 			// is always listed.
-			if (BuildingManager.single.HasBuilding(itemData.Data) || !BuildingManager.single.CanBuildThis(itemData.Data)) itemIndex++;
+			if (BuildingManager.single.HasBuilding(building.Data) || !BuildingManager.single.CanBuildThis(building.Data)) itemIndex++;
 			else
 			{
 				GameObject itemBoxInstance = CreateItemBoxInstance();
 				bool activeItem = false;
 				if (listType == InventoryType.Bag) activeItem = (itemIndex == PlayerInventory.single.activeItem);
 				ItemBox itemBox = itemBoxInstance.GetComponent<ItemBox>();
-				itemBox.SetItemBox(itemData, itemIndex, activeItem, listType);
+				itemBox.SetItemBox(building, itemIndex, activeItem, listType);
 				itemBoxInstance.transform.SetParent(itemsParent.transform, false);
 				itemBoxInstance.GetComponent<Toggle>().group = toggleGroup;
 				itemsSpawned.Add(itemBoxInstance);
@@ -412,18 +412,18 @@ public class DoubleInventoryWindow : MonoBehaviour
 
 	public virtual GameObject CreateItemBoxInstance()
 	{
-		GameObject item = null;
+		GameObject itemBox = null;
 		if (itemBoxPool.Count > 0)
 		{
 			itemBoxPool[0].SetActive(true);
 			// A reused box is moved to the end of its siblings, so boxes appear in spawn order
 			// after the ones already placed.
 			itemBoxPool[0].transform.SetAsLastSibling();
-			item = itemBoxPool[0];
+			itemBox = itemBoxPool[0];
 			itemBoxPool.RemoveAt(0);
 		}
-		else item = Instantiate(itemBoxPrefab);
-		return item;
+		else itemBox = Instantiate(itemBoxPrefab);
+		return itemBox;
 	}
 
 	/// <summary>
@@ -434,9 +434,9 @@ public class DoubleInventoryWindow : MonoBehaviour
 	{
 		if (itemsSpawned != null)
 		{
-			foreach (GameObject gameobject in itemsSpawned)
+			foreach (GameObject itemBox in itemsSpawned)
 			{
-				DestroyItemBoxInstance(gameobject);
+				DestroyItemBoxInstance(itemBox);
 			}
 		}
 		itemsSpawned = null;
@@ -477,8 +477,8 @@ public class DoubleInventoryWindow : MonoBehaviour
 		{
 			// Selecting a bag item resets the transfer amount to 1. The amount picker only appears
 			// when the stack holds more than one.
-			Item itemIndex = (Item)item;
-			if (itemIndex.count > 1) storeAmountGO.SetActive(true);
+			Item bagItem = (Item)item;
+			if (bagItem.count > 1) storeAmountGO.SetActive(true);
 			if (!storageIsFull) storeButton.SetActive(true);
 			else storageIsFullGO.SetActive(true);
 			storeAmountText.text = "x1";
@@ -486,15 +486,15 @@ public class DoubleInventoryWindow : MonoBehaviour
 		}
 		else if (inventoryType == InventoryType.BagToSell)
 		{
-			Item item2 = item as Item;
+			Item bagItem = item as Item;
 			Type type = item.GetType();
 
 			if (type == typeof(Item))
 			{
-				if (((Item)item).Data.sellable)
+				if (bagItem.Data.sellable)
 				{
 					sellButton.SetActive(true);
-					if (item2.count > 1) sellAmountGO.SetActive(true);
+					if (bagItem.count > 1) sellAmountGO.SetActive(true);
 				}
 			}
 			else if (type == typeof(BuyableAnimal))
@@ -513,15 +513,15 @@ public class DoubleInventoryWindow : MonoBehaviour
 		}
 		else if (inventoryType == InventoryType.Storage)
 		{
-			Item item3 = (Item)item;
-			if (item3.count > 1) takeAmountGO.SetActive(true);
+			Item storageItem = (Item)item;
+			if (storageItem.count > 1) takeAmountGO.SetActive(true);
 			// When the bag is full, taking is still allowed if the item can stack onto an existing
 			// bag stack. The amount picker is then forced on.
 			if (!bagIsFull) takeButton.SetActive(true);
 			else
 			{
 				print("bag");
-				if (PlayerInventory.single.CanStackOnInventory((Item)item))
+				if (PlayerInventory.single.CanStackOnInventory(storageItem))
 				{
 					takeButton.SetActive(true);
 					takeAmountGO.SetActive(true);
@@ -534,7 +534,7 @@ public class DoubleInventoryWindow : MonoBehaviour
 		else if (inventoryType == InventoryType.Store)
 		{
 			tossButton.SetActive(false);
-			Item itemData;
+			Item storeItem;
 			// A full bag only blocks buying in item stores, and only when the item cannot stack.
 			// Other store types ignore bag capacity.
 			if (bagIsFull)
@@ -547,9 +547,9 @@ public class DoubleInventoryWindow : MonoBehaviour
 						print("1");
 						if (item.GetType() == typeof(Item))
 						{
-							itemData = (Item)item;
+							storeItem = (Item)item;
 							// Unique items are bought singly, so they get no amount picker.
-							buyAmountGO.SetActive(!itemData.Data.unique);
+							buyAmountGO.SetActive(!storeItem.Data.unique);
 						}
 						else buyAmountGO.SetActive(false);
 					}
@@ -565,8 +565,8 @@ public class DoubleInventoryWindow : MonoBehaviour
 					buyButton.SetActive(true);
 					if (item.GetType() == typeof(Item))
 					{
-						itemData = (Item)item;
-						buyAmountGO.SetActive(!itemData.Data.unique);
+						storeItem = (Item)item;
+						buyAmountGO.SetActive(!storeItem.Data.unique);
 					}
 					else buyAmountGO.SetActive(false);
 				}
@@ -576,8 +576,8 @@ public class DoubleInventoryWindow : MonoBehaviour
 				buyButton.SetActive(true);
 				if (item.GetType() == typeof(Item))
 				{
-					itemData = (Item)item;
-					buyAmountGO.SetActive(!itemData.Data.unique);
+					storeItem = (Item)item;
+					buyAmountGO.SetActive(!storeItem.Data.unique);
 				}
 				else buyAmountGO.SetActive(false);
 			}
@@ -627,15 +627,15 @@ public class DoubleInventoryWindow : MonoBehaviour
 
 	public virtual void TossOnStorage()
 	{
-		Item data = (Item)selectedItem;
-		data.count -= amountToTransfer;
+		Item item = (Item)selectedItem;
+		item.count -= amountToTransfer;
 		// When the stack reaches zero, the selection is cleared so that it is not reused, and the
 		// toss button goes with it.
-		if (data.count == 0)
+		if (item.count == 0)
 		{
 			selectedItem = null;
 			tossButton.SetActive(false);
-			storageItemsToSpawn.Remove(data);
+			storageItemsToSpawn.Remove(item);
 		}
 	}
 
