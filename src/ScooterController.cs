@@ -184,9 +184,9 @@ public class ScooterController : MonoBehaviour {
 	/// </summary>
 	public virtual void PutOnGround (bool direct) {
 		RaycastHit hit = new RaycastHit();
-		Vector3 fwd = transform.position;
-		Vector3 dwn = transform.TransformDirection(Vector3.down);
-		if (Physics.Raycast(fwd, dwn, out hit, 100f, groundLayer.value)) {
+		Vector3 origin = transform.position;
+		Vector3 down = transform.TransformDirection(Vector3.down);
+		if (Physics.Raycast(origin, down, out hit, 100f, groundLayer.value)) {
 			float distanceToGround = hit.distance;
 			if (direct) {
 				transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
