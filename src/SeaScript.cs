@@ -15,9 +15,9 @@ public class SeaScript : MonoBehaviour {
 	{
 		// PingPong keeps the height within offset to offset plus size: with the defaults, between
 		// -0.68 and -0.43, one way taking about 3.1 seconds.
-		float value = Mathf.PingPong(Time.time * variationSpeed, variationSize) + variationOffset;
-		var temp = transform.position;
-		temp.y = value;
-		transform.position = temp;
+		float height = Mathf.PingPong(Time.time * variationSpeed, variationSize) + variationOffset;
+		var position = transform.position;
+		position.y = height;
+		transform.position = position;
 	}
 }
