@@ -73,26 +73,26 @@ public class SeasonController : MonoBehaviour{
 		SetRenderers(notSeasonRenderers	  , false);
 	}
 	public virtual void  HideAllSeasonalOnlyRenderers (){
-		GameObject[] onSpring	=	GameObject.FindGameObjectsWithTag("OnlySpring");
-		SetRenderers(onSpring , false);
-		onSpring				=	GameObject.FindGameObjectsWithTag("OnlySummer");
-		SetRenderers(onSpring , false);
-		onSpring				=	GameObject.FindGameObjectsWithTag("OnlyAutumn");
-		SetRenderers(onSpring , false);
-		onSpring				=	GameObject.FindGameObjectsWithTag("OnlyWinter");
-		SetRenderers(onSpring , false);
+		GameObject[] seasonOnlyRenderers	=	GameObject.FindGameObjectsWithTag("OnlySpring");
+		SetRenderers(seasonOnlyRenderers , false);
+		seasonOnlyRenderers				=	GameObject.FindGameObjectsWithTag("OnlySummer");
+		SetRenderers(seasonOnlyRenderers , false);
+		seasonOnlyRenderers				=	GameObject.FindGameObjectsWithTag("OnlyAutumn");
+		SetRenderers(seasonOnlyRenderers , false);
+		seasonOnlyRenderers				=	GameObject.FindGameObjectsWithTag("OnlyWinter");
+		SetRenderers(seasonOnlyRenderers , false);
 	}
 	/// <summary>
 	/// Destroyed entries are skipped, because arrays kept from an earlier scene can hold dead
 	/// objects.
 	/// </summary>
 	public virtual void  SetRenderers ( GameObject[] renderers ,   bool enabled  ){
-		foreach(GameObject obj in renderers)
-			if(obj){
-				if(obj.GetComponent<Renderer>())
-					obj.GetComponent<Renderer>().enabled 				=	enabled;
-				if(obj.GetComponent<ParticleSystem>())
-					obj.GetComponent<ParticleSystem>().enableEmission	=	enabled;
+		foreach(GameObject go in renderers)
+			if(go){
+				if(go.GetComponent<Renderer>())
+					go.GetComponent<Renderer>().enabled 				=	enabled;
+				if(go.GetComponent<ParticleSystem>())
+					go.GetComponent<ParticleSystem>().enableEmission	=	enabled;
 			}
 	}
 	public virtual void  HideSeasonalRenderers ( string  onSeasonTag  ){
