@@ -11,8 +11,8 @@ public class SeedsOfTheSeason : MonoBehaviour{
 	public virtual void  Start (){
 		// Summer and autumn swap in the matching materials, winter hides the bags, and spring
 		// keeps the materials set in the editor. Each array needs at least three entries.
-		Season here		=	EnvironmentController.single.curSeason;
-		switch(here)	{
+		Season season		=	EnvironmentController.single.curSeason;
+		switch(season)	{
 		case(Season.SUMMER):
 			bagOfSeeds[0].material	=	summerMaterials[0];
 			bagOfSeeds[1].material	=	summerMaterials[1];
