@@ -37,8 +37,8 @@ public class SeasonBox : MonoBehaviour
 
 	public virtual void SetSeasonRating ()
 	{
-		foreach (var r in seasonRating) {
-			r.isOn = false;
+		foreach (var toggle in seasonRating) {
+			toggle.isOn = false;
 		}
 		// The count is clamped to 0..3, so seasonRating needs at least three toggles.
 		if (!(seasonRatingCount <= 3)) {
