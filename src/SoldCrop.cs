@@ -8,12 +8,12 @@ public class SoldCrop {
 	/// <summary>
 	/// A single sale, so count starts at 1.
 	/// </summary>
-	public SoldCrop(ItemIndex i) {
-		index = i;
+	public SoldCrop(ItemIndex itemIndex) {
+		index = itemIndex;
 		count = 1;
 	}
-	public SoldCrop(ItemIndex i, int _count) {
-		index = i;
+	public SoldCrop(ItemIndex itemIndex, int _count) {
+		index = itemIndex;
 		count = _count;
 	}
 }
