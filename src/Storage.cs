@@ -80,11 +80,11 @@ public class Storage : MonoBehaviour
         {
                 // Copies index and count so later changes to the queued item do not affect the
                 // stored stack.
-                Item temp = new Item();
-                temp.index = item.index;
-                temp.count = item.count;
+                Item newItem = new Item();
+                newItem.index = item.index;
+                newItem.count = item.count;
 
-                storage.itemsStored.Add(temp);
+                storage.itemsStored.Add(newItem);
         }
 
         void StackItemInStorage(Item item)
@@ -108,9 +108,9 @@ public class Storage : MonoBehaviour
         public void LoadStorage(int storageIndex)
         {
                 storage.furnitureOnSceneIndex = storageIndex;
-                SaveableStorage newStorage = StorageManager.single.FetchStorage(storage.furnitureOnSceneIndex);
-                if (newStorage != null)
-                                storage = newStorage;
+                SaveableStorage savedStorage = StorageManager.single.FetchStorage(storage.furnitureOnSceneIndex);
+                if (savedStorage != null)
+                                storage = savedStorage;
                                 else
                                 StorageManager.single.AddNewStorage(storage);
 
