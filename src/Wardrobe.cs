@@ -31,9 +31,9 @@ public class Wardrobe
     /// </summary>
     public virtual bool HasClothing(BuyableClothing clothing)
     {
-        PieceType a = clothing.type;
+        PieceType clothingType = clothing.type;
         int clothingIndex = clothing.index;
-        switch (a)
+        switch (clothingType)
         {
             case PieceType.HAT:
                 return hats.Contains(clothing.index);
@@ -83,31 +83,31 @@ public class Wardrobe
     /// </summary>
     public virtual int FetchNextPiece(PieceType type, int browseToPiece)
     {
-        int a;
-        a = default(int);
+        int piece;
+        piece = default(int);
         switch (type)
         {
             case PieceType.HAT:
                 hat = hats[(int) Mathf.Repeat((float) (hats.IndexOf(hat) + browseToPiece), (float) hats.Count)];
-                a = hat;
+                piece = hat;
                 break;
             case PieceType.UPPER_BODY:
                 upperBody = upperBodies[(int) Mathf.Repeat((float) (upperBodies.IndexOf(upperBody) + browseToPiece),
                     (float) upperBodies.Count)];
-                a = upperBody;
+                piece = upperBody;
                 break;
             case PieceType.LOWER_BODY:
                 lowerBody = lowerBodies[(int) Mathf.Repeat((float) (lowerBodies.IndexOf(lowerBody) + browseToPiece),
                     (float) lowerBodies.Count)];
-                a = lowerBody;
+                piece = lowerBody;
                 break;
             case PieceType.SHOES:
                 shoes = shoesList[(int) Mathf.Repeat((float) (shoesList.IndexOf(shoes) + browseToPiece), (float) shoesList.Count)];
-                a = shoes;
+                piece = shoes;
                 break;
         }
 
-        return a;
+        return piece;
     }
 
     /// <summary>
@@ -151,18 +151,18 @@ public class Wardrobe
     /// Steps through the hair database until a piece suits the player's gender. It makes at most
     /// Length steps, and the last step is kept without the check, so the loop always ends.
     /// </summary>
-    public virtual int BrowseHair(BuyableClothing[] _hairsDb, int browseTo)
+    public virtual int BrowseHair(BuyableClothing[] hairsDb, int browseTo)
     {
-        int a = _hairsDb.Length;
+        int stepsLeft = hairsDb.Length;
         while (true)
         {
             // Wraps the index: with 4 entries, hair 3 and browseTo 1 gives 0, and hair 0 and
             // browseTo -1 gives 3.
-            hair = (int) Mathf.Repeat((float) (hair + browseTo), (float) _hairsDb.Length);
-            a--;
-            if (a == 0)
+            hair = (int) Mathf.Repeat((float) (hair + browseTo), (float) hairsDb.Length);
+            stepsLeft--;
+            if (stepsLeft == 0)
                 break;
-            if (IsPieceCompatibleWithGender(_hairsDb[hair]))
+            if (IsPieceCompatibleWithGender(hairsDb[hair]))
                 break;
         }
 
@@ -172,16 +172,16 @@ public class Wardrobe
     /// <summary>
     /// Same as BrowseHair, except the hair must also be usable under a hat.
     /// </summary>
-    public virtual int BrowseHairForHat(BuyableClothing[] _hairsDb, int browseTo)
+    public virtual int BrowseHairForHat(BuyableClothing[] hairsDb, int browseTo)
     {
-        int a = _hairsDb.Length;
+        int stepsLeft = hairsDb.Length;
         while (true)
         {
-            hair = (int) Mathf.Repeat((float) (hair + browseTo), (float) _hairsDb.Length);
-            a--;
-            if (a == 0)
+            hair = (int) Mathf.Repeat((float) (hair + browseTo), (float) hairsDb.Length);
+            stepsLeft--;
+            if (stepsLeft == 0)
                 break;
-            if (_hairsDb[hair].compatibleWithHat && IsPieceCompatibleWithGender(_hairsDb[hair]))
+            if (hairsDb[hair].compatibleWithHat && IsPieceCompatibleWithGender(hairsDb[hair]))
                 break;
         }
 
@@ -193,13 +193,12 @@ public class Wardrobe
     /// </summary>
     public virtual int BrowseEyes(BuyableClothing[] eyesDb, int browseTo)
     {
-        int a = eyesDb.Length;
-        int num;
+        int stepsLeft = eyesDb.Length;
         while (true)
         {
             eyes = (int) Mathf.Repeat((float) (eyes + browseTo), (float) eyesDb.Length);
-            a--;
-            if (a == 0)
+            stepsLeft--;
+            if (stepsLeft == 0)
             {
                 break;
             }
@@ -208,8 +207,7 @@ public class Wardrobe
                 break;
         }
 
-        num = eyes;
-        return num;
+        return eyes;
     }
 
     /// <summary>
