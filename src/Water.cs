@@ -19,9 +19,7 @@ public class Water : MonoBehaviour {
 
     public virtual ItemIndex GetRandomThing ()
     {
-        int thisIndex = Choose();
-
-        return thingsHere[thisIndex].item;
+        return thingsHere[Choose()].item;
     }
 
     /// <summary>
@@ -36,8 +34,8 @@ public class Water : MonoBehaviour {
         for(int i = 0; i <thingsHere.Length; i++)
             chances.Add(thingsHere[i].chance);
 
-        foreach(float val in chances)
-            sum += val;
+        foreach(float chance in chances)
+            sum += chance;
 
         float select = Random.value * sum;
 
