@@ -57,8 +57,7 @@ public		int nextSpeech;
 	{
 		// choice indexes answers, so choices and answers are expected to line up by position and
 		// answers must be valid speechText indices.
-		int _nextText = speechText[currentText].answers[choice];
-		currentText = _nextText;
+		currentText = speechText[currentText].answers[choice];
 		// A chosen answer always leaves texts to show, even if it points at a final text.
 		hasTextsLeft = true;
 		
