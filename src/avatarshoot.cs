@@ -11,10 +11,10 @@ public class AvatarShoot : MonoBehaviour
 	{
 		if ( Input.GetKeyDown ( "return" ) )
 		{
-			System.DateTime n = System.DateTime.Now;
+			System.DateTime now = System.DateTime.Now;
 			// One file a press of Enter, however long it is held; names only resolve to the second.
-			Application.CaptureScreenshot ( "Avatars/" + "avatar shoot at d" + n.Day + "_" + n.Month + "_" + n.Year + " at h" + n.Hour + "_" + n.Minute + "_" + n.Second + ".png") ;
-			print ( "Screenshot captured as " + "avatar shoot at d" + n.Day + "_" + n.Month + "_" + n.Year + " at h" + n.Hour + "_" + n.Minute + "_" + n.Second + ".png" );
+			Application.CaptureScreenshot ( "Avatars/" + "avatar shoot at d" + now.Day + "_" + now.Month + "_" + now.Year + " at h" + now.Hour + "_" + now.Minute + "_" + now.Second + ".png") ;
+			print ( "Screenshot captured as " + "avatar shoot at d" + now.Day + "_" + now.Month + "_" + now.Year + " at h" + now.Hour + "_" + now.Minute + "_" + now.Second + ".png" );
 		}
 	}
 }
