@@ -204,23 +204,23 @@ public class UIController : MonoBehaviour {
 		fadeInOut.SetColor(color, active);
 	}
 	
-	public virtual void SetDialogBoxActive(bool @bool)
+	public virtual void SetDialogBoxActive(bool active)
 	{
-		if (@bool && !dialogBox.activeInHierarchy)
+		if (active && !dialogBox.activeInHierarchy)
 		{
 			dialogBox.SetActive(true);
 		}
-		else if (!@bool && dialogBox.activeInHierarchy)
+		else if (!active && dialogBox.activeInHierarchy)
 		{
 			dialogBox.SetActive(false);
 		}
 		dialogText.text = string.Empty;
 	}
 	
-	public virtual IEnumerator SetDialogBoxActive(bool @bool, string dialogString)
+	public virtual IEnumerator SetDialogBoxActive(bool active, string dialogString)
 	{
 		dialogText.text = string.Empty;
-		if (@bool && !dialogBox.activeInHierarchy)
+		if (active && !dialogBox.activeInHierarchy)
 		{
 			dialogBox.SetActive(true);
 		}
@@ -232,9 +232,9 @@ public class UIController : MonoBehaviour {
 	/// Types the line and then waits until other code clears waitChoice. The choices are only
 	/// published after typing is done.
 	/// </summary>
-	public virtual IEnumerator SetDialogBoxActive(bool @bool, string dialogString, string[] withChoices)
+	public virtual IEnumerator SetDialogBoxActive(bool active, string dialogString, string[] withChoices)
 	{
-		if (@bool && !dialogBox.activeInHierarchy)
+		if (active && !dialogBox.activeInHierarchy)
 		{
 			dialogBox.SetActive(true);
 		}
@@ -257,18 +257,18 @@ public class UIController : MonoBehaviour {
 		// The outer loop repeats the typing until the shown text exactly equals the target string.
 		while (dialogText.text != dialogString)
 		{
-			int l = 0;
-			while (l < UnityScript.Lang.Extensions.get_length(dialogString))
+			int i = 0;
+			while (i < UnityScript.Lang.Extensions.get_length(dialogString))
 			{
 				float waitTime = 0.05f;
 				if (InputManager.single.GetButton("Fire1"))
 					waitTime = 0.01f;
 					
-				dialogText.text = RuntimeServices.op_Addition(dialogText.text, dialogString[l]);
+				dialogText.text = RuntimeServices.op_Addition(dialogText.text, dialogString[i]);
 				// WaitForSeconds uses scaled time, so typing stalls while Time.timeScale is 0.
 				// Call this only while the game is unpaused.
 				yield return new WaitForSeconds(waitTime);
-				l++;
+				i++;
 			}
 			yield return null;
 		}
@@ -525,9 +525,9 @@ public class UIController : MonoBehaviour {
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animalName);
 		while (enumerator.MoveNext())
 		{
-			object obj = RuntimeServices.UnboxChar(enumerator.Current);
-			animalNameText.text = RuntimeServices.op_Addition(animalNameText.text, obj);
-			UnityRuntimeServices.Update(enumerator, obj);
+			object letter = RuntimeServices.UnboxChar(enumerator.Current);
+			animalNameText.text = RuntimeServices.op_Addition(animalNameText.text, letter);
+			UnityRuntimeServices.Update(enumerator, letter);
 			yield return new WaitForSeconds(0.2f);
 		}
 		// Set only after the reveal, because the WaitForSeconds calls above would stall at a time
@@ -571,9 +571,9 @@ public class UIController : MonoBehaviour {
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animalName);
 		while (enumerator.MoveNext())
 		{
-			object obj = RuntimeServices.UnboxChar(enumerator.Current);
-			animalNameText.text = RuntimeServices.op_Addition(animalNameText.text, obj);
-			UnityRuntimeServices.Update(enumerator, obj);
+			object letter = RuntimeServices.UnboxChar(enumerator.Current);
+			animalNameText.text = RuntimeServices.op_Addition(animalNameText.text, letter);
+			UnityRuntimeServices.Update(enumerator, letter);
 			yield return new WaitForSeconds(0.1f);
 		}
 		Time.timeScale = 0;
