@@ -119,7 +119,7 @@ public class UIController : MonoBehaviour {
 	{
 		// The delay only counts down once the player, inventory and environment singletons all
 		// exist.
-		if ((bool) PlayerAction.single && (bool) PlayerInventory.single && (bool) EnvironmentController.single && updateTextDelay > 0)
+		if (PlayerAction.single && PlayerInventory.single && EnvironmentController.single && updateTextDelay > 0)
 		{
 			updateTextDelay -= Time.deltaTime;
 		}
