@@ -101,7 +101,7 @@ public class Transportation : MonoBehaviour
 
 		if (!portal.CheckIfIsOpen())
 		{
-			if ((bool)UIController.single)
+			if (UIController.single)
 			{
 				UIController.single.ShowMessage(portal.lockedMessage);
 				yield return new WaitForSeconds(lockedMessageTime);
@@ -122,7 +122,7 @@ public class Transportation : MonoBehaviour
 	IEnumerator EnterPortal(Portal portal)
 	{
 		portal.OpenDoor();
-		if ((bool)portal.portalEnterSound && (bool)PlaySound.audioSource)
+		if (portal.portalEnterSound && PlaySound.audioSource)
 		{
 			PlaySound.audioSource.PlayOneShot(portal.portalEnterSound);
 		}
