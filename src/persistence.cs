@@ -74,15 +74,15 @@ public class Persistence : MonoBehaviour
 				{
 					childCollider.enabled = false;
 				}
-				if ((bool)mainRenderer)
+				if (mainRenderer)
 				{
 					mainRenderer.enabled = false;
 				}
-				if ((bool)mainCollider)
+				if (mainCollider)
 				{
 					mainCollider.enabled = false;
 				}
-				if ((bool)rigidBody)
+				if (rigidBody)
 				{
 					// Gravity is cut while hidden so the object does not fall with its colliders
 					// off.
@@ -98,15 +98,15 @@ public class Persistence : MonoBehaviour
 			{
 				childCollider.enabled = true;
 			}
-			if ((bool)mainRenderer)
+			if (mainRenderer)
 			{
 				mainRenderer.enabled = true;
 			}
-			if ((bool)mainCollider)
+			if (mainCollider)
 			{
 				mainCollider.enabled = true;
 			}
-			if ((bool)rigidBody)
+			if (rigidBody)
 			{
 				rigidBody.useGravity = true;
 			}
