@@ -78,7 +78,7 @@ public class ToolUseSituation  {
 				vfx.transform.position = PlayerController.single.transform.position;
 			else if(spawnPosition == FXSpawnPoint.TargetTransform)
 				vfx.transform.position = target.position;
-			else if(spawnPosition == FXSpawnPoint.Custom && (bool) customSpawnPoint)
+			else if(spawnPosition == FXSpawnPoint.Custom && customSpawnPoint)
 				vfx.transform.position = customSpawnPoint.position;
 			// The offset is added to the local position after placement, so it is in the parent's
 			// space unless parentOnWorld detached the effect.
@@ -88,7 +88,7 @@ public class ToolUseSituation  {
 				vfx.transform.rotation = PlayerController.single.transform.rotation;
 			else if(spawnRotation == FXSpawnPoint.TargetTransform)
 				vfx.transform.rotation = target.rotation;
-			else if(spawnRotation == FXSpawnPoint.Custom && (bool) customSpawnPoint)
+			else if(spawnRotation == FXSpawnPoint.Custom && customSpawnPoint)
 				vfx.transform.rotation = customSpawnPoint.rotation;
 			vfx.Play();
 			// Sent right after Play, so a receiver of ClearParticles sees the system already
