@@ -121,9 +121,9 @@ public class VirtualPad : MonoBehaviour
         GameController.ignoreOverUI = value;
     }
 
-    public virtual void GrabJoystick(BaseEventData @base)
+    public virtual void GrabJoystick(BaseEventData data)
     {
-        pointer = @base as PointerEventData;
+        pointer = data as PointerEventData;
 
         // Where tap is occured.
         offset = (Vector2)(transform.position - (Vector3)pointer.position);
