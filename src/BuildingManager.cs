@@ -56,7 +56,7 @@ public class BuildingManager : MonoBehaviour
 
         // The farm extension replaces these fences, so they are hidden once a building with index
         // 11 is owned.
-        if (HasFarmExtension() && (bool) GameObject.Find("House Extension Fences"))
+        if (HasFarmExtension() && GameObject.Find("House Extension Fences"))
             GameObject.Find("House Extension Fences").SetActive(false);
         SeasonController.main.SetCurrentSeasonMood();
     }

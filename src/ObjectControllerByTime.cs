@@ -59,13 +59,13 @@ public class ObjectControllerByTime : MonoBehaviour
 	{
 		// Falls back to components on this object only when no target was assigned in the
 		// inspector.
-		if (!(bool)rendererToControl && (bool)GetComponent<Renderer>())
+		if (!rendererToControl && GetComponent<Renderer>())
 		{
 			rendererToControl = GetComponent<Renderer>();
 		}
-		if (!(bool)particles)
+		if (!particles)
 		{
-			if ((bool)GetComponent<ParticleSystem>())
+			if (GetComponent<ParticleSystem>())
 			{
 				particles = GetComponent<ParticleSystem>();
 			}
@@ -100,14 +100,14 @@ public class ObjectControllerByTime : MonoBehaviour
 		{
 			CheckIfIsActive();
 		}
-		else if ((bool)keepActiveAtSameAsPortal)
+		else if (keepActiveAtSameAsPortal)
 		{
 			// Exact match on the floored minute: the fade fires only while the clock sits on that
 			// whole value, so a fade-out can fire again on every frame within that minute once the
 			// previous fade has finished; a fade-in starts only while the renderer is hidden.
 			if (Mathf.Floor(TimePassed()) == keepActiveAtSameAsPortal.openTime.to)
 			{
-				if ((bool)rendererToControl)
+				if (rendererToControl)
 				{
 					if (fadeOut)
 					{
@@ -118,7 +118,7 @@ public class ObjectControllerByTime : MonoBehaviour
 						rendererToControl.enabled = false;
 					}
 				}
-				else if ((bool)particles)
+				else if (particles)
 				{
 					// Particles are used only when no renderer is set; emission toggles instantly,
 					// with no fade.
@@ -127,7 +127,7 @@ public class ObjectControllerByTime : MonoBehaviour
 			}
 			else if (Mathf.Floor(TimePassed()) == keepActiveAtSameAsPortal.openTime.from)
 			{
-				if ((bool)rendererToControl)
+				if (rendererToControl)
 				{
 					if (fadeIn && !rendererToControl.enabled)
 					{
@@ -138,7 +138,7 @@ public class ObjectControllerByTime : MonoBehaviour
 						rendererToControl.enabled = true;
 					}
 				}
-				else if ((bool)particles)
+				else if (particles)
 				{
 					particles.enableEmission = true;
 				}
@@ -146,7 +146,7 @@ public class ObjectControllerByTime : MonoBehaviour
 		}
 		else if (Mathf.Floor(TimePassed()) == keepActiveAt.to)
 		{
-			if ((bool)rendererToControl)
+			if (rendererToControl)
 			{
 				if (fadeOut)
 				{
@@ -157,14 +157,14 @@ public class ObjectControllerByTime : MonoBehaviour
 					rendererToControl.enabled = false;
 				}
 			}
-			else if ((bool)particles)
+			else if (particles)
 			{
 				particles.enableEmission = false;
 			}
 		}
 		else if (Mathf.Floor(TimePassed()) == keepActiveAt.from)
 		{
-			if ((bool)rendererToControl)
+			if (rendererToControl)
 			{
 				if (fadeIn && !rendererToControl.enabled)
 				{
@@ -175,7 +175,7 @@ public class ObjectControllerByTime : MonoBehaviour
 					rendererToControl.enabled = true;
 				}
 			}
-			else if ((bool)particles)
+			else if (particles)
 			{
 				particles.enableEmission = true;
 			}
@@ -184,12 +184,12 @@ public class ObjectControllerByTime : MonoBehaviour
 
 	public virtual void SwitchShader()
 	{
-		if ((bool)shaderToSwitchTo)
+		if (shaderToSwitchTo)
 		{
 			// Accessing material creates a per-renderer instance, so the shader swap affects only
 			// this object.
 			rendererToControl.material.shader = shaderToSwitchTo;
-			if ((bool)baseTexture)
+			if (baseTexture)
 			{
 				rendererToControl.material.SetTexture(nameOfBaseTextureProperty, baseTexture);
 			}
@@ -198,7 +198,7 @@ public class ObjectControllerByTime : MonoBehaviour
 
 	public virtual void CheckIfIsActive()
 	{
-		if ((bool)lightToControl)
+		if (lightToControl)
 		{
 			// Lights are driven only on outdoor gameplay levels; IsOutdoor also switches the light
 			// off when it returns false or no level options exist.
@@ -208,13 +208,13 @@ public class ObjectControllerByTime : MonoBehaviour
 			}
 			lightToControl.enabled = keepActiveAt.IsItActive(TimePassed());
 		}
-		else if ((bool)keepActiveAtSameAsPortal && keepActiveAtSameAsPortal.IsOpenByTime())
+		else if (keepActiveAtSameAsPortal && keepActiveAtSameAsPortal.IsOpenByTime())
 		{
-			if ((bool)rendererToControl && !rendererToControl.enabled)
+			if (rendererToControl && !rendererToControl.enabled)
 			{
 				rendererToControl.enabled = true;
 			}
-			else if ((bool)particles && !particles.enableEmission)
+			else if (particles && !particles.enableEmission)
 			{
 				particles.enableEmission = true;
 			}
@@ -223,21 +223,21 @@ public class ObjectControllerByTime : MonoBehaviour
 		{
 			if (keepActiveAt.IsItActive(TimePassed()))
 			{
-				if ((bool)rendererToControl && !rendererToControl.enabled)
+				if (rendererToControl && !rendererToControl.enabled)
 				{
 					rendererToControl.enabled = true;
 				}
-				else if ((bool)particles && !particles.enableEmission)
+				else if (particles && !particles.enableEmission)
 				{
 					particles.enableEmission = true;
 				}
 				return;
 			}
-			if ((bool)rendererToControl && rendererToControl.enabled)
+			if (rendererToControl && rendererToControl.enabled)
 			{
 				rendererToControl.enabled = false;
 			}
-			else if ((bool)particles && particles.enableEmission)
+			else if (particles && particles.enableEmission)
 			{
 				particles.enableEmission = false;
 			}
@@ -272,7 +272,7 @@ public class ObjectControllerByTime : MonoBehaviour
 	public virtual void ControlByGradient()
 	{
 		Color color = default(Color);
-		if ((bool)rendererToControl)
+		if (rendererToControl)
 		{
 			if (differentGradientByWeather)
 			{
@@ -435,7 +435,7 @@ public class ObjectControllerByTime : MonoBehaviour
 
 	public virtual bool IsOnGameplayLevel()
 	{
-		return (bool)GameObject.Find("Level Options");
+		return GameObject.Find("Level Options");
 	}
 
 	public virtual bool IsOutdoor()
@@ -444,14 +444,14 @@ public class ObjectControllerByTime : MonoBehaviour
 		{
 			if (LevelOptions.LevelType() == LevelType.INDOOR || LevelOptions.LevelType() == LevelType.INDOOR_WILD)
 			{
-				if ((bool)lightToControl)
+				if (lightToControl)
 				{
 					lightToControl.enabled = false;
 				}
 				return false;
 			}
 		}
-		else if ((bool)lightToControl)
+		else if (lightToControl)
 		{
 			lightToControl.enabled = false;
 		}

@@ -35,12 +35,12 @@ public class Portal : MonoBehaviour
 
 	public virtual void OpenDoor()
 	{
-		if ((bool)doorTransform)
+		if (doorTransform)
 		{
 			// The door objects need an Animation component with these clip names.
 			doorTransform.GetComponent<Animation>().Play("open_door");
 		}
-		if ((bool)secondDoorTransform)
+		if (secondDoorTransform)
 		{
 			secondDoorTransform.GetComponent<Animation>().Play("open_door_L");
 		}
