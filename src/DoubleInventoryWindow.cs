@@ -151,11 +151,11 @@ public class DoubleInventoryWindow : MonoBehaviour
 			bagItemsToSpawn = PlayerInventory.single.items;
 			break;
 		case StoreType.ANIMALS:
-			bagTitle.text = string.Format("My Animals: " + AnimalManager.single.animals.Count, new object[0]);
+			bagTitle.text = "My Animals: " + AnimalManager.single.animals.Count;
 			animalsToSpawn = AnimalManager.single.animals;
 			break;
 		case StoreType.FURNITURE:
-			bagTitle.text = string.Format("My Furnitures: " + FurnishSystem.single.furnitureInventory.Count, new object[0]);
+			bagTitle.text = "My Furnitures: " + FurnishSystem.single.furnitureInventory.Count;
 			furnituresToSpawn = FurnishSystem.single.furnitureInventory;
 			break;
 		}
