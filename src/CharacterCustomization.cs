@@ -836,7 +836,7 @@ public class CharacterCustomization : MonoBehaviour
     /// </summary>
     public virtual void SetPlayerGender(Gender gender)
     {
-        bool tempGender = new bool();
+        bool tempGender = false;
         switch(gender)
         {
             case Gender.FEMALE:
@@ -956,7 +956,7 @@ public class CharacterCustomization : MonoBehaviour
     {
         DestroyItemBoxes();
 
-        bool equiped = new bool();
+        bool equiped = false;
         foreach (int item in items)
         {
             switch(type)
@@ -1132,7 +1132,7 @@ public class CharacterCustomization : MonoBehaviour
     /// </summary>
     public virtual bool IsPieceEquiped(BuyableClothing piece)
     {
-        bool status = new bool();
+        bool status = false;
         switch(piece.type)
         {
             case PieceType.HAT:
