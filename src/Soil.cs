@@ -165,13 +165,13 @@ public class Soil : MonoBehaviour {
 					Object.Destroy(plantObject);	
 				// Stage 2 uses stagePlants[0], so stage 1 shows only the seeded tile mesh.
 				plantObject					=	(GameObject)Instantiate(db.editablePlants[(int)seedPlantedHere].stagePlants[plantStage-2],transform.position,Quaternion.identity);
-				plantObject.transform.transform.parent = transform;
+				plantObject.transform.parent = transform;
 				newStage					=	false;
 				ShouldHidePlant();
 			}else
 			if(plantStage > 1 && plantObject == null){
 				plantObject					=	(GameObject)Instantiate(db.editablePlants[(int)seedPlantedHere].stagePlants[plantStage-2],transform.position,Quaternion.identity);
-				plantObject.transform.transform.parent = transform;
+				plantObject.transform.parent = transform;
 				newStage					=	false;			
 				ShouldHidePlant();
 			}
