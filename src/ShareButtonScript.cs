@@ -64,7 +64,7 @@ public class ShareButtonScript : MonoBehaviour {
 		byte[] dataToSave = shareImage.EncodeToPNG();
 		// The file name has one-second resolution, so two shares in the same second write to the
 		// same file.
-		string destination = System.IO.Path.Combine(Application.persistentDataPath,System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss")+".png").ToString();
+		string destination = System.IO.Path.Combine(Application.persistentDataPath,System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss")+".png");
 
 		File.WriteAllBytes(destination,dataToSave);
 
