@@ -168,7 +168,7 @@ public class CharacterCustomizationController : MonoBehaviour
         // Same pose as SetPlayerForPhoto, so the prompt already shows the photo framing;
         // DefaultCharacterCreationScreen restores the editing pose.
         playerTransform.position = new Vector3( -0.04f, -0.18f, -6.8f );
-        playerTransform.eulerAngles = playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 180, playerTransform.eulerAngles.z );
+        playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 180, playerTransform.eulerAngles.z );
 
         finishCreationButton.SetActive( false );
 
@@ -181,7 +181,7 @@ public class CharacterCustomizationController : MonoBehaviour
         rotateCharacterButtons.SetActive( true );
 
         playerTransform.position = new Vector3( -1.3f, 0.1f, -7.24f );
-        playerTransform.eulerAngles = playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 156.5f, playerTransform.eulerAngles.z );
+        playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 156.5f, playerTransform.eulerAngles.z );
 
         finishCreationButton.SetActive( true );
 
@@ -226,7 +226,7 @@ public class CharacterCustomizationController : MonoBehaviour
     public IEnumerator SetPlayerForPhoto()
     {
         playerTransform.position = new Vector3( -0.04f, -0.18f, -6.8f );
-        playerTransform.eulerAngles = playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 180, playerTransform.eulerAngles.z );
+        playerTransform.eulerAngles = new Vector3( playerTransform.eulerAngles.x, 180, playerTransform.eulerAngles.z );
 
         playerNameBigText.gameObject.SetActive( true );
         CharacterCustomization.single.anim.SetBool( "Pose For Photo", true );
