@@ -60,17 +60,17 @@ public class RelationshipsWindow : MonoBehaviour
     /// </summary>
     public virtual void DestroyFriendBoxes()
     {
-        foreach (GameObject friendBox in activeFriendBoxes)
+        foreach (GameObject box in activeFriendBoxes)
         {
-            DestroyFriendBox(friendBox);
+            DestroyFriendBox(box);
         }
 
         activeFriendBoxes.Clear();
     }
 
-    public virtual void DestroyFriendBox(GameObject friendBox)
+    public virtual void DestroyFriendBox(GameObject box)
     {
-        friendBox.SetActive(false);
-        friendBoxPool.Add(friendBox);
+        box.SetActive(false);
+        friendBoxPool.Add(box);
     }
 }
